@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using DotNetNuke.Data;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace LanraVexNews.Tests
 {
     /// <summary>A fresh SQLite database made from the shipped schema scripts, for rule tests.</summary>
