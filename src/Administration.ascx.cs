@@ -1051,7 +1051,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// because the control is created again each time. Anything that has to outlast a postback
         /// must go through view state or one of the hidden fields above.
         /// </summary>
-        private Dictionary<string, string> ResourceTexts;
+        private Dictionary<string, string> ResourceTexts = new Dictionary<string, string> { { "Equal", "Equal to" }, { "NotEqual", "Not equal to" }, { "GreaterThan", "Greater than" }, { "GreaterThanEqual", "Greater than or equal to" }, { "LessThan", "Less than" }, { "LessThanEqual", "Less than or equal to" } };
 
         private Dictionary<string, string> editors;
 
@@ -1063,7 +1063,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
         private int gravityInstanceModuleId;
 
-        private SettingsController settingsController;
+        private SettingsController settingsController = new SettingsController();
 
         private SettingsController.NewsPortalSettings portalSettings;
 
@@ -1074,13 +1074,13 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// </summary>
         private SettingsController.NewsModuleSettings moduleSettingsBackup;
 
-        private List<int> categoryIds;
+        private List<int> categoryIds = new List<int>();
 
         /// <summary>
         /// Working list of selected tag names. The value kept between requests is in
         /// hfSelectedTags.
         /// </summary>
-        private List<string> selectedTagNames;
+        private List<string> selectedTagNames = new List<string>();
 
         private bool hasPermissionChanges;
 
@@ -1088,9 +1088,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
         private string activeCultureName;
 
-        private int currentPageIndex;
+        private int currentPageIndex = 10;
 
-        private int articlePageSize;
+        private int articlePageSize = 10;
 
         /// <summary>
         /// Starts false on each request. It only prevents handling a postback twice within the same

@@ -12,7 +12,6 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
     using DotNetNuke.Security;
 
-    using EvriRen.Modules.LanraVexNews.Administration.Panel;
     using EvriRen.Modules.LanraVexNews.Common;
     using EvriRen.Modules.LanraVexNews.Common.Settings;
     using EvriRen.Modules.LanraVexNews.Controllers;
