@@ -1,3 +1,4 @@
+using System;
 using Xunit;
 
 namespace LanraVexNews.Tests
@@ -12,11 +13,18 @@ namespace LanraVexNews.Tests
             this.site = site;
         }
 
+        private void AssertNothingLogged()
+        {
+            Assert.Equal(0L, Convert.ToInt64(site.Database.ExecuteScalar("SELECT COUNT(*) FROM LanraVexNews_Log")));
+        }
+
         [Fact]
-        public void TheExamplePageAnswersOnLoopback()
+        public void OpenTheSettingsPage()
         {
             var browser = new Browser(site).Get("Default.aspx");
-            Assert.Contains("EditSettings.ascx", browser.Html);
+            Assert.Equal(200, (int)browser.Response.StatusCode);
+            Assert.Contains("id=\"EditSettings_rblSettingsMode\"", browser.Html);
+            AssertNothingLogged();
         }
     }
 }

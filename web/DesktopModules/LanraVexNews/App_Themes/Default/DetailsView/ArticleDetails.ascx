@@ -1,0 +1,2 @@
+<%@ Control Language="C#" %>
+<%-- Default article details template of the Default theme. --%>

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" %>
+<%-- Default comments template of the Default theme. --%>

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" %>
+<%-- Default links template of the Default theme. --%>

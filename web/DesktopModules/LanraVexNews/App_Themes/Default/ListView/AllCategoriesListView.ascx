@@ -1,0 +1,2 @@
+<%@ Control Language="C#" %>
+<%-- Default category catalog template of the Default theme. --%>

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" %>
+<%-- Default article list template of the Default theme. --%>
