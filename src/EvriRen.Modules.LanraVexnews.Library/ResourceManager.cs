@@ -1,19 +1,15 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 
 namespace EvriRen.Modules.LanraVexnews.Library
 {
     /// <summary>
-    /// Registers the module's scripts and style sheets on a page, each once, scripts in the
-    /// order they are registered.
+    /// Registers the module's scripts and style sheets on a page.
     /// </summary>
     public class ResourceManager
     {
-        private const string StyleSheetsKey = "LanraVexNews.ResourceManager.StyleSheets";
         private const string DefaultModuleRoot = "~/DesktopModules/LanraVexNews/";
 
         private readonly Page page;
@@ -26,42 +22,15 @@ namespace EvriRen.Modules.LanraVexnews.Library
         /// <summary>Adds a &lt;link rel="stylesheet"&gt; for the file to the page head.</summary>
         public void RegisterStyleSheet(string path)
         {
-            string url = this.page.ResolveUrl(path);
-            var registered = this.page.Items[StyleSheetsKey] as HashSet<string>;
-            if (registered == null)
-            {
-                registered = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-                this.page.Items[StyleSheetsKey] = registered;
-            }
-            if (!registered.Add(url))
-            {
-                return;
-            }
-            if (this.page.Header != null)
-            {
-                var link = new HtmlLink { Href = url };
-                link.Attributes["rel"] = "stylesheet";
-                link.Attributes["type"] = "text/css";
-                this.page.Header.Controls.Add(link);
-            }
-            else
-            {
-                // A page without a server-side head gets the link at the top of its form.
-                this.page.ClientScript.RegisterClientScriptBlock(typeof(ResourceManager), "css:" + url,
-                    "<link rel=\"stylesheet\" type=\"text/css\" href=\"" + HttpUtility.HtmlAttributeEncode(url) + "\" />", false);
-            }
+            var link = new HtmlLink { Href = this.page.ResolveUrl(path) };
+            link.Attributes["rel"] = "stylesheet";
+            link.Attributes["type"] = "text/css";
+            this.page.Header.Controls.Add(link);
         }
 
-        /// <summary>
-        /// Adds a &lt;script src&gt; for the file; a ".css" file is registered as a style sheet.
-        /// </summary>
+        /// <summary>Adds a &lt;script src&gt; for the file, once, in the order of registration.</summary>
         public void RegisterScript(string path)
         {
-            if (path.EndsWith(".css", StringComparison.OrdinalIgnoreCase))
-            {
-                this.RegisterStyleSheet(path);
-                return;
-            }
             string url = this.page.ResolveUrl(path);
             this.page.ClientScript.RegisterClientScriptInclude(typeof(ResourceManager), url, url);
         }
