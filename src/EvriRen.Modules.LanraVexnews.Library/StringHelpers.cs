@@ -69,11 +69,11 @@ namespace EvriRen.Modules.LanraVexnews.Library
         }
 
         /// <summary>
-        /// Parses a member name or its number (ignoring case); only defined members count.
+        /// Parses a member name or a number (ignoring case).
         /// </summary>
         public static bool TryParseEnum<T>(string text, out T value) where T : struct
         {
-            if (!string.IsNullOrWhiteSpace(text) && Enum.TryParse(text.Trim(), true, out value) && Enum.IsDefined(typeof(T), value))
+            if (!string.IsNullOrWhiteSpace(text) && Enum.TryParse(text.Trim(), true, out value))
             {
                 return true;
             }
