@@ -68,17 +68,17 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 				// supply are only checked for, never assumed.
 				this.rblCommensSource_SelectedIndexChanged(sender, e);
 
-				// List values are stored as "tabId_moduleId", e.g. tab 52 and module 418 give
-				// "52_418". If no item matches, the previous selection is left as it is.
-				if (this.rblCommensSource.SelectedValue == "simpleforum" && this.ddlSimpleForumDefaultModuleInstanceToOpenTopicDetails.Items.FindByValue(this.portalSettings.SimpleForumTabIdToOpenTopic + "_" + this.portalSettings.SimpleForumModuleIdToOpenTopic) != null)
+				// List values are stored as "tabId:moduleId", e.g. tab 52 and module 418 give
+				// "52:418". If no item matches, the previous selection is left as it is.
+				if (this.rblCommensSource.SelectedValue == "SimpleForum" && this.ddlSimpleForumDefaultModuleInstanceToOpenTopicDetails.Items.FindByValue(this.portalSettings.SimpleForumTabIdToOpenTopic + ":" + this.portalSettings.SimpleForumModuleIdToOpenTopic) != null)
 				{
-					this.ddlSimpleForumDefaultModuleInstanceToOpenTopicDetails.SelectedValue = this.portalSettings.SimpleForumTabIdToOpenTopic + "_" + this.portalSettings.SimpleForumModuleIdToOpenTopic;
+					this.ddlSimpleForumDefaultModuleInstanceToOpenTopicDetails.SelectedValue = this.portalSettings.SimpleForumTabIdToOpenTopic + ":" + this.portalSettings.SimpleForumModuleIdToOpenTopic;
 				}
 
 				// Unlike the module branch below, the category tree is only touched here when the
-				// source is "simpleforum". The second argument passed to SelectCategories also
+				// source is "SimpleForum". The second argument passed to SelectCategories also
 				// differs (true here, false below).
-				if (this.rblCommensSource.SelectedValue == "simpleforum" && this.portalSettings.SimpleForumAllCategoriesDefault == false)
+				if (this.rblCommensSource.SelectedValue == "SimpleForum" && this.portalSettings.SimpleForumAllCategoriesDefault == false)
 				{
 
 					this.SelectionCategoryTree.SelectCategories(false, true, false);
@@ -157,9 +157,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
 				this.rblCommensSource_SelectedIndexChanged(sender, e);
 
-				if (this.rblCommensSource.SelectedValue == "simpleforum" && this.ddlSimpleForumDefaultModuleInstanceToOpenTopicDetails.Items.FindByValue(this.moduleSettings.SimpleForumTabIdToOpenTopic + "_" + this.moduleSettings.SimpleForumModuleIdToOpenTopic) != null)
+				if (this.rblCommensSource.SelectedValue == "SimpleForum" && this.ddlSimpleForumDefaultModuleInstanceToOpenTopicDetails.Items.FindByValue(this.moduleSettings.SimpleForumTabIdToOpenTopic + ":" + this.moduleSettings.SimpleForumModuleIdToOpenTopic) != null)
 				{
-					this.ddlSimpleForumDefaultModuleInstanceToOpenTopicDetails.SelectedValue = this.moduleSettings.SimpleForumTabIdToOpenTopic + "_" + this.moduleSettings.SimpleForumModuleIdToOpenTopic;
+					this.ddlSimpleForumDefaultModuleInstanceToOpenTopicDetails.SelectedValue = this.moduleSettings.SimpleForumTabIdToOpenTopic + ":" + this.moduleSettings.SimpleForumModuleIdToOpenTopic;
 				}
 
 

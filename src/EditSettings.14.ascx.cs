@@ -60,7 +60,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 				// leaves them as they were.
 				switch (portalSettings.GalleryDisplayData)
 				{
-					case "Gallery":
+					case "GalleryAlbum":
 						// The portal-wide load passes only PortalId. The module branch passes
 						// ModuleId as well.
 						var gravitySettingsPortal = GravityGalleryController.LoadSettings(PortalId);
@@ -69,7 +69,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 							LoadGravityGallerySettings(gravitySettingsPortal);
 						}
 						break;
-					case "Lightbox":
+					case "GalleryFull":
 						// Any exception in this block is swallowed. Fields assigned before the
 						// failure keep their new values and the rest keep their old ones, so the
 						// form can end up partly loaded.
@@ -110,7 +110,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 						{
 						}
 						break;
-					case "Chameleon":
+					case "GalleryThumbnails":
 						try
 						{
 							var chameleon = new ChameleonController();
@@ -178,7 +178,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 						{
 						}
 						break;
-					case "Audio":
+					case "GalleryFlash":
 						try
 						{
 							var audio = new AudioGalleryController();
@@ -199,7 +199,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 						{
 						}
 						break;
-					case "Video":
+					case "GalleryBandicy":
 						try
 						{
 							var video = new VideoGalleryController();
@@ -255,7 +255,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 					ddlGalleryPosition.SelectedValue = moduleSettings.GalleryPosition;
 				switch (moduleSettings.GalleryDisplayData)
 				{
-					case "Gallery":
+					case "GalleryAlbum":
 						// This is the same Gravity load, narrowed to this module by ModuleId.
 						var gravitySettingsPortal = GravityGalleryController.LoadSettings(PortalId, ModuleId);
 						if (gravitySettingsPortal != null)
@@ -263,7 +263,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 							LoadGravityGallerySettings(gravitySettingsPortal);
 						}
 						break;
-					case "Lightbox":
+					case "GalleryFull":
 						try
 						{
 							var lightbox = new LightboxController();
@@ -291,7 +291,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 						{
 						}
 						break;
-					case "Chameleon":
+					case "GalleryThumbnails":
 						try
 						{
 							var chameleon = new ChameleonController();
@@ -351,7 +351,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 						{
 						}
 						break;
-					case "Audio":
+					case "GalleryFlash":
 						try
 						{
 							var audio = new AudioGalleryController();
@@ -372,7 +372,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 						{
 						}
 						break;
-					case "Video":
+					case "GalleryBandicy":
 						try
 						{
 							var video = new VideoGalleryController();

@@ -459,7 +459,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             pnlSimpleForumCommentsOptions.Visible = false;
             pnlCommentsOptions.Visible = false;
 
-            if (rblCommensSource.SelectedValue == "FB")
+            if (rblCommensSource.SelectedValue == "FaceBook")
             {
                 pnlFacebookCommentsOptions.Visible = true;
 
@@ -469,23 +469,17 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 if (deleteItem != null)
                     rblCommentsSettings.Items.Remove(deleteItem);
             }
-            else if (this.rblCommensSource.SelectedValue == "STD")
+            else if (this.rblCommensSource.SelectedValue == "Standard")
             {
                 this.pnlStandardComentsOptions.Visible = true;
                 // The standard enabled and group panels are not reset at the top, so they are
                 // shown here explicitly. They stay in whatever state they were last left in for
-                // Facebook and DSC.
+                // Facebook and Disqus.
                 this.pnlStandardEnabledComments.Visible = true;
                 this.pnlStandardGroupSettings.Visible = true;
                 this.pnlCommentsOptions.Visible = true;
-
-                var deleteItem = rblCommentsSettings.Items.FindByValue("lbLoadComments");
-                // The entry is added only when it is missing, so choosing the standard provider
-                // again on a later postback does not add it twice.
-                if (deleteItem == null)
-                    rblCommentsSettings.Items.Add(new ListItem(Localization.GetString("GoToLoadCommentsSettings", this.LocalResourceFile), "lbLoadComments"));
             }
-            else if (this.rblCommensSource.SelectedValue == "DSC")
+            else if (this.rblCommensSource.SelectedValue == "Disqus")
             {
                 pnlDisqUSCommentsOptions.Visible = true;
 
@@ -493,9 +487,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 if (deleteItem != null)
                     rblCommentsSettings.Items.Remove(deleteItem);
             }
-            else if (this.rblCommensSource.SelectedValue == "SMF")
+            else if (this.rblCommensSource.SelectedValue == "SimpleForum")
             {
-                // For SMF the standard panels are hidden explicitly, because the enabled and group
+                // For the forum the standard panels are hidden explicitly, because the enabled and group
                 // panels are not part of the reset at the top.
                 this.pnlStandardComentsOptions.Visible = false;
                 this.pnlStandardEnabledComments.Visible = false;

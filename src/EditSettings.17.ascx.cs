@@ -456,12 +456,12 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     cbCreateAMPArticles.Checked = portalSettings.CreateAMPArticles;
                     pnlCanonicalURLsSettings.Enabled = GetInGeneralSettingsFlag();
 
-                    // The dropdown values combine tab id and module id as "tabId,moduleId". For
-                    // example, tab 56 and module 412 give "56,412". The lookup string must use
+                    // The dropdown values combine tab id and module id as "tabId:moduleId". For
+                    // example, tab 56 and module 412 give "56:412". The lookup string must use
                     // exactly this format, with no spaces, or it never matches.
-                    if (ddlCanonicalLinksNewsInstance.Items.FindByValue(portalSettings.CanonicalLinksNewsTabId + "," + portalSettings.CanonicalLinksNewsModuleId) != null)
+                    if (ddlCanonicalLinksNewsInstance.Items.FindByValue(portalSettings.CanonicalLinksNewsTabId + ":" + portalSettings.CanonicalLinksNewsModuleId) != null)
                     {
-                        ddlCanonicalLinksNewsInstance.SelectedValue = portalSettings.CanonicalLinksNewsTabId + "," + portalSettings.CanonicalLinksNewsModuleId;
+                        ddlCanonicalLinksNewsInstance.SelectedValue = portalSettings.CanonicalLinksNewsTabId + ":" + portalSettings.CanonicalLinksNewsModuleId;
                     }
                     // The theme must be selected before the theme-changed handler runs, because
                     // that handler rebuilds the template list for the selected theme.
@@ -491,9 +491,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 default:
                     cbEnableCanonicalLink.Checked = moduleSettings.EnableCanonicalLink;
                     cbCreateAMPArticles.Checked = moduleSettings.CreateAMPArticles;
-                    if (ddlCanonicalLinksNewsInstance.Items.FindByValue(moduleSettings.CanonicalLinksNewsTabId + "," + moduleSettings.CanonicalLinksNewsModuleId) != null)
+                    if (ddlCanonicalLinksNewsInstance.Items.FindByValue(moduleSettings.CanonicalLinksNewsTabId + ":" + moduleSettings.CanonicalLinksNewsModuleId) != null)
                     {
-                        ddlCanonicalLinksNewsInstance.SelectedValue = moduleSettings.CanonicalLinksNewsTabId + "," + moduleSettings.CanonicalLinksNewsModuleId;
+                        ddlCanonicalLinksNewsInstance.SelectedValue = moduleSettings.CanonicalLinksNewsTabId + ":" + moduleSettings.CanonicalLinksNewsModuleId;
                     }
                     // In the module branch the panel is enabled before the theme is applied, while
                     // in the portal branch the enable step comes first. Both branches set it

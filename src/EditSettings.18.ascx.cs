@@ -257,8 +257,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
 
         /// <summary>
         /// Every comment panel is hidden first. Each branch then shows only the panels for its
-        /// case, so panels from a previous selection never stay visible. "True" shows the panels
-        /// for the chosen provider. "Disabled" locks the provider list. Any other value shows only
+        /// case, so panels from a previous selection never stay visible. "fbcomments" shows the panels
+        /// for the chosen provider. "noncomments" locks the provider list. Any other value shows only
         /// the Standard options, with article comments forced off and locked.
         /// </summary>
         protected void rblCommentsSettings_SelectedIndexChanged(System.Object sender, System.EventArgs e) {
@@ -269,7 +269,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
             pnlStandardEnabledComments.Visible = false;
             pnlSimpleForumCommentsOptions.Visible = false;
             pnlCommentsOptions.Visible = false;
-            if (rblCommentsSettings.SelectedValue == "True") {
+            if (rblCommentsSettings.SelectedValue == "fbcomments") {
                 rblCommensSource.Enabled = true;
                 if (rblCommensSource.SelectedValue == "Standard") {
                     pnlStandardComentsOptions.Visible = true;
@@ -287,7 +287,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                     pnlCommentsOptions.Visible = false;
                     pnlSimpleForumCommentsOptions.Visible = true;
                 }
-            } else if (rblCommentsSettings.SelectedValue == "Disabled") {
+            } else if (rblCommentsSettings.SelectedValue == "noncomments") {
                 rblCommensSource.Enabled = false;
                 pnlCommentsOptions.Visible = false;
             } else {

@@ -212,16 +212,16 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                             foreach (DataRow drgr in gravityDS.Tables[0].Rows)
                             {
-                                // The item text shows name, owner and id for the user. The value
-                                // "portalId##instanceId" uses a double '#' so both parts can be
-                                // split apart again.
+                                // The item text shows name, owner and id for the user. The values hold
+                                // the gallery module's tab and module: "tabId|moduleId" (Gravity list) and
+                                // "tabId,moduleId" (Chameleon list), as their loads and saves read them.
                                 ddlGravityGalleryInstances.Items.Add(new ListItem(
                                 string.Concat(drgr["GalleryName"], " [", drgr["AccountOwner"], "] (", drgr["GalleryInstanceID"], ")"),
-                                string.Concat(drgr["PortalID"], "##", drgr["GalleryInstanceID"])));
+                                string.Concat(drgr["TabID"], "|", drgr["ModuleID"])));
 
                                 ddlChameleonGravityGalleryInstances.Items.Add(new ListItem(
                                 string.Concat(drgr["GalleryName"], " [", drgr["AccountOwner"], "] (", drgr["GalleryInstanceID"], ")"),
-                                string.Concat(drgr["PortalID"], "##", drgr["GalleryInstanceID"])));
+                                string.Concat(drgr["TabID"], ",", drgr["ModuleID"])));
                             }
 
                             // With no gallery instances, the link and open-details options are
@@ -277,19 +277,19 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         this.ddlChameleonGalleryThemeSelect_SelectedIndexChanged(sender, e);
                     }
 
-                    // Each of these lists starts with an item for the current module that has an
-                    // empty value. Empty means "open in this instance".
-                    this.ddlOpenDetailsFromUserJurnal.Items.Add(new ListItem(Currentmoduleinstance, string.Empty));
-                    this.ddlOpenDetailsFromGroupJurnal.Items.Add(new ListItem(Currentmoduleinstance, string.Empty));
-                    this.ddlOpenDetailsFromTwitter.Items.Add(new ListItem(Currentmoduleinstance, string.Empty));
-                    this.ddlOpenDetailsFromFacebook.Items.Add(new ListItem(Currentmoduleinstance, string.Empty));
-                    this.ddlOpenDetailsFromLinkedIn.Items.Add(new ListItem(Currentmoduleinstance, string.Empty));
-                    this.ddlCanonicalLinksNewsInstance.Items.Add(new ListItem(Currentmoduleinstance, string.Empty));
+                    // Each of these lists starts with an item for the current module with the
+                    // value "-1", which means "open in this instance".
+                    this.ddlOpenDetailsFromUserJurnal.Items.Add(new ListItem(Currentmoduleinstance, "-1"));
+                    this.ddlOpenDetailsFromGroupJurnal.Items.Add(new ListItem(Currentmoduleinstance, "-1"));
+                    this.ddlOpenDetailsFromTwitter.Items.Add(new ListItem(Currentmoduleinstance, "-1"));
+                    this.ddlOpenDetailsFromFacebook.Items.Add(new ListItem(Currentmoduleinstance, "-1"));
+                    this.ddlOpenDetailsFromLinkedIn.Items.Add(new ListItem(Currentmoduleinstance, "-1"));
+                    this.ddlCanonicalLinksNewsInstance.Items.Add(new ListItem(Currentmoduleinstance, "-1"));
 
                     var instances = SettingsDB.GetNewsInstances(this.PortalId, this.categoryIds);
                     foreach (var item in instances)
                     {
-                        // ddlOpenDetails and ddlCanonicalLinksNewsInstance store "tabId#moduleId".
+                        // ddlOpenDetails stores "tabId#moduleId", ddlCanonicalLinksNewsInstance "tabId:moduleId".
                         // The social and journal lists store only the module id. Code that reads
                         // these values has to parse each format its own way.
                         this.ddlOpenDetails.Items.Add(new ListItem((item.TabName + " / " + item.ModuleTitle + "(" + item.ModuleID + ")"), item.TabID + "#" + item.ModuleID));
@@ -298,7 +298,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         this.ddlOpenDetailsFromTwitter.Items.Add(new ListItem((item.TabName + " / " + item.ModuleTitle + "(" + item.ModuleID + ")"), item.ModuleID.ToString()));
                         this.ddlOpenDetailsFromFacebook.Items.Add(new ListItem((item.TabName + " / " + item.ModuleTitle + "(" + item.ModuleID + ")"), item.ModuleID.ToString()));
                         this.ddlOpenDetailsFromLinkedIn.Items.Add(new ListItem((item.TabName + " / " + item.ModuleTitle + "(" + item.ModuleID + ")"), item.ModuleID.ToString()));
-                        this.ddlCanonicalLinksNewsInstance.Items.Add(new ListItem((item.TabName + " / " + item.ModuleTitle + "(" + item.ModuleID + ")"), item.TabID + "#" + item.ModuleID));
+                        this.ddlCanonicalLinksNewsInstance.Items.Add(new ListItem((item.TabName + " / " + item.ModuleTitle + "(" + item.ModuleID + ")"), item.TabID + ":" + item.ModuleID));
                     }
 
                     // Instances of each shared module are added to the canonical-link list only.
@@ -310,7 +310,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             var sharedInstances = SettingsDB.GetNewsInstances(mid);
                             foreach (var item in sharedInstances)
                             {
-                                this.ddlCanonicalLinksNewsInstance.Items.Add(new ListItem((item.TabName + " / " + item.ModuleTitle + "(" + item.ModuleID + ")"), item.TabID + "#" + item.ModuleID));
+                                this.ddlCanonicalLinksNewsInstance.Items.Add(new ListItem((item.TabName + " / " + item.ModuleTitle + "(" + item.ModuleID + ")"), item.TabID + ":" + item.ModuleID));
                             }
                         }
                     }
@@ -378,7 +378,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         var forumInstances = SimpleForumIntegratinDataDB.GetForumInstances(this.PortalId);
                         foreach (var item in forumInstances)
                         {
-                            this.ddlSimpleForumDefaultModuleInstanceToOpenTopicDetails.Items.Add(new ListItem((item.TabName + " / " + item.ModuleTitle + "(" + item.ModuleID + ")"), item.TabID + "#" + item.ModuleID));
+                            this.ddlSimpleForumDefaultModuleInstanceToOpenTopicDetails.Items.Add(new ListItem((item.TabName + " / " + item.ModuleTitle + "(" + item.ModuleID + ")"), item.TabID + ":" + item.ModuleID));
                         }
 
                         // A new UserInfo is passed in, not the current user. The default

@@ -576,9 +576,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     settings.ColumnWidth = howManyToSkip;
                 }
 
-                settings.ArticleListTheme = ddlArticleListTemplate.SelectedItem.Text;
+                if (ddlArticleListTemplate.SelectedItem != null) settings.ArticleListTheme = ddlArticleListTemplate.SelectedItem.Text;
                 settings.ArticleListTemplate  = ddlArticleListTheme.SelectedItem.Text;
-                settings.ArticleDetailsTheme = ddlArticleDetailsTemplate.SelectedItem.Text;
+                if (ddlArticleDetailsTemplate.SelectedItem != null) settings.ArticleDetailsTheme = ddlArticleDetailsTemplate.SelectedItem.Text;
                 settings.ArticleDetailsTemplate = ddlArticleDetailsTheme.SelectedItem.Text;
                 
 
@@ -658,7 +658,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     settings.FeaturedOnTop = cbFeaturedOnTop.Checked;
                 }
 
-                if (rblCommentsSettings.SelectedValue == "Enable")
+                if (rblCommentsSettings.SelectedValue == "fbcomments")
                 {
                     settings.AllowComments = true;
                 }
@@ -729,9 +729,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                 settings.AddFacebookInstantArticleInRss = cbAddFacebookInstantArticleInRss.Checked;
                 
-                // The stored flag is the inverse of the choice name: "Shrink" saves ShrinkThumb
-                // false, any other choice saves true. The same holds for ShrinkMain below.
-                if (rblArticleListImageResizeMethod.SelectedValue == "Shrink")
+                // "shrink" saves ShrinkThumb true, any other choice saves false. The same holds for
+                // ShrinkMain below.
+                if (rblArticleListImageResizeMethod.SelectedValue != "shrink")
                 {
                     settings.ShrinkThumb = false;
                 }
@@ -740,7 +740,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     settings.ShrinkThumb = true;
                 }
 
-                if (rblArticleDetailsImageResizeMethod.SelectedValue == "Shrink")
+                if (rblArticleDetailsImageResizeMethod.SelectedValue != "shrink")
                 {
                     settings.ShrinkMain = false;
                 }
@@ -778,8 +778,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 settings.TokenTitle = cbTokenTitle.Checked;
                 settings.TokenDescription = cbTokenDescription.Checked;
 
-                // For tokens the mapping is direct: "Shrink" saves TokenResizeCrop true.
-                if (rblTokenImageResizeMethod.SelectedValue == "Shrink")
+                // For tokens the mapping is direct: "2" (crop) saves TokenResizeCrop true.
+                if (rblTokenImageResizeMethod.SelectedValue == "2")
                 {
                     settings.TokenResizeCrop = true;
                 }
@@ -937,7 +937,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                 // With the TinyMCE provider both character limits are stored as 0. Other editors
                 // take the limits from the text boxes, and unparseable text also stores 0.
-                if (rblTextEditorType.SelectedValue == "tinymce4_htmleditorprovider")
+                if (rblTextEditorType.SelectedValue == ((int)TextEditorType.tinymce4_htmleditorprovider).ToString())
                 {
                     settings.TextEditorType = TextEditorType.tinymce4_htmleditorprovider;
                     settings.TextEditorMaxChar = 0;
@@ -1018,7 +1018,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 }
                                 
                 
-                if (rblCommentsSettings.SelectedValue == "Ajax")
+                if (rblCommentsSettings.SelectedValue == "writtencomments")
                 {
                     settings.ShowWrittenComments = true;
                 }
@@ -1857,9 +1857,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     moduleSettings.ColumnWidth = howManyToSkip;
                 }
 
-                moduleSettings.ArticleListTheme = ddlArticleListTemplate.SelectedItem.Text;
+                if (ddlArticleListTemplate.SelectedItem != null) moduleSettings.ArticleListTheme = ddlArticleListTemplate.SelectedItem.Text;
                 moduleSettings.ArticleListTemplate = ddlArticleListTheme.SelectedItem.Text;
-                moduleSettings.ArticleDetailsTheme = ddlArticleDetailsTemplate.SelectedItem.Text;
+                if (ddlArticleDetailsTemplate.SelectedItem != null) moduleSettings.ArticleDetailsTheme = ddlArticleDetailsTemplate.SelectedItem.Text;
                 moduleSettings.ArticleDetailsTemplate = ddlArticleDetailsTheme.SelectedItem.Text;
 
 
@@ -1920,7 +1920,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 
 
 
-                if (rblCommentsSettings.SelectedValue == "Enable")
+                if (rblCommentsSettings.SelectedValue == "fbcomments")
                 {
                     moduleSettings.AllowComments = true;
                 }
@@ -1990,7 +1990,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 
                 moduleSettings.AddFacebookInstantArticleInRss = cbAddFacebookInstantArticleInRss.Checked;
 
-                if (rblArticleListImageResizeMethod.SelectedValue == "Shrink")
+                if (rblArticleListImageResizeMethod.SelectedValue != "shrink")
                 {
                     moduleSettings.ShrinkThumb = false;
                 }
@@ -1999,7 +1999,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     moduleSettings.ShrinkThumb = true;
                 }
 
-                if (rblArticleDetailsImageResizeMethod.SelectedValue == "Shrink")
+                if (rblArticleDetailsImageResizeMethod.SelectedValue != "shrink")
                 {
                     moduleSettings.ShrinkMain = false;
                 }
@@ -2025,7 +2025,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 moduleSettings.TokenTitle = cbTokenTitle.Checked;
                 moduleSettings.TokenDescription = cbTokenDescription.Checked;
 
-                if (rblTokenImageResizeMethod.SelectedValue == "Shrink")
+                if (rblTokenImageResizeMethod.SelectedValue == "2")
                 {
                     moduleSettings.TokenResizeCrop = true;
                 }
@@ -2150,7 +2150,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 moduleSettings.GalleryOrderByDesc = (ddlGalleryOrderBy.SelectedValue == "1") ? true : false;
 
 
-                if (rblTextEditorType.SelectedValue == "tinymce4_htmleditorprovider")
+                if (rblTextEditorType.SelectedValue == ((int)TextEditorType.tinymce4_htmleditorprovider).ToString())
                 {
                     moduleSettings.TextEditorType = TextEditorType.tinymce4_htmleditorprovider;
                     moduleSettings.TextEditorMaxChar = 0;
@@ -2226,7 +2226,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     moduleSettings.ImageResizeHeight = howManyToSkip;
                 }
                                 
-                if (rblCommentsSettings.SelectedValue == "Ajax")
+                if (rblCommentsSettings.SelectedValue == "writtencomments")
                 {
                     moduleSettings.ShowWrittenComments = true;
                 }

@@ -160,9 +160,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
         protected void rblTextEditorType_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Only the "Advanced" editor uses character limits. Any other value hides both limit
+            // Only the ExtendedTextBox editor uses character limits. Any other value hides both limit
             // rows.
-            if (rblTextEditorType.SelectedValue == "Advanced")
+            if (rblTextEditorType.SelectedValue == ((int)TextEditorType.ExtendedTextBox).ToString())
             {
                 trTextEditorMaxChar.Visible = true;
                 trTextEditorArticleMaxChar.Visible = true;

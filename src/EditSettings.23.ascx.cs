@@ -258,6 +258,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         {
             string[] checkBoxIds = { "SubmitArticleCheck", "DocumentDownloadCheck", "AddEditCategoriesCheck", "AllowToCommentCheck", "ApproveCommentCheck", "AccessPaidContentCheck", "EventRegistrationCheck" };
             string[] radioButtonIds = { "rbnAddArticleAll", "rbnShowCategoryAll" };
+            // The other choices of the two groups are locked too: an enabled radio whose group
+            // posts nothing (its checked radio is disabled) fails the event validation on postback.
+            string[] otherRadioButtonIds = { "rbnAddArticleSelected", "rbnAddToCategoryChkCheck", "rbnShowCategorySelected", "rbnShowCategoryNone" };
 
             foreach (GridViewRow row in gvRolePremissions.Rows)
             {
@@ -283,6 +286,16 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     if (rb != null)
                     {
                         rb.Checked = true;
+                        rb.Enabled = false;
+                    }
+                }
+
+                foreach (string id in otherRadioButtonIds)
+                {
+                    RadioButton rb = row.FindControl(id) as RadioButton;
+                    if (rb != null)
+                    {
+                        rb.Checked = false;
                         rb.Enabled = false;
                     }
                 }

@@ -140,7 +140,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             {
                 foreach (FileInfo file in objDirektory.GetFiles("*.css"))
                 {
-                    ddlArticleListDisplayStyle.Items.Add(file.Name);
+                    ddlArticleListDisplayStyle.Items.Add(new ListItem(file.Name, "*" + file.Name));
                 }
             }
 
@@ -246,14 +246,14 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             // repopulating list for link to specific news instance
             this.ddlCanonicalLinksNewsInstance.Items.Clear();
             // "-1" is the entry for the current module instance; other entries carry
-            // "tabId;moduleId".
+            // "tabId:moduleId".
             this.ddlCanonicalLinksNewsInstance.Items.Add(new ListItem(this.Currentmoduleinstance, "-1"));
 
             // get instances from current portal
             List<EvriRen.Modules.LanraVexNews.Common.Settings.WhereToOpenInfo> conectedNewsInstances = SettingsDB.GetNewsInstances(base.PortalId, this.categoryIds);
             foreach (EvriRen.Modules.LanraVexNews.Common.Settings.WhereToOpenInfo x in conectedNewsInstances)
             {
-                this.ddlCanonicalLinksNewsInstance.Items.Add(new ListItem(x.TabName + " - " + x.ModuleTitle + " (" + x.ModuleID + ")", x.TabID.ToString() + ";" + x.ModuleID.ToString()));
+                this.ddlCanonicalLinksNewsInstance.Items.Add(new ListItem(x.TabName + " - " + x.ModuleTitle + " (" + x.ModuleID + ")", x.TabID.ToString() + ":" + x.ModuleID.ToString()));
             }
 
             // get instances from shared portals
@@ -264,7 +264,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     conectedNewsInstances = SettingsDB.GetNewsInstances(x);
                     foreach (EvriRen.Modules.LanraVexNews.Common.Settings.WhereToOpenInfo y in conectedNewsInstances)
                     {
-                        this.ddlCanonicalLinksNewsInstance.Items.Add(new ListItem(y.TabName + " - " + y.ModuleTitle + " (" + y.ModuleID + ")", y.TabID.ToString() + ";" + y.ModuleID.ToString()));
+                        this.ddlCanonicalLinksNewsInstance.Items.Add(new ListItem(y.TabName + " - " + y.ModuleTitle + " (" + y.ModuleID + ")", y.TabID.ToString() + ":" + y.ModuleID.ToString()));
                     }
                 }
             }
@@ -493,11 +493,11 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         if (ddlChameleonGravityGalleryInstances.SelectedValue != "-1")
                         {
                             int moduleTabID = 0;
-                            // The value holds "tabId;moduleId", the same shape the canonical link
-                            // list uses. With RemoveEmptyEntries, a value without both parts
+                            // The value holds "tabId,moduleId", as the Chameleon load selects it.
+                            // With RemoveEmptyEntries, a value without both parts
                             // leaves temps shorter than two, and temps[1] then throws into the
                             // catch above.
-                            string[] temps = ddlChameleonGravityGalleryInstances.SelectedValue.Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                            string[] temps = ddlChameleonGravityGalleryInstances.SelectedValue.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                             // Only when both parts parse are the gravity tab and module written;
                             // otherwise the two fields keep whatever the new settings object
                             // starts with.
@@ -551,7 +551,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 settings.ShowLightBoxTitle = cbGIDisplayItemTitleLightBox.Checked;
                 settings.ShowLightBoxDescription = cbGIDisplayItemDescriptionLightBox.Checked;
                 // resposnive
-                settings.Responsive = (rblFixedResponsiveLayoutTypeSelect.SelectedValue == "1") ? false : true;
+                settings.Responsive = (rblFixedResponsiveLayoutTypeSelect.SelectedValue == "fixed") ? false : true;
                 // item generate method
                 settings.ThumbnailResizeMethod = (LightboxResizeMethods)Enum.Parse(typeof(LightboxResizeMethods), rblLightboxGalleryResizeMethod.SelectedValue);
                 settings.GalleryLightbox = (GalleryLightboxType)Enum.Parse(typeof(GalleryLightboxType), rblGalleryLightbox.SelectedValue);

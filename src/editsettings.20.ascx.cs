@@ -19,7 +19,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 		private void BindPostOrderOptions()
 		{
 			List<ListItem> listItems = new List<ListItem>();
-			listItems.Add(new ListItem(Localization.GetString("defaultOrderingSelection", this.LocalResourceFile), "-1"));
+			listItems.Add(new ListItem(Localization.GetString("defaultOrderingSelection", this.LocalResourceFile), ""));
 			listItems.Add(new ListItem(Localization.GetString("orderingTitle", this.LocalResourceFile), "Title"));
 			listItems.Add(new ListItem(Localization.GetString("orderingTitleDesc", this.LocalResourceFile), "Title_Desc"));
 			listItems.Add(new ListItem(Localization.GetString("orderingPublishDate", this.LocalResourceFile), "PublishDate"));
@@ -28,7 +28,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 			listItems.Add(new ListItem(Localization.GetString("orderingRelativeDateExprAsc", this.LocalResourceFile), "RelDate"));
 			listItems.Add(new ListItem(Localization.GetString("orderingExpireDate", this.LocalResourceFile), "ExpireDate"));
 			listItems.Add(new ListItem(Localization.GetString("orderingExpireDateDesc", this.LocalResourceFile), "ExpireDate_Desc"));
-			listItems.Add(new ListItem(Localization.GetString("orderingCreatedDate", this.LocalResourceFile), "CreatedDate"));
+			listItems.Add(new ListItem(Localization.GetString("orderingCreatedDate", this.LocalResourceFile), "CreatedOnDate"));
 
 
 			List<CustomFieldItem> coList = CustomFieldsDB.GetOrderableCustomFields(PortalId, categoryIds);
@@ -39,7 +39,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 				listItems.Add(new ListItem(cfield.Name, cfield.Id.ToString()));
 			}
 			listItems.Add(new ListItem(Localization.GetString("orderingRandom", this.LocalResourceFile), "Random"));
-			// The sort is by display text, so the "-1" default entry and "Random" are placed
+			// The sort is by display text, so the "" default entry and "Random" are placed
 			// alphabetically among the others rather than first or last.
 			listItems.Sort(delegate(ListItem list1, ListItem list2) { return list1.Text.CompareTo(list2.Text); });
 
@@ -91,8 +91,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 		private void BindCustomFieldGroups()
 		{
 			ddlCFSelectedGroup.Items.Clear();
-			// Group "0" is always listed first, ahead of the category templates.
-			ddlCFSelectedGroup.Items.Add(new ListItem("customfields", "0"));
+			// Group "-1" (no group) is always listed first, ahead of the category templates.
+			ddlCFSelectedGroup.Items.Add(new ListItem("customfields", "-1"));
 			List<CfTemplateItem> customTemplates = CustomFieldsDB.GetCustomFieldTemplates(PortalId, CFTemplateType.Category);
 			foreach (var template in customTemplates)
 			{
@@ -102,14 +102,14 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
 		protected void ddlPublishDateSettings_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			// "-1" hides both date and time, "0" shows both, and any other value shows only the
+			// "0" hides both date and time, "1" shows both, and any other value shows only the
 			// time.
-			if (ddlPublishDateSettings.SelectedValue == "-1")
+			if (ddlPublishDateSettings.SelectedValue == "0")
 			{
 				pnlDesiredPublishDate.Visible = false;
 				pnlDesiredPublishTime.Visible = false;
 			}
-			else if (ddlPublishDateSettings.SelectedValue == "0")
+			else if (ddlPublishDateSettings.SelectedValue == "1")
 			{
 				pnlDesiredPublishDate.Visible = true;
 				pnlDesiredPublishTime.Visible = true;
@@ -122,9 +122,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 		}
 		protected void ddlExpireDateSettings_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			// Only value "2" uses a fixed expiry date and time. Every other value uses a number of
+			// Only value "4" uses a fixed expiry date and time. Every other value uses a number of
 			// days to add.
-			if (ddlExpireDateSettings.SelectedValue == "2")
+			if (ddlExpireDateSettings.SelectedValue == "4")
 			{
 				pnlExpireDateDaysToAdd.Visible = false;
 				pnlDesiredExpireDate.Visible = true;

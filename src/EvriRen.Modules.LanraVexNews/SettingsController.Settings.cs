@@ -97,6 +97,8 @@ namespace EvriRen.Modules.LanraVexNews
                 TemplatesFolderDetails = "Default";
                 CommentsSource = "Standard";
                 GalleryDisplayData = "GalleryThumbnails";
+                // "" is the default ordering item of ddlOrderPostsBy.
+                OrderPosts = string.Empty;
                 // Forum integration off: all categories, no tab or module to open topics in.
                 SimpleForumAllCategoriesDefault = true;
             }

@@ -1,4 +1,5 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="EvriRen.Modules.LanraVexNews.Administration.EditSettings" %>
+<%@ Register TagPrefix="lvn" Namespace="EvriRen.Modules.LanraVexnews.Library" Assembly="EvriRen.Modules.LanraVexNews" %>
 <%-- Settings page of the news module. Every server control below carries the ID and type of a
      field declared in Administration.ascx.cs; list values follow shared/VALUES.md. --%>
 <asp:Literal ID="liAdminNavigation" runat="server" />
@@ -459,7 +460,7 @@
                         <tr id="trFixedResponsiveLayoutTypeSelect" runat="server"><td>Layout</td><td><asp:RadioButtonList ID="rblFixedResponsiveLayoutTypeSelect" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow" OnSelectedIndexChanged="rblFixedResponsiveLayoutTypeSelect_SelectedIndexChanged" AutoPostBack="true"><asp:ListItem Value="fixed" Selected="true">Fixed width</asp:ListItem><asp:ListItem Value="fluid">Responsive</asp:ListItem></asp:RadioButtonList></td></tr>
                     </table>
                     <table>
-                        <tr id="trGalleryLightboxSelection" runat="server"><td>Clicking an image</td><td><asp:RadioButtonList ID="rblGalleryLightbox" runat="server"><asp:ListItem Value="0" Selected="true">Does nothing</asp:ListItem><asp:ListItem Value="1">Opens the standard lightbox</asp:ListItem><asp:ListItem Value="2">Opens the gallery lightbox</asp:ListItem><asp:ListItem Value="3" Enabled="false">Opens the linked gallery</asp:ListItem><asp:ListItem Value="4" Enabled="false">Opens the album lightbox</asp:ListItem></asp:RadioButtonList></td></tr>
+                        <tr id="trGalleryLightboxSelection" runat="server"><td>Clicking an image</td><td><lvn:ItemStateRadioButtonList ID="rblGalleryLightbox" runat="server"><asp:ListItem Value="0" Selected="true">Does nothing</asp:ListItem><asp:ListItem Value="1">Opens the standard lightbox</asp:ListItem><asp:ListItem Value="2">Opens the gallery lightbox</asp:ListItem><asp:ListItem Value="3" Enabled="false">Opens the linked gallery</asp:ListItem><asp:ListItem Value="4" Enabled="false">Opens the album lightbox</asp:ListItem></lvn:ItemStateRadioButtonList></td></tr>
                     </table>
                     <asp:Panel ID="pnlChameleonGallery" runat="server">
                         <table>
@@ -576,7 +577,7 @@
                 <asp:UpdateProgress ID="uppCommentsSettings" runat="server" AssociatedUpdatePanelID="upCommentsSettings"><ProgressTemplate>Loading...</ProgressTemplate></asp:UpdateProgress>
                 <table>
                     <tr><td>Comments</td><td><asp:RadioButtonList ID="rblCommentsSettings" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow" OnSelectedIndexChanged="rblCommentsSettings_SelectedIndexChanged" AutoPostBack="true"><asp:ListItem Value="fbcomments">Comments on</asp:ListItem><asp:ListItem Value="writtencomments">Show written comments only</asp:ListItem><asp:ListItem Value="noncomments" Selected="true">No comments</asp:ListItem></asp:RadioButtonList></td></tr>
-                    <tr><td>Comments from</td><td><asp:RadioButtonList ID="rblCommensSource" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow" OnSelectedIndexChanged="rblCommensSource_SelectedIndexChanged" AutoPostBack="true"><asp:ListItem Value="Standard" Selected="true">This site</asp:ListItem><asp:ListItem Value="FaceBook">Facebook</asp:ListItem><asp:ListItem Value="Disqus">Disqus</asp:ListItem><asp:ListItem Value="SimpleForum" Enabled="false">Forum</asp:ListItem></asp:RadioButtonList></td></tr>
+                    <tr><td>Comments from</td><td><lvn:ItemStateRadioButtonList ID="rblCommensSource" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow" OnSelectedIndexChanged="rblCommensSource_SelectedIndexChanged" AutoPostBack="true"><asp:ListItem Value="Standard" Selected="true">This site</asp:ListItem><asp:ListItem Value="FaceBook">Facebook</asp:ListItem><asp:ListItem Value="Disqus">Disqus</asp:ListItem><asp:ListItem Value="SimpleForum" Enabled="false">Forum</asp:ListItem></lvn:ItemStateRadioButtonList></td></tr>
                 </table>
                 <asp:Panel ID="pnlFacebookCommentsOptions" runat="server" Visible="false">
                     <table>
