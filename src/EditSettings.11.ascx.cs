@@ -21,12 +21,12 @@ namespace EvriRen.Modules.LanraVexNews.Administration
     {
         /// <summary>
         /// Reloads the permission options from site-wide or module settings, depending on the
-        /// chosen source. Any value other than "PortalSettings" is treated as module-specific.
+        /// chosen source. "1" loads module-specific values; any other value (also none) the site-wide ones.
         /// </summary>
         protected void rblPermisionsSource_SelectedIndexChanged(object sender, EventArgs e)
         {
             var permissionsController = new PermissionsController();
-            if (this.rblPermisionsSource.SelectedValue == "PortalSettings")
+            if (this.rblPermisionsSource.SelectedValue != "1")
             {
                 this.cbAuthorsEditOwnArticles.Checked = this.portalSettings.UserCanEditOnlyTheirArticles;
                 this.cbShowDocumentsWithoutPermissions.Checked = this.portalSettings.ShowDocumentsWithoutPermissions;
@@ -82,7 +82,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// </summary>
         protected void rblPerformanceSettingsSource_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.rblPerformanceSettingsSource.SelectedValue == "PortalSettings")
+            if (this.rblPerformanceSettingsSource.SelectedValue != "1")
             {
                 this.cbQueryPermissionsPerArticles.Checked = this.portalSettings.QueryPermissionsPerArticles;
                 this.cbQueryModulePermissions.Checked = this.portalSettings.QueryModulePermissions;
@@ -105,7 +105,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// </summary>
         protected void rblMainDisplaySettingsSource_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.rblMainDisplaySettingsSource.SelectedValue == "PortalSettings")
+            if (this.rblMainDisplaySettingsSource.SelectedValue != "1")
             {
                 // Setting SelectedValue to a value missing from Items throws, so the value is
                 // checked first. An unknown value leaves the current selection in place.
@@ -224,7 +224,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// </summary>
         protected void rblArticleSettingsSource_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.rblArticleSettingsSource.SelectedValue == "PortalSettings")
+            if (this.rblArticleSettingsSource.SelectedValue != "1")
             {
                 // The open-details option is loaded only when filtering by article ID. Otherwise
                 // the checkbox keeps whatever state it already had.

@@ -13,13 +13,13 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 	public partial class EditSettings : AdminModuleBase
 	{
 		/// <summary>
-		/// Loads the comment options into the form from the site-wide settings ("content") or from
-		/// this module's own settings (any other value). The two branches set the same controls in
+		/// Loads the comment options into the form from this module's own settings ("1") or from
+		/// the site-wide settings (any other value). The two branches set the same controls in
 		/// the same order, so a control added to one branch must be added to the other.
 		/// </summary>
 		protected void rblCommentSettingsSource_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			if (this.rblCommentSettingsSource.SelectedValue == "content")
+			if (this.rblCommentSettingsSource.SelectedValue != "1")
 			{
 				this.cbEnableCAPTCHA.Checked = this.portalSettings.EnableCAPTCHA;
 				this.cbModerateComments.Checked = this.portalSettings.ApproveComments;
@@ -211,7 +211,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 		/// </summary>
 		protected void rblArticleImageSettingsSource_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			if (this.rblArticleImageSettingsSource.SelectedValue == "content")
+			if (this.rblArticleImageSettingsSource.SelectedValue != "1")
 			{
 				this.tbJpegThumbnailQuality.Text = this.portalSettings.ArticleImageJpegQuality.ToString();
 				this.tbMainImageWidth.Text = this.portalSettings.MainImageWidth.ToString();

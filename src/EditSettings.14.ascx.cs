@@ -34,9 +34,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 		/// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
 		protected void rblLanraVexGalleyIntegrationSettingsSource_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			// Only the exact value "portal" loads the portal-wide settings. Any other selection,
-			// including none, falls through to this module's own settings.
-			if (rblLanraVexGalleyIntegrationSettingsSource.SelectedValue == "portal")
+			// Only "1" loads this module's own settings. Any other selection, including none,
+			// loads the portal-wide settings.
+			if (rblLanraVexGalleyIntegrationSettingsSource.SelectedValue != "1")
 			{
 				// Each stored value is selected only if the list contains it, because setting
 				// SelectedValue to a missing item throws. A category with no value, or one no

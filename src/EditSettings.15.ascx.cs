@@ -20,9 +20,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
         protected void rblThemeSettingsSource_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Value "1" loads the shared portal values into the theme group. Any other value loads
+            // Any value but "1" loads the shared portal values into the theme group. "1" loads
             // this instance's values.
-            if (this.rblThemeSettingsSource.SelectedValue == "1")
+            if (this.rblThemeSettingsSource.SelectedValue != "1")
             {
                 // Every stored value is applied only if the list contains it. Setting
                 // SelectedValue to a value that is not in a list control throws, so a stored theme
@@ -202,7 +202,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
         protected void rblAdvancedArticleSettingsSource_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.rblAdvancedArticleSettingsSource.SelectedValue == "1")
+            if (this.rblAdvancedArticleSettingsSource.SelectedValue != "1")
             {
                 this.cbOpenFirstArticle.Checked = this.portalSettings.OpenFirstArticle;
                 this.cbOpenFirstArticleByDate.Checked = this.portalSettings.OpenFirstArticleByDate;
@@ -274,7 +274,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
         protected void rblPaidContentSettingsSource_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.rblPaidContentSettingsSource.SelectedValue == "1")
+            if (this.rblPaidContentSettingsSource.SelectedValue != "1")
             {
                 this.cbShowImageGalleriesOnPaidContent.Checked = this.portalSettings.ShowImageGalleryOnPaidContent;
                 this.cbShowCommentsOnPaidContent.Checked = this.portalSettings.ShowCommentsOnPaidContent;
@@ -295,7 +295,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
         protected void rblRelatedPrintRSSSetingsSource_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.rblRelatedPrintRSSSetingsSource.SelectedValue == "1")
+            if (this.rblRelatedPrintRSSSetingsSource.SelectedValue != "1")
             {
                 // The radio and drop-down values go through the ControlMethods helpers instead of
                 // a FindByValue guard. The helpers are expected to handle stored values that are
@@ -343,7 +343,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
         protected void rblContentFormationSettingsSource_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.rblContentFormationSettingsSource.SelectedValue == "1")
+            if (this.rblContentFormationSettingsSource.SelectedValue != "1")
             {
                 this.tbLimitSummary.Text = this.portalSettings.LimitSummaryCharacters.ToString();
                 this.tbLimitTitle.Text = this.portalSettings.LimitTitleCharacters.ToString();
@@ -366,7 +366,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
         protected void rblImageUploadSettingsSource_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.rblImageUploadSettingsSource.SelectedValue == "1")
+            if (this.rblImageUploadSettingsSource.SelectedValue != "1")
             {
                 this.cbUploadImageResize.Checked = this.portalSettings.ResizeUploadImage;
                 this.tbUploadImageWidth.Text = this.portalSettings.ImageResizeWidth.ToString();
@@ -393,10 +393,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             // stays editable, so a mode switch always starts with those panels locked.
             SetInGeneralSettingsFlag(false);
 
-            // The hidden field is set to "true" even though the stored flag was just set to false.
-            // This value is kept here as it stands.
-            hfIsInGeneralSettings.Value = "true";
-            if (rblSettingsMode.SelectedValue == "1") //instance
+            // The hidden field follows the stored flag: "0" = not in general-settings editing.
+            hfIsInGeneralSettings.Value = "0";
+            if (rblSettingsMode.SelectedValue == "0") //general
             {
                 DisableAllSettingsSources(sender, e);
                 this.lbEnableEditPortalSettings.Visible = true;
@@ -404,13 +403,13 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 setToolBarButtonsVisibility(true);
             }
 
-            else if (rblSettingsMode.SelectedValue == "2") //general
+            else if (rblSettingsMode.SelectedValue == "1") //instance
             {
                 RefreshEnabledSettingsSources(sender, e);
                 this.lbEnableEditPortalSettings.Visible = false;
                 setGeneralIcons();
-                // In general mode the toolbar shows only when the page is initialized or shared
-                // editing has been unlocked. In instance mode it always shows.
+                // In instance mode the toolbar shows only when the page is initialized or shared
+                // editing has been unlocked. In general mode it always shows.
                 setToolBarButtonsVisibility(isInitialized || GetInGeneralSettingsFlag());
             }
         }
@@ -420,7 +419,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         protected void rblAArticleRatingApprove_SelectedIndexChanged(object sender, EventArgs e)
         {
 
-            if (this.rblArticleRatingApproveSettingSource.SelectedValue == "1")
+            if (this.rblArticleRatingApproveSettingSource.SelectedValue != "1")
             {
                 this.cbArticleRating.Checked = this.portalSettings.ArticleRating;
                 this.cbEnableArticleVoting.Checked = this.portalSettings.EnableArticleVoting;
@@ -506,14 +505,14 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
         protected void rblDNNSearchIntegrationSettingsSource_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (rblDNNSearchIntegrationSettingsSource.SelectedValue == "1") //local
+            if (rblDNNSearchIntegrationSettingsSource.SelectedValue != "1") //general
             {
                 cbDNNSearchIntegration.Checked = portalSettings.IsModuleSearchable;
                 cbGetAlreadyIndexedContent.Checked = portalSettings.GetAlreadyIndexedContent;
                 pnlDNNSearchIntegration.Enabled = GetInGeneralSettingsFlag();
             }
 
-            else //general
+            else //local
             {
                 cbDNNSearchIntegration.Checked = moduleSettings.IsModuleSearchable;
                 cbGetAlreadyIndexedContent.Checked = moduleSettings.GetAlreadyIndexedContent;

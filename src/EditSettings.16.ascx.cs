@@ -31,9 +31,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// </summary>
         protected void rblImportedRSSArticles_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // A selected value of "1" loads the site-wide settings; any other value, including
-            // none selected, falls through to the module settings.
-            if (this.rblImportedRSSArticles.SelectedValue == "1")
+            // A selected value of "1" loads the module settings; any other value, including
+            // none selected, loads the site-wide settings.
+            if (this.rblImportedRSSArticles.SelectedValue != "1")
             {
                 this.cbAddLinkToOrigitalText.Checked = portalSettings.AddLinkToOriginalRSS;
                 this.cbImportedRSSASLink.Checked = portalSettings.ImportedRSSShowAsLink;
@@ -60,9 +60,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// </summary>
         protected void rblAuthorProfiles_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // A selected value of "1" loads the site-wide author and contact-form settings; any
-            // other value loads this module's own settings.
-            if (this.rblAuthorProfiles.SelectedValue == "1")
+            // Any selected value but "1" loads the site-wide author and contact-form settings;
+            // "1" loads this module's own settings.
+            if (this.rblAuthorProfiles.SelectedValue != "1")
             {
                 this.cbAuthorsCanEditThierGroup.Checked = portalSettings.AuthorsCanEditTheirOwnGroup;
                 this.cbEnableAuthorAlias.Checked = portalSettings.EnableAuthorAliases;

@@ -18,8 +18,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         #region "rblSocialSharing_SelectedIndexChanged"
         /// <summary>
         /// Reloads the social sharing section when the editor switches between site-wide and
-        /// module-level settings. Only the value "True" selects the portal settings; any other
-        /// value, including an empty selection, falls through to the module settings.
+        /// module-level settings. Only the value "1" selects the module settings; any other
+        /// value, including an empty selection, selects the portal settings.
         /// </summary>
         protected void rblSocialSharing_SelectedIndexChanged(object sender, EventArgs e)
         {
@@ -28,7 +28,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 #region " Portal Settings "
                 // Portal branch. The panel stays editable only when GetInGeneralSettingsFlag() is
                 // true, so portal values are shown read-only from a module page.
-                case "True":
+                case "0": case "":
                     #region " Twitter Settings "
 
                     // Twitter counts as connected only when both the access token and the secret
@@ -381,7 +381,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         #region "rblCustomFieldSettings_SelectedIndexChanged"
 
         /// <summary>
-        /// Reloads the custom field options for the chosen scope. Only "True" selects the portal
+        /// Reloads the custom field options for the chosen scope. "0" or none selects the portal
         /// settings.
         /// </summary>
         protected void rblCustomFieldSettings_SelectedIndexChanged(object sender, EventArgs e)
@@ -389,7 +389,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             switch (rblCustomFieldSettings.SelectedValue)
             {
                 #region "Portal Settings"
-                case "True":
+                case "0": case "":
                     // The stored selection type is applied only when the list contains it.
                     // Otherwise the previous choice stays.
                     if (rblCFUserSelectionType.Items.FindByValue(portalSettings.CFUserSelectionType.ToString()) != null)
@@ -443,7 +443,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         #endregion
         #region " rblCanonicalURLsSettings_SelectedIndexChanged "
         /// <summary>
-        /// Reloads the canonical link and AMP options for the chosen scope. Only "True" selects the
+        /// Reloads the canonical link and AMP options for the chosen scope. "0" or none selects the
         /// portal settings.
         /// </summary>
         protected void rblCanonicalURLsSettings_SelectedIndexChanged(object sender, EventArgs e)
@@ -451,7 +451,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             switch (rblCanonicalURLsSettings.SelectedValue)
             {
                 #region "Portal Settings"
-                case "True":
+                case "0": case "":
                     cbEnableCanonicalLink.Checked = portalSettings.EnableCanonicalLink;
                     cbCreateAMPArticles.Checked = portalSettings.CreateAMPArticles;
                     pnlCanonicalURLsSettings.Enabled = GetInGeneralSettingsFlag();

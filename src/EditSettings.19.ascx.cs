@@ -426,8 +426,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                 int _pageIndex = 0;
 
-                // The hidden field holds the one-based article page; 0 is written on a reset, and
-                // like 1 it hides First and Left.
+                // The hidden field holds the one-based article page; 1 is written on a reset, and
+                // it hides First and Left.
                 if (int.TryParse(hgPageIDFilterByArticleID.Value, out _pageIndex))
                 {
                     if (_pageIndex > 1)
@@ -625,8 +625,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             if (ddlCategoryIDListFilterByArticle.SelectedValue == "0")
             {
                 // With no category chosen, the border is removed only when no articles have been
-                // picked, judged by the hidden list with its "Article_" prefixes removed.
-                if (hfSelectedArticles.Value.Replace("Article_", "").Trim() == string.Empty)
+                // picked, judged by the hidden list with its "-" marks removed.
+                if (hfSelectedArticles.Value.Replace("-", "").Trim() == string.Empty)
                 {
                     divFilterByArticles.Style.Add("border", "none");
                 }
@@ -635,16 +635,16 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             else
             {
                 divFilterByArticles.Style.Add("border", "1px solid #DFDFDF");
-                // The hidden field is reset to 0 while page 1 is loaded; both values hide First
+                // The hidden field is reset to page 1 while page 1 is loaded; it hides First
                 // and Left.
-                hgPageIDFilterByArticleID.Value = "0";
+                hgPageIDFilterByArticleID.Value = "1";
                 LoadArticleFilter(1, articlePageSize, ddlCategoryIDListFilterByArticle.SelectedValue);
             }
         }
 
         protected void ibArticlePagerFirst_Click(object sender, EventArgs e)
         {
-            hgPageIDFilterByArticleID.Value = "0";
+            hgPageIDFilterByArticleID.Value = "1";
             LoadArticleFilter(1, articlePageSize, ddlCategoryIDListFilterByArticle.SelectedValue);
         }
 

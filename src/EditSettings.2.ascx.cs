@@ -330,14 +330,14 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                     if (this.customFieldFilters != null && this.customFieldFilters.Count() > 0)
                     {
-                        // The value starts with "#0#" so that every id added after it sits between
-                        // '#' marks. With ids 5 and 9 the value becomes "#0#5#0#9#0#", and the
-                        // client check for "#5#" can never match part of a longer id such as 15.
-                        this.hfAddedFields.Value = "#0#";
+                        // The value starts with "-" so that every id added after it sits between
+                        // '-' marks. With ids 5 and 9 the value becomes "-5-9-", and the
+                        // client check for "-5-" can never match part of a longer id such as 15.
+                        this.hfAddedFields.Value = "-";
 
                         foreach (var itemCFID in (from t in this.customFieldFilters select t.Id).ToList())
                         {
-                            this.hfAddedFields.Value += itemCFID + "#0#";
+                            this.hfAddedFields.Value += itemCFID + "-";
                         }
                     }
 
@@ -449,12 +449,12 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     {
                         if (this.cbFilterArticlesByTags.Checked)
                         {
-                            // Removing the '#' marks tells an empty selection, such as "#" or
-                            // "##", apart from one holding real ids. Only then is the database
+                            // Removing the '-' marks tells an empty selection, such as "-" or
+                            // "--", apart from one holding real ids. Only then is the database
                             // queried.
-                            if (this.hfSelectedTags.Value.Replace("#", string.Empty).Trim() != string.Empty)
+                            if (this.hfSelectedTags.Value.Replace("-", string.Empty).Trim() != string.Empty)
                             {
-                                // Trim(',') only removes commas at the ends. The '#' separators
+                                // Trim(',') only removes commas at the ends. The '-' separators
                                 // are passed to the data layer as they are.
                                 DataSet getTagsNamesData = DataAccess.GetAllFilterTagsByTagIDList(this.hfSelectedTags.Value.Trim(','));
                                 if (getTagsNamesData.Tables[0].Rows.Count > 0)
@@ -485,9 +485,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             }
                         }
 
-                        if (this.rblFilterArticlesBy.SelectedValue == "1")
+                        if (this.rblFilterArticlesBy.SelectedValue == "filter-by-article")
                         {
-                            if (this.hfSelectedArticles.Value.Replace("#", string.Empty).Trim() != string.Empty)
+                            if (this.hfSelectedArticles.Value.Replace("-", string.Empty).Trim() != string.Empty)
                             {
                                 DataSet getArticlesNamesData = this.settingsController.GetAllFilterArticlesByArticleIDList(this.hfSelectedArticles.Value.Trim(','));
                                 if (getArticlesNamesData.Tables[0].Rows.Count > 0)
@@ -648,7 +648,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         // exists in the list.
                         if (this.moduleSettings.ModuleID != -1)
                         {
-                            this.rblFilterArticlesBy.SelectedValue = ((SettingsController.NewsSettings)this.moduleSettingsBackup).FilterByArticleID ? "1" : "0";
+                            this.rblFilterArticlesBy.SelectedValue = ((SettingsController.NewsSettings)this.moduleSettingsBackup).FilterByArticleID ? "filter-by-article" : "ByCategories";
                             this.rblFilterArticlesBy_SelectedIndexChanged(sender, e);
                             this.odsGetCharList.SelectParameters[0].DefaultValue = this.PortalId.ToString();
                         }
@@ -688,14 +688,14 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                             if (getTagsNamesData.Tables[0].Rows.Count > 0)
                             {
-                                // The selected tag ids are kept as "#id#id#", starting and ending
-                                // with '#'. Tags 3 and 12 give "#3#12#", so each id can be matched
-                                // as "#3#" without hitting 13 or 23.
-                                string selectTagarray = "#";
+                                // The selected tag ids are kept as "-id-id-", starting and ending
+                                // with '-'. Tags 3 and 12 give "-3-12-", so each id can be matched
+                                // as "-3-" without hitting 13 or 23.
+                                string selectTagarray = "-";
                                 this.ListOfselectedTags.Text = "<ol>";
                                 foreach (DataRow dr in getTagsNamesData.Tables[0].Rows)
                                 {
-                                    selectTagarray += dr["TagID"].ToString() + "#";
+                                    selectTagarray += dr["TagID"].ToString() + "-";
                                     this.ListOfselectedTags.Text += "<li class=\"RTESelectionOL\" id=\"li_" + this.Server.HtmlEncode(dr["TagID"].ToString()) + "\" value=\"" + this.Server.HtmlEncode(dr["TagID"].ToString()) + "\">" + this.Server.HtmlEncode(dr["Title"].ToString()) + "</li>";
                                 }
 
@@ -716,7 +716,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             getTagsNamesData.Dispose();
                         }
 
-                        if (this.rblFilterArticlesBy.SelectedValue == "1")
+                        if (this.rblFilterArticlesBy.SelectedValue == "filter-by-article")
                         {
                             DataSet getArticlesNamesData = new DataSet();
                             if (this.moduleSettings.ArticlePMSource == true)
@@ -732,13 +732,13 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                             if (getArticlesNamesData.Tables[0].Rows.Count > 0)
                             {
-                                // Same "#id#id#" layout as the tag list. Articles 7 and 40 give
-                                // "#7#40#".
-                                string selectArticlesarray = "#";
+                                // Same "-id-id-" layout as the tag list. Articles 7 and 40 give
+                                // "-7-40-".
+                                string selectArticlesarray = "-";
                                 this.ListOfselectedArticles.Text = "<ol>";
                                 foreach (DataRow dr in getArticlesNamesData.Tables[0].Rows)
                                 {
-                                    selectArticlesarray += dr["ArticleID"].ToString() + "#";
+                                    selectArticlesarray += dr["ArticleID"].ToString() + "-";
                                     this.ListOfselectedArticles.Text += "<li class=\"RTESelectionOL\" id=\"li_" + this.Server.HtmlEncode(dr["ArticleID"].ToString()) + "\" value=\"" + this.Server.HtmlEncode(dr["ArticleID"].ToString()) + "\">" + this.Server.HtmlEncode(dr["ArticleTitle"].ToString()) + " / " + this.Server.HtmlEncode(dr["ArticleID"].ToString()) + "</li>";
                                 }
 
@@ -817,11 +817,11 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 // Custom Field Integration -> Javascriptfunctions
                 if (this.trFilterByCustomFields.Visible)
                 {
-                    // The client script keeps hfAddedFields as a run of "#id#0#" tokens. The add
-                    // check looks for "#id#", so an id that is already present is refused and the
-                    // dropdown resets to its first option. Remove deletes the whole "#id#0#"
-                    // token, and only when it is found past index 0.
-                    this.CustomFieldFilterJSFunctions = "function CheckAddedCustomField() {if(document.getElementById('" + this.hfAddedFields.ClientID + "').value.indexOf('#' + document.getElementById('" + this.ddlFilterByCustomField.ClientID + "').value + '#') > -1 ) {$('#" + this.ddlFilterByCustomField.ClientID + " option:first').prop('selected', 'selected');return false;} else {return true;} } function addTextToHidden(item){ var hf=document.getElementById('" + this.hfAddedFields.ClientID + "');if(hf.value.indexOf(item)==-1){hf.value += item + '#0#';} }; function removeTextFromHidden(item){ var hf=document.getElementById('" + this.hfAddedFields.ClientID + "');if(hf.value.indexOf('#' + item + '#') > 0) { hf.value = hf.value.replace('#' + item + '#0#',''); }};";
+                    // The client script keeps hfAddedFields as "-id-id-". The add
+                    // check looks for "-id-", so an id that is already present is refused and the
+                    // dropdown resets to its first option. Remove replaces "-id-" with "-".
+                    // BindCustomFieldFilters reads the same list back on postback.
+                    this.CustomFieldFilterJSFunctions = "function CheckAddedCustomField() {if(document.getElementById('" + this.hfAddedFields.ClientID + "').value.indexOf('-' + document.getElementById('" + this.ddlFilterByCustomField.ClientID + "').value + '-') > -1 ) {$('#" + this.ddlFilterByCustomField.ClientID + " option:first').prop('selected', 'selected');return false;} else {return true;} } function addTextToHidden(item){ var hf=document.getElementById('" + this.hfAddedFields.ClientID + "');if(hf.value.indexOf('-'+item+'-')==-1){hf.value += (hf.value.slice(-1)=='-'?'':'-') + item + '-';} }; function removeTextFromHidden(item){ var hf=document.getElementById('" + this.hfAddedFields.ClientID + "');hf.value = hf.value.replace('-' + item + '-','-');};";
                 }
             }
             catch (Exception ex)

@@ -1421,14 +1421,14 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 }
 
             }
-            else if (UsesGeneralSettings(moduleSettings) || rblSettingsMode.SelectedValue == "module")
+            else if (UsesGeneralSettings(moduleSettings) || rblSettingsMode.SelectedValue == "0")
             {
 
 
 
                 // Switching an instance to general settings marks every section as sourced from
                 // the portal. These writes go to the class field, not the local object.
-                rblSettingsMode.SelectedValue = "module";
+                rblSettingsMode.SelectedValue = "0";
                 this.moduleSettings.PerformanceSettingsPMSource = true;
                 this.moduleSettings.PermissionsPMSource = true;
                 this.moduleSettings.MainDisplayPMSource = true;
@@ -1479,7 +1479,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 moduleSettings.UseGeneralSettingsAll = false;
 
 
-                if (rblPermisionsSource.SelectedValue != "module")
+                if (rblPermisionsSource.SelectedValue == "1")
                 {
                     SavePermissions(ModuleId);
                 }
@@ -1517,9 +1517,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                         settingsController.DelAtricleIDsFromModuleFilter(ModuleId);
 
-                        // With the article source set to "module", the instance's article IDs are
+                        // With a portal-sourced article section (not "1"), the instance's article IDs are
                         // deleted above and none are re-inserted.
-                        if (rblArticleSettingsSource.SelectedValue != "module")
+                        if (rblArticleSettingsSource.SelectedValue == "1")
                         {
                             if (hfSelectedArticles.Value.Replace("-", "").Trim() != string.Empty)
                             {
@@ -1564,9 +1564,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     {
                         DataAccess.RemoveAllFilterTagsByInstance(ModuleId);
 
-                        // The same rule applies to tags: with source "module" the instance tags
+                        // The same rule applies to tags: portal-sourced (not "1"), the instance tags
                         // are cleared and FilterByTags keeps its previous value.
-                        if (rblArticleSettingsSource.SelectedValue != "module")
+                        if (rblArticleSettingsSource.SelectedValue == "1")
                         {
                             if (cbFilterArticlesByTags.Checked)
                             {
@@ -1621,9 +1621,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         DataAccess.DelCategoryNewsLinksByModuleID(ModuleId);
                         DataAccess.DelCategoryRedirectNewsLinksByModuleID(ModuleId);
 
-                        // With source "module" the category links are cleared and the category
+                        // Portal-sourced (not "1"), the category links are cleared and the category
                         // flags keep their previous values.
-                        if (rblArticleSettingsSource.SelectedValue != "module")
+                        if (rblArticleSettingsSource.SelectedValue == "1")
                         {
                             if (cbDisplayAllCategories.Checked)
                             {
@@ -1647,7 +1647,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 moduleSettings.FilterByCustomFields = cbFilterByCustomFields.Checked;
 
 
-                if (rblArticleSettingsSource.SelectedValue != "module")
+                if (rblArticleSettingsSource.SelectedValue == "1")
                 {
                     if (cbBoundModuleToCategory.Checked)
                     {
@@ -1703,9 +1703,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 }
 
 
-                // Social sharing values are copied only when the sharing source is not "module".
+                // Social sharing values are copied only when the sharing source is "1" (this module).
                 // Otherwise the stored instance values are kept.
-                if (rblSocialSharing.SelectedValue != "module")
+                if (rblSocialSharing.SelectedValue == "1")
                 {
                     moduleSettings.EnableTwitter = cbTwitterSocialSharing.Checked;
                     moduleSettings.TwitterAccessToken = hfTwitterAccessToken.Value;
@@ -2574,7 +2574,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     SettingsDB.UpdateCFFilterFlag(PortalId, null);
                 }
                 else
-                    if (rblArticleSettingsSource.SelectedValue != "module")
+                    if (rblArticleSettingsSource.SelectedValue == "1")
                     {
                         SettingsDB.UpdateCFFilterFlag(null, ModuleId);
                     }

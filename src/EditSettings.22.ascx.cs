@@ -227,10 +227,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
         protected void rblMetaAndStructuredDataSettings_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // "Default" shows the portal-wide values. Editing them depends on
-            // GetInGeneralSettingsFlag(). Any other choice loads this module's own values and
+            // Any choice but "1" shows the portal-wide values. Editing them depends on
+            // GetInGeneralSettingsFlag(). "1" loads this module's own values and
             // always allows editing.
-            if (rblMetaAndStructuredDataSettings.SelectedValue == "Default")
+            if (rblMetaAndStructuredDataSettings.SelectedValue != "1")
             {
                 pnlMetaAndStructuredDataSettings.Enabled = GetInGeneralSettingsFlag();
                 cbEnableOpenGraph.Checked = portalSettings.EnableOpenGraph;

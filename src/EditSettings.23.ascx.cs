@@ -5,6 +5,7 @@ using System.Linq;
 using System.Web.UI.WebControls;
 
 using EvriRen.Modules.LanraVexnews.Library;
+using EvriRen.Modules.LanraVexNews.Categories;
 
 namespace EvriRen.Modules.LanraVexNews.Administration
 {
@@ -47,12 +48,6 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         private const string CustomFieldFilterTagCloudSelectJSExtend = "';";
 
         /// <summary>
-        /// Passed to LoadTagCloud as the sort key when portal sharing changes; it is the page's
-        /// default tag sort.
-        /// </summary>
-        private const string LOCAL_RESOURCE_FILE = "TagName";
-
-        /// <summary>
         /// Logical operators of the custom-field filter rows (key = value stored with the filter,
         /// value = text shown).
         /// </summary>
@@ -85,9 +80,17 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             // Nothing to prepare beyond what Page_Init and Page_Load already do on every request.
         }
 
+        /// <summary>
+        /// First load: offers the categories whose articles the article filter lists (the
+        /// portal's, or the sharing portals'), in tree order and indented by level, after the
+        /// markup's "0" item (no category).
+        /// </summary>
         private void Post_CategoryTab_Setup()
         {
-            // The category section needs no setup after the theme lists are loaded.
+            foreach (CategoryShort category in CategoryDB.GetCategories(DataAccess.ContentPortals(PortalId, categoryIds)))
+            {
+                ddlCategoryIDListFilterByArticle.Items.Add(new ListItem(new string('-', category.Level * 2) + category.CategoryName, category.CategoryID.ToString()));
+            }
         }
 
         private void Post_AdvancedArticleTab_Setup(int? moduleId)
@@ -133,11 +136,12 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         #region Settings mode and sources
 
         /// <summary>
-        /// True when the module follows the general (portal) settings as a whole.
+        /// True when the module follows the general (portal) settings as a whole: stored so and
+        /// not switched to this module's own settings ("1") on the page.
         /// </summary>
         private bool UsesGeneralSettings(SettingsController.NewsModuleSettings ms)
         {
-            return ms.UseGeneralSettingsAll;
+            return ms.UseGeneralSettingsAll && rblSettingsMode.SelectedValue != "1";
         }
 
         /// <summary>
@@ -257,10 +261,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         private void disableModuleSettingsCheckBoxIfAdminPortalSetting(int? moduleId)
         {
             string[] checkBoxIds = { "SubmitArticleCheck", "DocumentDownloadCheck", "AddEditCategoriesCheck", "AllowToCommentCheck", "ApproveCommentCheck", "AccessPaidContentCheck", "EventRegistrationCheck" };
-            string[] radioButtonIds = { "rbnAddArticleAll", "rbnShowCategoryAll" };
-            // The other choices of the two groups are locked too: an enabled radio whose group
-            // posts nothing (its checked radio is disabled) fails the event validation on postback.
-            string[] otherRadioButtonIds = { "rbnAddArticleSelected", "rbnAddToCategoryChkCheck", "rbnShowCategorySelected", "rbnShowCategoryNone" };
+            // The other options of both groups are locked too: a group whose checked option is
+            // disabled posts no value, and Mono then refuses every enabled option of it on postback.
+            string[] radioButtonIds = { "rbnAddArticleAll", "rbnShowCategoryAll", "rbnAddArticleSelected", "rbnAddToCategoryChkCheck", "rbnShowCategorySelected", "rbnShowCategoryNone" };
 
             foreach (GridViewRow row in gvRolePremissions.Rows)
             {
@@ -285,17 +288,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     RadioButton rb = row.FindControl(id) as RadioButton;
                     if (rb != null)
                     {
-                        rb.Checked = true;
-                        rb.Enabled = false;
-                    }
-                }
-
-                foreach (string id in otherRadioButtonIds)
-                {
-                    RadioButton rb = row.FindControl(id) as RadioButton;
-                    if (rb != null)
-                    {
-                        rb.Checked = false;
+                        rb.Checked = id.EndsWith("All");
                         rb.Enabled = false;
                     }
                 }

@@ -222,7 +222,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                 // Hide tags of other portals
                 if (cbFilterArticlesByTags.Checked)
-                    LoadTagCloud(0, this.currentPageIndex, LOCAL_RESOURCE_FILE);
+                    LoadTagCloud(0, this.currentPageIndex, GetTagSortKey());
             }
             else
             {
@@ -240,7 +240,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                 // Show Tags from all protal on list
                 if (cbFilterArticlesByTags.Checked)
-                    LoadTagCloud(0, this.currentPageIndex, LOCAL_RESOURCE_FILE);
+                    LoadTagCloud(0, this.currentPageIndex, GetTagSortKey());
             }
             // caninical link 
             // repopulating list for link to specific news instance
@@ -401,9 +401,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         protected void lbEnableEditPortalSettings_Click(object sender, EventArgs e)
         {
             SetInGeneralSettingsFlag(true);
-            // "0" in the hidden field marks the page as no longer read-only from general settings;
+            // "1" in the hidden field marks the page as editing the general settings, as the flag;
             // it keeps that state across postbacks.
-            hfIsInGeneralSettings.Value = "0";
+            hfIsInGeneralSettings.Value = "1";
             pnlPerformanceSettingsTable.Enabled = true;
             pnlPermissionsSettings.Enabled = true;
             pnlMainDisplaySettigsTable.Enabled = true;

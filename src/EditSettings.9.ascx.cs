@@ -220,9 +220,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         {
             DataAccess.DeleteUserPremissionsByPremissionID((Int32)gvUserPremissions.DataKeys[e.RowIndex].Value);
             
-            // Rebinds after the delete so the removed row disappears; group permissions are listed
+            // Rebinds after the delete so the removed row disappears; portal permissions (not "1") are listed
             // with no module filter, others are limited to this module.
-            if (rblPermisionsSource.SelectedValue == "group")
+            if (rblPermisionsSource.SelectedValue != "1")
             {
                 this.BindUserAndGroupPermissions(null);
             }

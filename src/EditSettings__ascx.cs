@@ -23,10 +23,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
         /// filtering is off or there are no filters.
         /// </summary>
         private bool SaveCustomFieldFilters() {
-            // flag is false only when the article settings source is the "None" key. In that case
+            // flag is true only when the article settings source is "1" (this module). Otherwise
             // this module does not keep its own filters, so no insert below runs for the module
             // scope.
-            bool flag = rblArticleSettingsSource.SelectedValue != "ArticleSettingsSource.None.Key";
+            bool flag = rblArticleSettingsSource.SelectedValue == "1";
             bool sharedTaxonomySetting = GetInGeneralSettingsFlag();
             // Filters are saved only when the checkbox is on and at least one filter is defined. A
             // null or empty customFieldFilters falls through to the else branch, which clears

@@ -35,7 +35,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// </summary>
         protected void rblImageInPostSettingsSource_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.rblImageInPostSettingsSource.SelectedValue == ((int)ImageInPostSettingsSource.PortalImage).ToString())
+            if (this.rblImageInPostSettingsSource.SelectedValue != "1")
             {
                 tbTokenWidth.Text = portalSettings.TokenWidth.ToString();
                 tbTokenHeight.Text = portalSettings.TokenHeight.ToString();

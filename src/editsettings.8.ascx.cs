@@ -333,10 +333,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             ltb.Style.Add("visibility", "hidden"); 
                         }
                         ltb.Dispose();
-                        // A "Portal" permissions source means portal-wide permissions, which are
+                        // A permissions source other than "1" means portal-wide permissions, which are
                         // stored with a null module id.
                         int? Module_ID = new int?(ModuleId);
-                        if (rblPermisionsSource.SelectedValue == "Portal")
+                        if (rblPermisionsSource.SelectedValue != "1")
                             Module_ID = null;
                         // When permissions are loaded for the first time, the hidden field is set
                         // to "True" on the administrator row. The apply-all step is keyed to that
@@ -578,7 +578,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             p.PortalID = PortalId;
             // This must match the source used when the grid is refilled below, or the new row
             // would not appear in it.
-            p.ModuleID = rblPermisionsSource.SelectedValue == "Portal" ? null : new int?(ModuleId);
+            p.ModuleID = rblPermisionsSource.SelectedValue != "1" ? null : new int?(ModuleId);
             p.UserID = ui.UserID;
             p.ApproveArticles = false;
             p.DocumentUpload = false;
@@ -604,7 +604,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 tbUserNameToAdd.Text = "";
                 // The grid is refilled only after a successful insert, so that it shows the new
                 // user.
-                FillPremissionsGrid(rblPermisionsSource.SelectedValue == "Portal" ? null : new int?(ModuleId));
+                FillPremissionsGrid(rblPermisionsSource.SelectedValue != "1" ? null : new int?(ModuleId));
             }
             else
             {

@@ -1,11 +1,5 @@
 namespace EvriRen.Modules.LanraVexnews.SettingsController
 {
-    /// <summary>Source of the image-in-post section; item "0" of rblImageInPostSettingsSource is the portal.</summary>
-    public enum ImageInPostSettingsSource
-    {
-        PortalImage = 0
-    }
-
     /// <summary>Publish date mode of ddlPublishDateSettings; "1" is a fixed date and time.</summary>
     public enum PublishDateTypeEnum
     {
