@@ -336,7 +336,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     // save show in categories
                     if (!((RadioButton)gvRow.FindControl("rbnShowCategoryAll")).Checked && !((RadioButton)gvRow.FindControl("rbnShowCategoryNone")).Checked)
                     {
-                        HiddenField hdnShowCategories = (HiddenField)gvRow.FindControl("hdnSelectedShowInCategories");
+                        HiddenField hdnShowCategories = (HiddenField)gvRow.FindControl("hfCategories");
                         if (hdnShowCategories != null)
                         {
                             string[] selectedOptions = hdnShowCategories.Value.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
@@ -356,7 +356,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     controller.DeleteRoleAddToCategoryPermission(PermissionId);
                     if (!isAnyChecked && !isAnyCategoryChecked)
                     {
-                        HiddenField hdnAddToCategories = (HiddenField)gvRow.FindControl("hdnSelectedAddToCategories");
+                        HiddenField hdnAddToCategories = (HiddenField)gvRow.FindControl("hfUseID");
 
                         if (hdnAddToCategories != null)
                         {
@@ -630,7 +630,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     // save show in categories
                     if (!((RadioButton)gvRow.FindControl("rbnShowCategoryAll")).Checked && !((RadioButton)gvRow.FindControl("rbnShowCategoryNone")).Checked)
                     {
-                        HiddenField hdnShowCategories = (HiddenField)gvRow.FindControl("hdnSelectedShowInCategories");
+                        HiddenField hdnShowCategories = (HiddenField)gvRow.FindControl("hfShowInCategoryIDs");
                         if (hdnShowCategories != null)
                         {
                             string[] selectedOptions = hdnShowCategories.Value.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
@@ -646,7 +646,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     controller.DeleteUserAddToCategoryPermission(PermissionId);
                     if (!isAnyChecked && !isAnyCategoryChecked)
                     {
-                        HiddenField hdnAddToCategories = (HiddenField)gvRow.FindControl("hdnSelectedAddToCategories");
+                        HiddenField hdnAddToCategories = (HiddenField)gvRow.FindControl("hfAddInCategoryID");
 
                         if (hdnAddToCategories != null)
                         {

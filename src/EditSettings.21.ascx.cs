@@ -596,11 +596,11 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
 
 
-                // Template groups are resolved from the files on disk under the control path:
-                // "Themes/", then the folder, then the list or details theme. This must run after
+                // Template groups are resolved from the files on disk: the theme folder (an
+                // app-absolute path), then the list or details theme. This must run after
                 // those properties are assigned above.
-                settings.ArticleListTemplateGroup = Themes.getFileTemplateGroup(Server.MapPath(this._ControlPath + @"Themes/" + settings.TemplatesFolder + @"/" + settings.ArticleListTheme));
-                settings.ArticleDetailsTemplateGroup = Themes.getFileTemplateGroup(Server.MapPath(this._ControlPath + @"Themes/" + settings.TemplatesFolderDetails + @"/" + settings.ArticleDetailsTheme));
+                settings.ArticleListTemplateGroup = Themes.getFileTemplateGroup(Server.MapPath(settings.TemplatesFolder + @"/" + settings.ArticleListTheme));
+                settings.ArticleDetailsTemplateGroup = Themes.getFileTemplateGroup(Server.MapPath(settings.TemplatesFolderDetails + @"/" + settings.ArticleDetailsTheme));
 
 
                 settings.OpenInTab = ddlOpenDetails.SelectedValue;
@@ -1875,8 +1875,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 moduleSettings.DetailsLinksTemplate = ddlDetailsLinksTemplate.SelectedValue;
                 moduleSettings.DetailsRelatedArticlesTemplate = ddlDetailsRelatedArticlesTemplate.SelectedValue;
 
-                moduleSettings.ArticleListTemplateGroup = Themes.getFileTemplateGroup(Server.MapPath(this._ControlPath + @"Themes/" + moduleSettings.TemplatesFolder + @"/" + moduleSettings.ArticleListTheme));
-                moduleSettings.ArticleDetailsTemplateGroup = Themes.getFileTemplateGroup(Server.MapPath(this._ControlPath + @"Themes/" + moduleSettings.TemplatesFolderDetails + @"/" + moduleSettings.ArticleDetailsTheme));
+                moduleSettings.ArticleListTemplateGroup = Themes.getFileTemplateGroup(Server.MapPath(moduleSettings.TemplatesFolder + @"/" + moduleSettings.ArticleListTheme));
+                moduleSettings.ArticleDetailsTemplateGroup = Themes.getFileTemplateGroup(Server.MapPath(moduleSettings.TemplatesFolderDetails + @"/" + moduleSettings.ArticleDetailsTheme));
 
                 moduleSettings.OpenInTab = ddlOpenDetails.SelectedValue;
 

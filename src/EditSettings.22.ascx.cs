@@ -201,9 +201,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         {
             // The old templates are removed first, so a theme with no folder leaves an empty list.
             ddlAMPArticleTemplate.Items.Clear();
-            // The path is built as <control path>AMPArticleTemplates/<theme>/ from the selected
-            // theme value.
-            var dir = new DirectoryInfo(Server.MapPath($"{_ControlPath}AMPArticleTemplates/{ddlAMPArticleTheme.SelectedValue}/"));
+            // The path is the selected theme's folder with App_Themes swapped for
+            // AMPArticleTemplates, e.g. <module root>AMPArticleTemplates/<theme>/.
+            var dir = new DirectoryInfo(Server.MapPath(ddlAMPArticleTheme.SelectedValue.Replace("/App_Themes/", "/AMPArticleTemplates/") + "/"));
             if (dir.Exists)
             {
                 // Only files whose extension appears in FileExtensions.HtmlExtensions are listed.

@@ -75,9 +75,22 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
         #region Page setup hooks
 
+        /// <summary>
+        /// On the first load, fills the portal sharing list with the site's portals and selects
+        /// the module's saved sharing portals, which LoadPortalSharing put in categoryIds. The
+        /// list keeps its items in view state on postbacks.
+        /// </summary>
         private void PrepareSettingsPage()
         {
-            // Nothing to prepare beyond what Page_Init and Page_Load already do on every request.
+            if (!IsPostBack)
+            {
+                foreach (KeyValuePair<int, string> portal in SettingsDB.GetPortals())
+                {
+                    ListItem item = new ListItem(portal.Value, portal.Key.ToString());
+                    item.Selected = categoryIds.Contains(portal.Key);
+                    lbSharingPortalID.Items.Add(item);
+                }
+            }
         }
 
         /// <summary>
@@ -322,7 +335,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             ddlDetailsRelatedArticlesTemplate.Items.Clear();
             ddlArticleCommentsTheme.Items.Clear();
 
-            string themeFolder = _ControlPath + "/App_LocalResources/" + ddlArticleDetailsTheme.SelectedValue;
+            string themeFolder = ddlArticleDetailsTheme.SelectedValue;
 
             // Adds the .ascx files of one template folder of the theme; the value carries the
             // prefix when the template lives in a shared subfolder.

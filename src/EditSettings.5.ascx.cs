@@ -154,7 +154,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 // a value box, a logical-operator list, and a second operator and
                                 // value pair inside a panel.
                                 var ddlCFOperator = new DropDownList();
-                                ddlCFOperator.ID = ModuleId + "_" + cf.CustomFieldID + "_cfDdlFilterOperator";
+                                ddlCFOperator.ID = ModuleId + "_" + cf.CustomFieldID + "_ValueOneComparisonOperator";
                                 foreach (var item in ResourceTexts) {
                                     ddlCFOperator.Items.Add(new ListItem(item.Value, item.Key));
                                 }
@@ -163,7 +163,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 phCustomFieldsFilters.Controls.Add(new LiteralControl("</td>"));
                                 phCustomFieldsFilters.Controls.Add(new LiteralControl("<td>"));
                                 var tbCFVal = new TextBox();
-                                tbCFVal.ID = ModuleId + "_" + cf.CustomFieldID + "_cfFilterBox";
+                                tbCFVal.ID = ModuleId + "_" + cf.CustomFieldID + "_ValueOneBox";
                                 phCustomFieldsFilters.Controls.Add(tbCFVal);
 
                                 //validators
@@ -200,7 +200,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 phCustomFieldsFilters.Controls.Add(new LiteralControl("</td>"));
                                 phCustomFieldsFilters.Controls.Add(new LiteralControl("<td>"));
                                 var ddlCFFilterOp = new DropDownList();
-                                ddlCFFilterOp.ID = ModuleId + "_" + cf.CustomFieldID + "_cfDdlLogicalOperator";
+                                ddlCFFilterOp.ID = ModuleId + "_" + cf.CustomFieldID + "_LogicalOperator";
                                 // The first entry has an empty value, so an unselected logical
                                 // operator posts as an empty string.
                                 ddlCFFilterOp.Items.Add(new ListItem(StringTable.StringLookup.F17V60guUO(13022), ""));
@@ -218,7 +218,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 var pnCFContainer = new Panel();
                                 pnCFContainer.ID = ModuleId + "_" + cf.CustomFieldID + "_cfFilterContainerPanel";
                                 var ddlCFOperatorContainer = new DropDownList();
-                                ddlCFOperatorContainer.ID = ModuleId + "_" + cf.CustomFieldID + "_cfDdlFilterContainer";
+                                ddlCFOperatorContainer.ID = ModuleId + "_" + cf.CustomFieldID + "_ValueTwoComparisonOperator";
                                 //load op
                                 foreach (var item in ResourceTexts) {
                                     ddlCFOperatorContainer.Items.Add(new ListItem(item.Value, item.Key));
@@ -227,7 +227,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 pnCFContainer.Controls.Add(ddlCFOperatorContainer);
                                 pnCFContainer.Controls.Add(new LiteralControl("&nbsp;"));
                                 var tbCFValContainer = new TextBox();
-                                tbCFValContainer.ID = ModuleId + "_" + cf.CustomFieldID + "_cfFilterContainerBox";
+                                tbCFValContainer.ID = ModuleId + "_" + cf.CustomFieldID + "_ValueTwoBox";
                                 pnCFContainer.Controls.Add(tbCFValContainer);
                                 phCustomFieldsFilters.Controls.Add(pnCFContainer);
 
@@ -449,7 +449,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 // Unlike the value-box rows, this list has no empty first entry,
                                 // so one logical operator is always selected.
                                 var ddLogicalOperatorCtrl = new DropDownList();
-                                ddLogicalOperatorCtrl.ID = ModuleId + "_" + cf.CustomFieldID + "_cfDdlLogicalOperator";
+                                ddLogicalOperatorCtrl.ID = ModuleId + "_" + cf.CustomFieldID + "_LogicalOperator";
                                 foreach (var item in ltLogicalOperatorOptions) {
                                     ddLogicalOperatorCtrl.Items.Add(new ListItem(item.Value, item.Key));
                                 }
@@ -459,7 +459,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 phCustomFieldsFilters.Controls.Add(new LiteralControl(StringTable.StringLookup.F17V60guUO(14054)));
 
                                 var cblCFFilter = new CheckBoxList();
-                                cblCFFilter.ID = ModuleId + "_" + cf.CustomFieldID + "_cfFilterCheckBoxList";
+                                cblCFFilter.ID = ModuleId + "_" + cf.CustomFieldID + "_ValueOneBox";
                                 cblCFFilter.RepeatDirection = RepeatDirection.Horizontal;
                                 cblCFFilter.RepeatLayout = RepeatLayout.Table;
                                 // Options are laid out two per row, left to right.
@@ -509,7 +509,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 phCustomFieldsFilters.Controls.Add(new LiteralControl(StringTable.StringLookup.F17V60guUO(14010)));
 
                                 var rblCFFilter = new RadioButtonList();
-                                rblCFFilter.ID = ModuleId + "_" + cf.CustomFieldID + "_cfFilterRadioButtonList";
+                                rblCFFilter.ID = ModuleId + "_" + cf.CustomFieldID + "_ValueOneBox";
                                 rblCFFilter.RepeatDirection = RepeatDirection.Horizontal;
                                 rblCFFilter.RepeatLayout = RepeatLayout.Table;
                                 rblCFFilter.RepeatColumns = 2;

@@ -32,7 +32,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             ddlListRelatedArticlesTemplate.Items.Clear();
             ddlListCommentsTemplates.Items.Clear();
 
-            DirectoryInfo objDirektory = new DirectoryInfo(Server.MapPath(_ControlPath + "/App_LocalResources/" + ddlArticleListTheme.SelectedValue + "/ListView"));
+            DirectoryInfo objDirektory = new DirectoryInfo(Server.MapPath(ddlArticleListTheme.SelectedValue + "/ListView"));
             if (objDirektory.Exists)
             {
                 IEnumerable<FileInfo> files = null;
@@ -66,7 +66,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     }
                 }
                 // documents templates
-                objDirektory = new DirectoryInfo(Server.MapPath(_ControlPath + "/App_LocalResources/" + ddlArticleListTheme.SelectedValue + "/ListDocuments"));
+                objDirektory = new DirectoryInfo(Server.MapPath(ddlArticleListTheme.SelectedValue + "/ListDocuments"));
                 // objDirektory and files are reused for every template kind. Each block reassigns
                 // them before use, so the order of these blocks does not matter.
                 if (objDirektory.Exists)
@@ -78,7 +78,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     }
                 }
                 //links templates
-                objDirektory = new DirectoryInfo(Server.MapPath(_ControlPath + "/App_LocalResources/" + ddlArticleListTheme.SelectedValue + "/ListLinks"));
+                objDirektory = new DirectoryInfo(Server.MapPath(ddlArticleListTheme.SelectedValue + "/ListLinks"));
                 if (objDirektory.Exists)
                 {
                     files = from file in objDirektory.GetFiles() where file.Name.Contains(".ascx") select file;
@@ -88,7 +88,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     }
                 }
                 // related articles templates
-                objDirektory = new DirectoryInfo(Server.MapPath(_ControlPath + "/App_LocalResources/" + ddlArticleListTheme.SelectedValue + "/RelatedArticles"));
+                objDirektory = new DirectoryInfo(Server.MapPath(ddlArticleListTheme.SelectedValue + "/RelatedArticles"));
                 if (objDirektory.Exists)
                 {
                     files = from file in objDirektory.GetFiles() where file.Name.Contains(".ascx") select file;
@@ -99,13 +99,13 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 }
 
                 // comments templates
-                DirectoryInfo commentsDirectory = new DirectoryInfo(Server.MapPath(_ControlPath + "/App_LocalResources/" + ddlArticleListTheme.SelectedValue + "/NativeComments"));
+                DirectoryInfo commentsDirectory = new DirectoryInfo(Server.MapPath(ddlArticleListTheme.SelectedValue + "/NativeComments"));
                 // A theme that has a NativeComments folder uses it in place of ListComments. Its
                 // item values carry the "NativeComments/" prefix so the stored template path
                 // points into that subfolder, while ListComments items store only the file name.
                 if (commentsDirectory.Exists)
                 {
-                    objDirektory = new DirectoryInfo(Server.MapPath(_ControlPath + "/App_LocalResources/" + ddlArticleListTheme.SelectedValue + "/NativeComments"));
+                    objDirektory = new DirectoryInfo(Server.MapPath(ddlArticleListTheme.SelectedValue + "/NativeComments"));
                     if (objDirektory.Exists)
                     {
                         files = from file in objDirektory.GetFiles() where file.Name.Contains(".ascx") select file;
@@ -117,7 +117,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 }
                 else
                 {
-                    objDirektory = new DirectoryInfo(Server.MapPath(_ControlPath + "/App_LocalResources/" + ddlArticleListTheme.SelectedValue + "/ListComments"));
+                    objDirektory = new DirectoryInfo(Server.MapPath(ddlArticleListTheme.SelectedValue + "/ListComments"));
                     if (objDirektory.Exists)
                     {
                         files = from file in objDirektory.GetFiles() where file.Name.Contains(".ascx") select file;
@@ -135,7 +135,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             // The empty value stands for no default style. It is added before the directory check,
             // so it is present even when the theme has no _Styles folder.
             ddlArticleListDisplayStyle.Items.Add(new ListItem("[none]", ""));
-            objDirektory = new DirectoryInfo(Server.MapPath(_ControlPath + "/App_LocalResources/" + ddlArticleListTheme.SelectedValue + "/_Styles"));
+            objDirektory = new DirectoryInfo(Server.MapPath(ddlArticleListTheme.SelectedValue + "/_Styles"));
             if (objDirektory.Exists)
             {
                 foreach (FileInfo file in objDirektory.GetFiles("*.css"))

@@ -252,7 +252,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             if (customFieldFilters != null && customFieldFilters.Count > 0)
             {
                 // Text box filters have two value inputs. Their control IDs follow the pattern
-                // "{ModuleId}_{CustomFieldID}_1_value" and "..._2_value", so those IDs must stay
+                // "{ModuleId}_{CustomFieldID}_ValueOneBox" and "..._ValueTwoBox", so those IDs must stay
                 // in step with the code that creates the controls.
                 if (customFieldFilters.Exists(o => o.CustomFieldType == CFType.TextBox))
                 {
@@ -274,13 +274,13 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             var cfFilterActionValue =
                                 this.phCustomFieldsFilters.FindControl(this.ModuleId + "_" +
                                                                        cf.CustomFieldID +
-                                                                       "_1_value") as TextBox;
+                                                                       "_ValueOneBox") as TextBox;
                             if (cfFilterActionValue != null) _includeLBJS += cfFilterActionValue.ClientID + ",";
 
                             cfFilterActionValue =
                                 this.phCustomFieldsFilters.FindControl(this.ModuleId + "_" +
                                                                        cf.CustomFieldID +
-                                                                       "_2_value") as TextBox;
+                                                                       "_ValueTwoBox") as TextBox;
                             if (cfFilterActionValue != null) _includeLBJS += cfFilterActionValue.ClientID + ",";
 
                             // Only the second value box is disposed here, after its ID has been
@@ -315,7 +315,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             var cfFilterActionValue =
                                 this.phCustomFieldsFilters.FindControl(this.ModuleId + "_" +
                                                                        cf.CustomFieldID +
-                                                                       "_1_value") as TextBox;
+                                                                       "_ValueOneBox") as TextBox;
                             // Each snippet is the shared prefix, then the client ID, then the text
                             // box suffix, so the client ID ends up inside the generated call.
                             if (cfFilterActionValue != null) includeLBJS += CustomFieldFilterTextBoxJS + cfFilterActionValue.ClientID + CustomFieldFilterTextBoxJSExtend;
@@ -323,7 +323,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             cfFilterActionValue =
                                 this.phCustomFieldsFilters.FindControl(this.ModuleId + "_" +
                                                                        cf.CustomFieldID +
-                                                                       "_2_value") as TextBox;
+                                                                       "_ValueTwoBox") as TextBox;
                             if (cfFilterActionValue != null) includeLBJS += CustomFieldFilterTextBoxJS + cfFilterActionValue.ClientID + CustomFieldFilterTextBoxJSExtend;
                         }
                         includeLBJS += CustomFieldFilterJSDocumentReadyEnd;
@@ -331,7 +331,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 }
 
                 // Tag cloud filters use a single ListBox with the ID
-                // "{ModuleId}_{CustomFieldID}_itemselect".
+                // "{ModuleId}_{CustomFieldID}_ValueOneBox".
                 if (customFieldFilters.Exists(o => o.CustomFieldType == CFType.TagCloud))
                 {
                     var customFields =
@@ -350,7 +350,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             var cpItemSelect =
                                 this.phCustomFieldsFilters.FindControl(this.ModuleId + "_" +
                                                                        cf.CustomFieldID +
-                                                                       "_itemselect") as ListBox;
+                                                                       "_ValueOneBox") as ListBox;
 
                             if (cpItemSelect != null) _includeLBJS += cpItemSelect.ClientID + ",";
                         }
@@ -374,7 +374,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             var cpItemSelect =
                                 this.phCustomFieldsFilters.FindControl(this.ModuleId + "_" +
                                                                        cf.CustomFieldID +
-                                                                       "_itemselect") as ListBox;
+                                                                       "_ValueOneBox") as ListBox;
 
                             // The prefix is shared with text boxes, but the tag cloud suffix is
                             // used here.
@@ -425,7 +425,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 var tbcfFilterActionValue2 =
                                     this.phCustomFieldsFilters.FindControl(this.ModuleId + "_" +
                                                                            cfID +
-                                                                           "_2_value") as
+                                                                           "_ValueTwoBox") as
                                     TextBox;
                                 if (tbcfFilterActionValue2 != null)
                                 {
@@ -456,7 +456,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 var tbcfFilterActionValue2 =
                                     this.phCustomFieldsFilters.FindControl(this.ModuleId + "_" +
                                                                            cfID +
-                                                                           "_2_value") as TextBox;
+                                                                           "_ValueTwoBox") as TextBox;
                                 if (tbcfFilterActionValue2 != null)
                                 {
                                     includeVisualPanelIDs += "input_" + tbcfFilterActionValue2.ClientID + "_input,";

@@ -386,13 +386,13 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 {
                     foreach (DirectoryInfo item in folders)
                     {
-                        // Site themes are stored as "portalId/folderName", for example "3/Blue"
-                        // for portal 3, while host themes carry the full
-                        // "/DesktopModules/LanraVexNews/App_Themes/Name" path. Code that reads
-                        // these values can tell the two kinds apart by the leading slash.
-                        ddlArticleDetailsTheme.Items.Add(new ListItem(item.Name + " (site)", PortalId + "/" + item.Name));
-                        ddlArticleListTheme.Items.Add(new ListItem(item.Name + " (site)", PortalId + "/" + item.Name));
-                        ddlAMPArticleTheme.Items.Add(new ListItem(item.Name + " (site)", PortalId + "/" + item.Name));
+                        // Site themes carry the full path of their folder, for example
+                        // "/DesktopModules/LanraVexNews/App_Themes/Portals/3/Blue" for portal 3,
+                        // as host themes carry "/DesktopModules/LanraVexNews/App_Themes/Name", so
+                        // code that reads these values maps them as they are.
+                        ddlArticleDetailsTheme.Items.Add(new ListItem(item.Name + " (site)", "/DesktopModules/LanraVexNews/App_Themes/Portals/" + PortalId + "/" + item.Name));
+                        ddlArticleListTheme.Items.Add(new ListItem(item.Name + " (site)", "/DesktopModules/LanraVexNews/App_Themes/Portals/" + PortalId + "/" + item.Name));
+                        ddlAMPArticleTheme.Items.Add(new ListItem(item.Name + " (site)", "/DesktopModules/LanraVexNews/App_Themes/Portals/" + PortalId + "/" + item.Name));
                     }
                 }
             }

@@ -380,14 +380,14 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                         {
                                             rb.Checked = false;
                                         }
-                                        // The hidden field holds ids wrapped in semicolons, and
+                                        // The hidden field holds ids wrapped in commas, and
                                         // the text box holds names joined by ", ". For example,
-                                        // ids 4 and 9 named News and Sports give ";4;9;" and
+                                        // ids 4 and 9 named News and Sports give ",4,9," and
                                         // "News, Sports".
-                                        hf.Value = ";";
+                                        hf.Value = ",";
                                         foreach (DataRow dr in ds.Tables[0].Rows)
                                         {
-                                            hf.Value = hf.Value + dr.ItemArray[1].ToString() + ";";
+                                            hf.Value = hf.Value + dr.ItemArray[1].ToString() + ",";
                                             tb.Text = tb.Text + dr.ItemArray[2].ToString() + ", ";
                                         }
                                         // This removes the ", " left after the last name.
@@ -431,13 +431,13 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                                     rbHide.Enabled = true;
                                                     rbHide.Checked = false;
                                                 }
-                                                // The ids are built in the same ";id;id;" form as
+                                                // The ids are built in the same ",id,id," form as
                                                 // the show-category list, but into the row's
                                                 // "hfUseID" field.
-                                                hfUserID.Value = ";";
+                                                hfUserID.Value = ",";
                                                 foreach (DataRow dr in ds.Tables[0].Rows)
                                                 {
-                                                    hfUserID.Value = hfUserID.Value + dr.ItemArray[1].ToString() + ";";
+                                                    hfUserID.Value = hfUserID.Value + dr.ItemArray[1].ToString() + ",";
                                                     tb.Text = tb.Text + dr.ItemArray[2].ToString() + ", ";
                                                 }
                                                 if (tb.Text != "")

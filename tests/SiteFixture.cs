@@ -128,7 +128,9 @@ namespace LanraVexNews.Tests
             else fields["__EVENTTARGET"] = eventTarget;
             fields["__EVENTARGUMENT"] = "";
             string action = WebUtility.HtmlDecode(Attr(Regex.Match(Html, @"<form\b[^>]*>", RegexOptions.IgnoreCase).Value, "action") ?? "Default.aspx");
-            return Read(client.PostAsync(action.TrimStart('.', '/'), new FormUrlEncodedContent(fields)).Result);
+            // Encoded by hand: FormUrlEncodedContent refuses a value longer than 65519 characters on Mono (a large __VIEWSTATE).
+            string body = string.Join("&", fields.Select(f => WebUtility.UrlEncode(f.Key) + "=" + WebUtility.UrlEncode(f.Value)));
+            return Read(client.PostAsync(action.TrimStart('.', '/'), new StringContent(body, System.Text.Encoding.UTF8, "application/x-www-form-urlencoded")).Result);
         }
 
         /// <summary>The name attribute of the control whose id ends with the given id.</summary>

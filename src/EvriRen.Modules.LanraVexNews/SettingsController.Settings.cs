@@ -93,8 +93,8 @@ namespace EvriRen.Modules.LanraVexNews
                 ShowAllCategories = true;
                 ShowAllAuthors = true;
                 ShowPaging = true;
-                TemplatesFolder = "Default";
-                TemplatesFolderDetails = "Default";
+                TemplatesFolder = "/DesktopModules/LanraVexNews/App_Themes/Default";
+                TemplatesFolderDetails = "/DesktopModules/LanraVexNews/App_Themes/Default";
                 CommentsSource = "Standard";
                 GalleryDisplayData = "GalleryThumbnails";
                 // "" is the default ordering item of ddlOrderPostsBy.

@@ -42,6 +42,13 @@ namespace EvriRen.Modules.LanraVexnews.Library
             }).ToList();
         }
 
+        /// <summary>Every portal of the site (id and name, by id): the choices of the portal sharing list.</summary>
+        public static List<KeyValuePair<int, string>> GetPortals()
+        {
+            DataTable table = DataProvider.Instance().ExecuteTable("SELECT PortalID, PortalName FROM Portals ORDER BY PortalID");
+            return table.Rows.Cast<DataRow>().Select(row => new KeyValuePair<int, string>(Convert.ToInt32(row["PortalID"]), (string)row["PortalName"])).ToList();
+        }
+
         /// <summary>The portals a module of this portal can share content with: every other portal.</summary>
         public static List<int> GetPortalSharingIDs(int portalId)
         {

@@ -54,8 +54,6 @@
                             <asp:HiddenField ID="hfUserID" runat="server" Value='<%# Eval("PermissionID") %>' />
                             <asp:HiddenField ID="hdnSelectedPrivileges" runat="server" Value='<%# Eval("SelectedPrivileges") %>' />
                             <asp:HiddenField ID="hdnSelectedLimits" runat="server" Value='<%# string.IsNullOrEmpty(Convert.ToString(Eval("SelectedLimits"))) ? "{}" : Convert.ToString(Eval("SelectedLimits")) %>' />
-                            <asp:HiddenField ID="hdnSelectedShowInCategories" runat="server" />
-                            <asp:HiddenField ID="hdnSelectedAddToCategories" runat="server" />
                             <%-- Row controls that only the row-binding and styling code reads (8, 6): kept, not shown. --%>
                             <asp:PlaceHolder runat="server" Visible="false">
                                 <asp:HiddenField ID="hfRoleId" runat="server" Value='<%# Eval("RoleID") %>' />
@@ -113,7 +111,7 @@
                         <ItemTemplate>
                             <asp:RadioButton ID="rbnAddArticleAll" runat="server" GroupName="AddTo" Text="All categories" Enabled='<%# IsPortalSharingCheck(Convert.ToInt32(Eval("RoleID")), true) %>' Checked='<%# Convert.ToBoolean(Eval("AddArticleToAll") is DBNull ? (object)false : Eval("AddArticleToAll")) %>' />
                             <asp:RadioButton ID="rbnAddArticleSelected" runat="server" GroupName="AddTo" Text="Selected categories" Enabled='<%# IsPortalSharingCheck(Convert.ToInt32(Eval("RoleID")), true) %>' Checked='<%# !Convert.ToBoolean(Eval("AddArticleToAll") is DBNull ? (object)false : Eval("AddArticleToAll")) %>' />
-                            <asp:RadioButton ID="rbnAddToCategoryChkCheck" runat="server" GroupName="AddTo" Text="Cannot add articles" />
+                            <asp:RadioButton ID="rbnAddToCategoryChkCheck" runat="server" GroupName="AddTo" Text="Cannot add articles" Enabled='<%# IsPortalSharingCheck(Convert.ToInt32(Eval("RoleID")), true) %>' />
                             <asp:Panel ID="pnlListBoxCategAdd" runat="server">
                                 <asp:TextBox ID="tbCategsAdd" runat="server" ReadOnly="true" />
                                 <asp:HiddenField ID="hfUseID" runat="server" />
@@ -132,8 +130,6 @@
                             <asp:HiddenField ID="hfPermissionID" runat="server" Value='<%# Eval("PermissionID") %>' />
                             <asp:HiddenField ID="hdnSelectedPrivileges" runat="server" Value='<%# Eval("SelectedPrivileges") %>' />
                             <asp:HiddenField ID="hdnSelectedLimits" runat="server" Value='<%# string.IsNullOrEmpty(Convert.ToString(Eval("SelectedLimits"))) ? "{}" : Convert.ToString(Eval("SelectedLimits")) %>' />
-                            <asp:HiddenField ID="hdnSelectedShowInCategories" runat="server" />
-                            <asp:HiddenField ID="hdnSelectedAddToCategories" runat="server" />
                             <%-- Row controls that only the row-binding and styling code reads (9, 6): kept, not shown. --%>
                             <asp:PlaceHolder runat="server" Visible="false">
                                 <asp:HiddenField ID="hfIsSelected" runat="server" />
@@ -178,7 +174,7 @@
                         <ItemTemplate>
                             <asp:RadioButton ID="rbnAddArticleAll" runat="server" GroupName="AddTo" Text="All categories" Enabled='<%# UserCheckPortalSharing(true) %>' Checked='<%# Convert.ToBoolean(Eval("AddArticleToAll") is DBNull ? (object)false : Eval("AddArticleToAll")) %>' />
                             <asp:RadioButton ID="rbnAddArticleSelected" runat="server" GroupName="AddTo" Text="Selected categories" Enabled='<%# UserCheckPortalSharing(true) %>' Checked='<%# !Convert.ToBoolean(Eval("AddArticleToAll") is DBNull ? (object)false : Eval("AddArticleToAll")) %>' />
-                            <asp:RadioButton ID="rbnAddToCategoryChkCheck" runat="server" GroupName="AddTo" Text="Cannot add articles" />
+                            <asp:RadioButton ID="rbnAddToCategoryChkCheck" runat="server" GroupName="AddTo" Text="Cannot add articles" Enabled='<%# UserCheckPortalSharing(true) %>' />
                             <asp:Panel ID="pnlAddInCat" runat="server">
                                 <asp:TextBox ID="tbAddInCat" runat="server" ReadOnly="true" />
                                 <asp:HiddenField ID="hfAddInCategoryID" runat="server" />
