@@ -23,6 +23,11 @@ dotnet build src/LanraVexNews.csproj -nologo -v q
 mkdir -p "$SITE/bin" "$SITE/App_Data" "$SITE/logs" "$SITE/tmp"
 cp -r web/. "$SITE/"
 cp src/bin/Debug/net48/*.dll "$SITE/bin/"
+[ -d node_modules ] || npm ci --no-audit --no-fund --silent
+LIB="$SITE/DesktopModules/LanraVexNews/Library"
+mkdir -p "$LIB/js" "$LIB/plugins/jquery.ui"
+cp node_modules/jquery/dist/jquery.min.js node_modules/jquery-ui-dist/jquery-ui.min.js "$LIB/js/"
+cp node_modules/jquery-ui-dist/jquery-ui.min.css "$LIB/plugins/jquery.ui/"
 shopt -s nullglob
 cat stubs/DotNetNuke/Schema.sql src/Schema/*.sql | sqlite3 "$SITE/App_Data/site.db"
 
