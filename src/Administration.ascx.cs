@@ -932,7 +932,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         private CategoryTreeView SelectionCategoryTree;
         private GroupsAndAuthorsTreeView groupsAndAuthorsTree;
 
-        protected string PortalSharingJS = "`;";
+        protected string PortalSharingJS = string.Empty;
 
         /// <summary>
         /// The protected strings below can be written into the markup with &lt;%= %&gt;, because

@@ -355,7 +355,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 }
 
                 // -1 means no bound category. A stored category that is no longer in the list
-                // leaves the bind checkbox unchanged.
+                // leaves the bind checkbox unchecked.
+                this.cbBoundModuleToCategory.Checked = false;
                 if (this.portalSettings.ModuleBoundToCategory != -1)
                 {
                     if (this.ddlCatogoryBound.Items.FindByValue(this.portalSettings.ModuleBoundToCategory.ToString()) != null)
@@ -484,6 +485,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     this.groupsAndAuthorsTree.InitByModuleSettings();
                 }
 
+                this.cbBoundModuleToCategory.Checked = false;
                 if (this.moduleSettings.ModuleBoundToCategory != -1)
                 {
                     if (this.ddlCatogoryBound.Items.FindByValue(this.moduleSettings.ModuleBoundToCategory.ToString()) != null)

@@ -121,6 +121,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 							if (settingsPortalChameleon != null)
 							{
 								rblFixedResponsiveLayoutTypeSelect.SelectedValue = settingsPortalChameleon.Responsive ? "fluid" : "fixed";
+								rblFixedResponsiveLayoutTypeSelect_SelectedIndexChanged(null, null);
 								tbxGalleryWidth.Text = settingsPortalChameleon.MainImageWidth.ToString();
 								tbxGalleryHeight.Text = settingsPortalChameleon.MainImageHeight.ToString();
 								if (ddlChameleonLayout.Items.FindByValue(settingsPortalChameleon.Template) != null)
@@ -144,7 +145,6 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 									ddlChameleonGalleryThemeSelectStyling.SelectedValue = settingsPortalChameleon.ThemeStyle;
 								rblGalleryLightbox.SelectedValue = ((int)settingsPortalChameleon.GalleryLightbox).ToString();
 								cbChameleonOpenDetailsInGravityGallery.Checked = settingsPortalChameleon.ShowLinkToGravityGallery;
-								rblFixedResponsiveLayoutTypeSelect_SelectedIndexChanged(null, null);
 								if (settingsPortalChameleon.ShowLinkToGravityGallery)
 								{
 									if (settingsPortalChameleon.GravityModuleTabId.HasValue && settingsPortalChameleon.GravityModuleModuleId.HasValue)
@@ -300,8 +300,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 							{
 								rblFixedResponsiveLayoutTypeSelect.SelectedValue = settingsChameleon.Responsive ? "fluid" : "fixed";
 								// Here the layout handler runs before the dimension fields are
-								// filled. In the portal branch it runs after the lightbox option
-								// is set.
+								// filled, as in the portal branch.
 								rblFixedResponsiveLayoutTypeSelect_SelectedIndexChanged(null, null);
 								tbxGalleryWidth.Text = settingsChameleon.MainImageWidth.ToString();
 								tbxGalleryHeight.Text = settingsChameleon.MainImageHeight.ToString();

@@ -31,13 +31,13 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 case "0": case "":
                     #region " Twitter Settings "
 
-                    // Twitter counts as connected only when both the access token and the secret
-                    // are non-empty and Twitter is enabled. If either is missing, the control is
-                    // shown as not connected.
-                    if (!string.IsNullOrEmpty(portalSettings.TwitterAccessSecret) && !string.IsNullOrEmpty(portalSettings.TwitterAccessToken) && portalSettings.EnableTwitter)
+                    // Twitter counts as connected when both the access token and the secret are
+                    // non-empty; the check box shows whether it is enabled. If either is missing,
+                    // the control is shown as not connected.
+                    if (!string.IsNullOrEmpty(portalSettings.TwitterAccessSecret) && !string.IsNullOrEmpty(portalSettings.TwitterAccessToken))
                     {
                         cbTwitterSocialSharing.Enabled = true;
-                        cbTwitterSocialSharing.Checked = true;
+                        cbTwitterSocialSharing.Checked = portalSettings.EnableTwitter;
 
                         ddlOpenDetailsFromTwitter.Enabled = true;
                         btnOpenTwitterConnectionWizzard.Visible = true;
@@ -79,12 +79,12 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     #endregion
 
                     #region " Facebook Settings "
-                    // Facebook needs only an access token plus the enable flag, unlike Twitter,
+                    // Facebook needs only an access token, unlike Twitter,
                     // which also needs a secret.
-                    if (!string.IsNullOrEmpty(portalSettings.FacebookAccessToken) && portalSettings.EnableFacebook)
+                    if (!string.IsNullOrEmpty(portalSettings.FacebookAccessToken))
                     {
                         cbFaceookSocialSharing.Enabled = true;
-                        cbFaceookSocialSharing.Checked = true;
+                        cbFaceookSocialSharing.Checked = portalSettings.EnableFacebook;
                         ddlOpenDetailsFromFacebook.Enabled = true;
 
                         hfFacebookAccessToken.Value = portalSettings.FacebookAccessToken;
@@ -112,12 +112,12 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     #endregion
 
                     #region " LinkedIn Settings "
-                    // LinkedIn follows the same rule as Facebook: a non-empty token and the enable
-                    // flag.
-                    if (!string.IsNullOrEmpty(portalSettings.LinkedInAccessToken) && portalSettings.EnableLinkedIn)
+                    // LinkedIn follows the same rule as Facebook: a non-empty token; the check box
+                    // shows the enable flag.
+                    if (!string.IsNullOrEmpty(portalSettings.LinkedInAccessToken))
                     {
                         cbLinkedInSocialSharing.Enabled = true;
-                        cbLinkedInSocialSharing.Checked = true;
+                        cbLinkedInSocialSharing.Checked = portalSettings.EnableLinkedIn;
                         ddlOpenDetailsFromLinkedIn.Enabled = true;
 
                         hfLinkedInAccessToken.Value = portalSettings.LinkedInAccessToken;
@@ -201,6 +201,11 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         ddlOpenDetailsFromFacebook.SelectedValue = portalSettings.ModuleToOpenFacebookDetails.ToString();
                     }
 
+                    if (ddlOpenDetailsFromLinkedIn.Items.FindByValue(portalSettings.ModuleToOpenLinkedInDetails.ToString()) != null)
+                    {
+                        ddlOpenDetailsFromLinkedIn.SelectedValue = portalSettings.ModuleToOpenLinkedInDetails.ToString();
+                    }
+
                     #endregion
 
                     #region " Social Instance "
@@ -222,10 +227,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 default:
                     #region " Twitter Settings "
 
-                    if (!string.IsNullOrEmpty(moduleSettings.TwitterAccessSecret) && !string.IsNullOrEmpty(moduleSettings.TwitterAccessToken) && moduleSettings.EnableTwitter)
+                    if (!string.IsNullOrEmpty(moduleSettings.TwitterAccessSecret) && !string.IsNullOrEmpty(moduleSettings.TwitterAccessToken))
                     {
                         cbTwitterSocialSharing.Enabled = true;
-                        cbTwitterSocialSharing.Checked = true;
+                        cbTwitterSocialSharing.Checked = moduleSettings.EnableTwitter;
 
                         ddlOpenDetailsFromTwitter.Enabled = true;
                         btnOpenTwitterConnectionWizzard.Visible = true;
@@ -259,10 +264,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     #endregion
 
                     #region " Facebook Settings "
-                    if (!string.IsNullOrEmpty(moduleSettings.FacebookAccessToken) && moduleSettings.EnableFacebook)
+                    if (!string.IsNullOrEmpty(moduleSettings.FacebookAccessToken))
                     {
                         cbFaceookSocialSharing.Enabled = true;
-                        cbFaceookSocialSharing.Checked = true;
+                        cbFaceookSocialSharing.Checked = moduleSettings.EnableFacebook;
                         ddlOpenDetailsFromFacebook.Enabled = true;
 
                         hfFacebookAccessToken.Value = moduleSettings.FacebookAccessToken;
@@ -290,10 +295,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     #endregion
 
                     #region " LinkedIn Settings "
-                    if (!string.IsNullOrEmpty(moduleSettings.LinkedInAccessToken) && moduleSettings.EnableLinkedIn)
+                    if (!string.IsNullOrEmpty(moduleSettings.LinkedInAccessToken))
                     {
                         cbLinkedInSocialSharing.Enabled = true;
-                        cbLinkedInSocialSharing.Checked = true;
+                        cbLinkedInSocialSharing.Checked = moduleSettings.EnableLinkedIn;
                         ddlOpenDetailsFromLinkedIn.Enabled = true;
 
                         hfLinkedInAccessToken.Value = moduleSettings.LinkedInAccessToken;
@@ -359,6 +364,11 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     if (ddlOpenDetailsFromFacebook.Items.FindByValue(moduleSettings.ModuleToOpenFacebookDetails.ToString()) != null)
                     {
                         ddlOpenDetailsFromFacebook.SelectedValue = moduleSettings.ModuleToOpenFacebookDetails.ToString();
+                    }
+
+                    if (ddlOpenDetailsFromLinkedIn.Items.FindByValue(moduleSettings.ModuleToOpenLinkedInDetails.ToString()) != null)
+                    {
+                        ddlOpenDetailsFromLinkedIn.SelectedValue = moduleSettings.ModuleToOpenLinkedInDetails.ToString();
                     }
 
                     #endregion

@@ -121,9 +121,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
         protected void btnConnectToLinkedIn_Click(object sender, EventArgs e)
         {
-            // An empty string is not null, so after the panel is opened this branch still runs
-            // with an empty token and the profile request is sent without one.
-            if (Session["LinkedInAccToken"] != null)
+            if (!string.IsNullOrEmpty(Session["LinkedInAccToken"] as string))
             {
                 string sAppAccToken = Session["LinkedInAccToken"].ToString();
                 string sClientId = DataAccess.DecodeData(portalSettings.LinkedInClientID, "DECODE_KEY_1", "DECODE_KEY_2", "DECODE_KEY_3", 2, "DECODE_KEY_4", 128);
@@ -441,11 +439,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         ibArticlePagerLeft.Visible = false;
                     }
 
-                    if (_pageIndex == GetArticlePageCount())
-                    {
-                        ibArticlePagerRight.Visible = false;
-                        ibArticlePagerLast.Visible = false;
-                    }
+                    ibArticlePagerRight.Visible = _pageIndex < GetArticlePageCount();
+                    ibArticlePagerLast.Visible = _pageIndex < GetArticlePageCount();
                 }
 
                 repPaggeingFilterByArticle.DataSource = dt1;
@@ -561,13 +556,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         ibFilterByTagsLeft.Visible = false;
                     }
 
-                    // Right and Last are only ever hidden here, never shown again, so they keep
-                    // whatever visibility they had before this page was reached.
-                    if (_pageIndex == GetTagPageCount() - 1)
-                    {
-                        ibFilterByTagsRight.Visible = false;
-                        ibFilterByTagsLast.Visible = false;
-                    }
+                    ibFilterByTagsRight.Visible = _pageIndex < GetTagPageCount() - 1;
+                    ibFilterByTagsLast.Visible = _pageIndex < GetTagPageCount() - 1;
                 }
 
                 repPaggeingFilterByTags.DataSource = dt1;

@@ -89,8 +89,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                         if (this.UserInfo.IsSuperUser || this.UserInfo.IsInRole(this.PortalSettings.AdministratorRoleName))
                         {
-                            // Redirect leaves the rest of this load. Code after it is written for
-                            // users who are not sent away.
+                            // Redirect ends the request without aborting it, so the rest of this
+                            // load still runs; the browser follows the redirect.
                             this.Redirect(UrlResolve.GetActivateUrl(this.TabId, this.ModuleId, this.hasPermissionChanges, new List<string> { WebEdit.UseGeneralSettingsAll }));
                         }
                         else
@@ -417,6 +417,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     // the save-and-close handler. The rest of the setup is skipped.
                     this.rblSettingsMode.SelectedValue = "0";
                     this.rblSettingsMode_SelectedIndexChanged(sender, e);
+                    this.portalSettings = this.settingsController.GetPortalSettings(this.PortalId, false) ?? new SettingsController.NewsPortalSettings();
                     this.lbEnableEditPortalSettings.Visible = false;
                     this.btnSaveClose_Click(sender, e);
                 }

@@ -37,6 +37,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         private bool SaveSettings()
         {
             DateTime dateout;
+            lblPubDateError.Visible = lblExpireDateError.Visible = lblPublishExpireDateInfo.Visible = false;
             // "1" is the fixed-publish-date choice. The date is checked before anything is
             // written, so a bad date returns without touching stored settings.
             if (ddlPublishDateSettings.SelectedValue == "1")
@@ -70,7 +71,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
 
                 // Times use "hour:minute". Anything without exactly one colon, or with non-numeric
-                // parts, falls back to 00:00 for this comparison.
+                // or out-of-range parts, falls back to 00:00 for this comparison.
                 int pubHour = 0;
                 int pubMinute = 0;
 
@@ -79,7 +80,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     string[] pubTime = tbxPublishTime.Text.Split(':');
                     if (pubTime.Length == 2)
                     {
-                        if (!int.TryParse(pubTime[0], out pubHour) || !int.TryParse(pubTime[1], out pubMinute))
+                        if (!int.TryParse(pubTime[0], out pubHour) || !int.TryParse(pubTime[1], out pubMinute) || pubHour < 0 || pubHour > 23 || pubMinute < 0 || pubMinute > 59)
                         {
                             pubHour = 0;
                             pubMinute = 0;
@@ -88,8 +89,6 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                 }
 
-                // This overload throws ArgumentOutOfRangeException for an hour above 23 or a
-                // minute above 59. "25:00" passes int.TryParse but fails here.
                 pubDate = new DateTime(pubDate.Year, pubDate.Month, pubDate.Day, pubHour, pubMinute, 0);
 
                 int expHour = 0;
@@ -100,7 +99,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     string[] expTime = tbxExpireTime.Text.Split(':');
                     if (expTime.Length == 2)
                     {
-                        if (!int.TryParse(expTime[0], out expHour) || !int.TryParse(expTime[1], out expMinute))
+                        if (!int.TryParse(expTime[0], out expHour) || !int.TryParse(expTime[1], out expMinute) || expHour < 0 || expHour > 23 || expMinute < 0 || expMinute > 59)
                         {
                             expHour = 0;
                             expMinute = 0;
@@ -118,7 +117,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     lblPublishExpireDateInfo.Visible = true;
                     lblPublishExpireDateInfo.Text = Localization.GetString("PublishDatelError", LocalResourceFile);
                     lblPublishExpireDateInfo.Focus();
-                    lblSaveSettings.Text = "SettingVerified.WarningMessage";
+                    lblSaveSettings.Text = Localization.GetString("SettingVerified.WarningMessage", LocalResourceFile);
                     lblSaveSettings.CssClass = "dnnFormMessage dnnFormValidationSummary";
                     return false;
                 }
@@ -358,10 +357,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         {
                             settings.ShowAllCategories = false;
                             settings.AutoAddChildCategories = cbAutoAddCatChilds.Checked;
-                            // The tree reads RedirectToAnotherInstance from the settings object
-                            // before that property is assigned from its checkbox further down, so
-                            // it gets the previously stored value.
-                            categoryTree.Save(settings.AutoAddChildCategories, true, settings.RedirectToAnotherInstance);
+                            categoryTree.Save(settings.AutoAddChildCategories, true, cbRedirectToAnotherInstance.Checked);
                             settings.UseANDOperatorByCategory = cbUseANDOperatorByCategory.Checked;
                         }
                     }
@@ -576,9 +572,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     settings.ColumnWidth = howManyToSkip;
                 }
 
-                if (ddlArticleListTemplate.SelectedItem != null) settings.ArticleListTheme = ddlArticleListTemplate.SelectedItem.Text;
+                settings.ArticleListTheme = ddlArticleListTemplate.SelectedValue;
                 settings.ArticleListTemplate  = ddlArticleListTheme.SelectedItem.Text;
-                if (ddlArticleDetailsTemplate.SelectedItem != null) settings.ArticleDetailsTheme = ddlArticleDetailsTemplate.SelectedItem.Text;
+                settings.ArticleDetailsTheme = ddlArticleDetailsTemplate.SelectedValue;
                 settings.ArticleDetailsTemplate = ddlArticleDetailsTheme.SelectedItem.Text;
                 
 
@@ -820,7 +816,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             string[] Time = tbxPublishTime.Text.Split(':');
                             if (Time.Length == 2)
                             {
-                                if (!int.TryParse(Time[0], out hour) || !int.TryParse(Time[1], out minute))
+                                if (!int.TryParse(Time[0], out hour) || !int.TryParse(Time[1], out minute) || hour < 0 || hour > 23 || minute < 0 || minute > 59)
                                 {
                                     hour = 0;
                                     minute = 1;
@@ -857,7 +853,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         string[] Time = tbxPublishTime.Text.Split(':');
                         if (Time.Length == 2)
                         {
-                            if (!int.TryParse(Time[0], out hour) || !int.TryParse(Time[1], out minute))
+                            if (!int.TryParse(Time[0], out hour) || !int.TryParse(Time[1], out minute) || hour < 0 || hour > 23 || minute < 0 || minute > 59)
                             {
                                 hour = 0;
                                 minute = 1;
@@ -894,7 +890,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             string[] Time = tbxExpireTime.Text.Split(':');
                             if (Time.Length == 2)
                             {
-                                if (!int.TryParse(Time[0], out hour) || !int.TryParse(Time[1], out minute))
+                                if (!int.TryParse(Time[0], out hour) || !int.TryParse(Time[1], out minute) || hour < 0 || hour > 23 || minute < 0 || minute > 59)
                                 {
                                     hour = 0;
                                     minute = 1;
@@ -1857,9 +1853,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     moduleSettings.ColumnWidth = howManyToSkip;
                 }
 
-                if (ddlArticleListTemplate.SelectedItem != null) moduleSettings.ArticleListTheme = ddlArticleListTemplate.SelectedItem.Text;
+                moduleSettings.ArticleListTheme = ddlArticleListTemplate.SelectedValue;
                 moduleSettings.ArticleListTemplate = ddlArticleListTheme.SelectedItem.Text;
-                if (ddlArticleDetailsTemplate.SelectedItem != null) moduleSettings.ArticleDetailsTheme = ddlArticleDetailsTemplate.SelectedItem.Text;
+                moduleSettings.ArticleDetailsTheme = ddlArticleDetailsTemplate.SelectedValue;
                 moduleSettings.ArticleDetailsTemplate = ddlArticleDetailsTheme.SelectedItem.Text;
 
 
@@ -2054,7 +2050,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             string[] Time = tbxPublishTime.Text.Split(':');
                             if (Time.Length == 2)
                             {
-                                if (!int.TryParse(Time[0], out hour) || !int.TryParse(Time[1], out minute))
+                                if (!int.TryParse(Time[0], out hour) || !int.TryParse(Time[1], out minute) || hour < 0 || hour > 23 || minute < 0 || minute > 59)
                                 {
                                     hour = 0;
                                     minute = 1;
@@ -2081,7 +2077,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         string[] Time = tbxPublishTime.Text.Split(':');
                         if (Time.Length == 2)
                         {
-                            if (!int.TryParse(Time[0], out hour) || !int.TryParse(Time[1], out minute))
+                            if (!int.TryParse(Time[0], out hour) || !int.TryParse(Time[1], out minute) || hour < 0 || hour > 23 || minute < 0 || minute > 59)
                             {
                                 hour = 0;
                                 minute = 1;
@@ -2114,7 +2110,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             string[] Time = tbxExpireTime.Text.Split(':');
                             if (Time.Length == 2)
                             {
-                                if (!int.TryParse(Time[0], out hour) || !int.TryParse(Time[1], out minute))
+                                if (!int.TryParse(Time[0], out hour) || !int.TryParse(Time[1], out minute) || hour < 0 || hour > 23 || minute < 0 || minute > 59)
                                 {
                                     hour = 0;
                                     minute = 1;
@@ -2583,9 +2579,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             
             
             
-            // These are resource keys and a CSS class, not display text.
-            lblSaveSettings.Text = "Update.WarningMessage";
-            lblSaveSettings.CssClass = "dnnFormMessage dnnFormValidationSummary";
+            lblSaveSettings.Text = Localization.GetString("Update.WarningMessage", LocalResourceFile);
+            lblSaveSettings.CssClass = "dnnFormMessage dnnFormSuccess";
             
             // The cache is cleared only after all writes succeed. Any early return above skips
             // this step.

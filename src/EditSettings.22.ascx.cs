@@ -222,7 +222,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             // Generated AMP pages for this module are removed. The message below uses the
             // localized "DeletedAMPPages.Text".
             GoogleAMPController.DeleteCreatedAMPPages(ModuleId);
-            lblDeleteCreatedAMPPagesMessages.InnerText = lblConectedToTwitter.Text = Localization.GetString("DeletedAMPPages.Text", LocalResourceFile);
+            lblDeleteCreatedAMPPagesMessages.InnerText = Localization.GetString("DeletedAMPPages.Text", LocalResourceFile);
         }
 
         protected void rblMetaAndStructuredDataSettings_SelectedIndexChanged(object sender, EventArgs e)

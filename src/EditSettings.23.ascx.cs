@@ -132,12 +132,15 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         }
 
         /// <summary>
-        /// End of the setup of a request that is not a csei save. On the first load it binds the
-        /// user permission grid for the permission source just chosen ("1" = this module), as the
-        /// role grid is bound by rblPermisionsSource_SelectedIndexChanged.
+        /// End of the setup of a request that is not a csei save. The SEO character list shows the
+        /// portal's pairs for a module without stored settings too (Page_Load sets the portal only
+        /// for a stored one). On the first load it binds the user permission grid for the
+        /// permission source just chosen ("1" = this module), as the role grid is bound by
+        /// rblPermisionsSource_SelectedIndexChanged.
         /// </summary>
         private void Post_Settings_Setup()
         {
+            odsGetCharList.SelectParameters[0].DefaultValue = PortalId.ToString();
             if (!IsPostBack)
             {
                 BindUserAndGroupPermissions(rblPermisionsSource.SelectedValue == "1" ? (int?)ModuleId : null);

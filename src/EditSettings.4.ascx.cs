@@ -106,11 +106,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             foreach (var item in result)
                 sb.Append(@"{""CID"": " + item.CategoryID + @",""CN"": """ + StringHelpers.StripSpecialString(item.CategoryName) + @""",""Level"": " + item.Level + @"},");
 
-            // Each entry ends in "}," and removing the last two characters would drop that
-            // trailing comma. With no categories the buffer holds only "var Categories = [",
-            // longer than two characters, so this still removes its last two characters.
-            if (sb.Length > 2)
-                sb.Remove(sb.Length - 2, 2);
+            // Each entry ends in ","; the last one's comma is dropped.
+            if (result.Count > 0)
+                sb.Remove(sb.Length - 1, 1);
 
             sb.Append(@"]");
             return sb.ToString();

@@ -300,9 +300,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 }
                 ddlChameleonGalleryThemeSelectStyling.DataSource = complete;
                 ddlChameleonGalleryThemeSelectStyling.DataBind();
-                // The return skips the disable below. When Themes.xml is missing the styling list
-                // stays empty and disabled. Nothing here enables it again, so a later theme that
-                // has the file leaves it disabled.
+                ddlChameleonGalleryThemeSelectStyling.Enabled = true;
+                // The return skips the disable below, which a theme without Themes.xml gets.
                 return;
             }
             ddlChameleonGalleryThemeSelectStyling.Enabled = false;

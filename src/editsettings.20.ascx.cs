@@ -192,7 +192,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 			{
 				rblGalleryLightbox.Items[3].Selected = true;				
 			}
-			else
+			else if (rblGalleryLightbox.Items[3].Selected)
 			{
 				rblGalleryLightbox.Items[3].Selected = false;
 				rblGalleryLightbox.Items[2].Selected = true;
@@ -204,7 +204,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 		protected void btnCancel_Click(object sender, EventArgs e)
 		{
             // pendingMessage is passed as an extra query parameter on the return URL.
-            Response.Redirect(Globals.NavigateURL(PortalSettings.ActiveTab.TabID, "", new string[] { this.pendingMessage }));
+            Response.Redirect(Globals.NavigateURL(PortalSettings.ActiveTab.TabID, "", new string[] { this.pendingMessage }), false);
+            Context.ApplicationInstance.CompleteRequest();
 		}
 
 		protected void btnSaveClose_Click(object sender, EventArgs e)

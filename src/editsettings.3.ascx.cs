@@ -214,9 +214,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                   );
             RM.RegisterStyleSheet(
                                   "~/DesktopModules/LanraVexNews/Library/plugins/jquery.select2/select2.css");
-            // This path points at a .css file but goes through RegisterScript, not
-            // RegisterStyleSheet.
-            RM.RegisterScript(
+            RM.RegisterStyleSheet(
                                   "~/DesktopModules/LanraVexNews/Library/plugins/jquery.bootstrap/css/bootstrap.min.css");
             RM.RegisterScript("~/DesktopModules/LanraVexNews/Library/js/ejs_production.js");
             RM.RegisterScript("~/DesktopModules/LanraVexNews/Library/plugins/jquery.colorpicker/jquery.colorpicker.js");
@@ -232,9 +230,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             RM.LoadBootstrapDateTimePicker(activeCultureName,
                                            PortalSettings.DefaultLanguage.ToLower() != "en-us");
 
-            // This select2 build is registered in addition to the select2 files registered above,
-            // and this stylesheet also goes through RegisterScript.
-            RM.RegisterScript(
+            // This select2 build is registered in addition to the select2 files registered above.
+            RM.RegisterStyleSheet(
                                   "~/DesktopModules/LanraVexNews/Library/plugins/select2-4.1.0-rc.0/css/select2.min.css");
             RM.RegisterScript("~/DesktopModules/LanraVexNews/Library/plugins/select2-4.1.0-rc.0/js/select2.min.js");
 
@@ -302,7 +299,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                                             "cfFilterActionJSIncludeTB",
                                                             "<script type=\"text/javascript\">pageLoad();var cfActionValueExcludeFromEDNmultinput=\"" +
                                                             _includeLBJS + "\";</script>",
-                                                            true);
+                                                            false);
                     }
                     else
                     {
@@ -362,7 +359,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                                             "cfFilterActionJSinclude",
                                                             "<script type=\"text/javascript\">var cfActionValueExcludeFromEDNmultinput=\"" +
                                                             _includeLBJS + "\";</script>",
-                                                            true);
+                                                            false);
                     }
                     else
                     {

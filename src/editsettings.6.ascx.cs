@@ -340,8 +340,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             // selected, but site themes are still loaded below.
             if (path.Exists)
             {
-                // Only subfolders count as themes; loose files in App_Themes are ignored.
-                DirectoryInfo[] folders = path.GetDirectories();
+                // Only subfolders count as themes, less "Portals" (the site themes); loose files
+                // in App_Themes are ignored.
+                DirectoryInfo[] folders = path.GetDirectories().Where(d => d.Name != "Portals").ToArray();
 
                 if (folders.Length > 0)
                 {

@@ -21,11 +21,13 @@ namespace EvriRen.Modules.LanraVexnews.Library
         }
 
         /// <summary>
-        /// Sends the browser to <paramref name="url"/> and ends the request.
+        /// Sends the browser to <paramref name="url"/> and ends the request without aborting the
+        /// thread: no ThreadAbortException reaches the caller's catch, and the caller goes on.
         /// </summary>
         protected void Redirect(string url)
         {
-            this.Response.Redirect(url, true);
+            this.Response.Redirect(url, false);
+            this.Context.ApplicationInstance.CompleteRequest();
         }
 
         /// <summary>
