@@ -415,9 +415,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 {
                     // An initialized module is forced into portal mode and saved at once through
                     // the save-and-close handler. The rest of the setup is skipped.
+                    this.portalSettings = this.settingsController.GetPortalSettings(this.PortalId, false) ?? new SettingsController.NewsPortalSettings();
                     this.rblSettingsMode.SelectedValue = "0";
                     this.rblSettingsMode_SelectedIndexChanged(sender, e);
-                    this.portalSettings = this.settingsController.GetPortalSettings(this.PortalId, false) ?? new SettingsController.NewsPortalSettings();
                     this.lbEnableEditPortalSettings.Visible = false;
                     this.btnSaveClose_Click(sender, e);
                 }
