@@ -31,16 +31,26 @@ namespace LanraVexNews.Tests
             return Convert.ToString(site.Database.ExecuteScalar(sql));
         }
 
-        /// <summary>Opens the page for news module 1 as a module without stored settings, so every section shows the module's values.</summary>
-        private Browser OpenNewModule()
+        /// <summary>
+        /// Opens the page for news module 1 as a module without stored settings (every section
+        /// follows the portal and is locked), then takes the named sections' source lists to
+        /// "Use settings for this module" ("1"), as the user does.
+        /// </summary>
+        private Browser OpenNewModule(params string[] ownSections)
         {
             Sql("DELETE FROM LanraVexNews_ModuleSettings WHERE ModuleID = 1");
-            return new Browser(site).Get("Default.aspx");
+            Browser browser = new Browser(site).Get("Default.aspx");
+            foreach (string list in ownSections)
+            {
+                browser.PostBack("EditSettings_" + list + "_1", new Dictionary<string, string> { { "EditSettings$" + list, "1" } });
+            }
+            return browser;
         }
 
         /// <summary>
-        /// Clicks Save. The five "open details from" lists get module 1 chosen: their "current
-        /// instance" item is not yet a value the save can read (VALUES.md section 7).
+        /// Clicks Save (the one at the bottom: the toolbar's is hidden in module mode). The five
+        /// "open details from" lists get module 1 chosen: their "current instance" item is not
+        /// yet a value the save can read (VALUES.md section 7).
         /// </summary>
         private static Browser Save(Browser browser, Dictionary<string, string> changes = null)
         {
@@ -49,7 +59,7 @@ namespace LanraVexNews.Tests
             {
                 all["EditSettings$ddlOpenDetailsFrom" + list] = "1";
             }
-            browser.PostBack(browser.NameOf("btnSave"), all);
+            browser.PostBack(browser.NameOf("btnSaveSettings"), all);
             Assert.Equal(200, (int)browser.Response.StatusCode);
             return browser;
         }
@@ -78,7 +88,7 @@ namespace LanraVexNews.Tests
             Sql("INSERT OR IGNORE INTO Users (UserID, PortalID, Username, DisplayName) VALUES (10, 0, 'editor', 'Editor'), (11, 0, 'writer', 'Writer')",
                 "INSERT OR IGNORE INTO LanraVexNews_Categories (CategoryID, PortalID, CategoryName) VALUES (101, 0, 'Sport'), (103, 0, 'Politics')",
                 "DELETE FROM LanraVexNews_RolePermissions", "DELETE FROM LanraVexNews_UserPermissions");
-            Browser browser = OpenNewModule();
+            Browser browser = OpenNewModule("rblPermisionsSource");
 
             foreach (string refused in new[] { "nobody", "admin", "host" })
             {
@@ -122,7 +132,7 @@ namespace LanraVexNews.Tests
                 "DELETE FROM LanraVexNews_PortalSharing");
             try
             {
-                Browser browser = OpenNewModule();
+                Browser browser = OpenNewModule("rblMainDisplaySettingsSource", "rblCanonicalURLsSettings");
                 Assert.Matches("<option value=\"1\">Second site</option>", browser.Html);
                 browser.PostBack(browser.NameOf("btnSharingPortal"), new Dictionary<string, string> { { browser.NameOf("lbSharingPortalID"), "1" } }, true);
                 Assert.Matches("<select[^>]*id=\"EditSettings_ddlCanonicalLinksNewsInstance\">(?:(?!</select>).)*Second news", browser.Html.Replace("\n", " "));
@@ -149,7 +159,7 @@ namespace LanraVexNews.Tests
                 "INSERT OR IGNORE INTO LanraVexNews_Groups (GroupID, PortalID, GroupName) VALUES (201, 0, 'Reporters')",
                 "INSERT OR IGNORE INTO LanraVexNews_Authors (PortalID, UserID) VALUES (0, 10), (0, 2)",
                 "INSERT OR IGNORE INTO LanraVexNews_GroupAuthors (GroupID, UserID) VALUES (201, 10)");
-            Browser browser = OpenNewModule();
+            Browser browser = OpenNewModule("rblArticleSettingsSource");
             foreach (string label in new[] { ">Sport<", ">Football<", ">Politics<", ">Reporters<", ">Editor<", ">Administrator Account<" })
             {
                 Assert.Contains(label, browser.Html);
@@ -177,7 +187,7 @@ namespace LanraVexNews.Tests
             Sql("INSERT OR IGNORE INTO LanraVexNews_CFTemplates (TemplateID, PortalID, TemplateType, Name) VALUES (301, 0, 0, 'Cars')",
                 "INSERT OR IGNORE INTO LanraVexNews_CustomFields (CustomFieldID, TemplateID, Name, ControlType) VALUES (401, 301, 'Year', 3)",
                 "DELETE FROM LanraVexNews_CFFilters WHERE ModuleID = 1");
-            Browser browser = OpenNewModule();
+            Browser browser = OpenNewModule("rblArticleSettingsSource");
             browser.PostBack(browser.NameOf("ddlFilterByCFTemplate"), new Dictionary<string, string> { { browser.NameOf("ddlFilterByCFTemplate"), "301" } });
             Assert.Contains("<option value=\"401\">Year</option>", browser.Html.Replace("selected=\"selected\" ", ""));
             browser.PostBack(browser.NameOf("btnAddCFFilter"), new Dictionary<string, string> { { browser.NameOf("ddlFilterByCustomField"), "401" } }, true);
@@ -205,7 +215,7 @@ namespace LanraVexNews.Tests
             Directory.CreateDirectory(listView);
             File.WriteAllText(Path.Combine(listView, "ListGridViewBlue.ascx"), "<%@ Control Language=\"C#\" %>");
 
-            Browser browser = OpenNewModule();
+            Browser browser = OpenNewModule("rblThemeSettingsSource");
             Assert.Contains("value=\"/DesktopModules/LanraVexNews/App_Themes/Default\">Default (host)</option>", browser.Html);
             Assert.Contains("value=\"" + blue + "\">Blue (site)</option>", browser.Html);
             Assert.Contains(">ListGridView.ascx</option>", browser.Html);

@@ -42,7 +42,7 @@
     <h3 data-pnl="<%= pnlPermissions.ClientID %>" data-hf="<%= hfPermissionsState.ClientID %>" onclick="lvnToggle(this)"><%= Permissions %></h3>
     <asp:HiddenField ID="hfPermissionsState" runat="server" />
     <asp:Panel ID="pnlPermissions" runat="server">
-        <asp:RadioButtonList ID="rblPermisionsSource" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow" OnSelectedIndexChanged="rblPermisionsSource_SelectedIndexChanged" AutoPostBack="true"><asp:ListItem Value="0">Use the general (portal) settings</asp:ListItem><asp:ListItem Value="1">Use settings for this module</asp:ListItem><asp:ListItem Value="" style="display:none" /></asp:RadioButtonList>
+        <lvn:ItemStateRadioButtonList ID="rblPermisionsSource" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow" OnSelectedIndexChanged="rblPermisionsSource_SelectedIndexChanged" AutoPostBack="true"><asp:ListItem Value="0">Use the general (portal) settings</asp:ListItem><asp:ListItem Value="1">Use settings for this module</asp:ListItem><asp:ListItem Value="" style="display:none" /></lvn:ItemStateRadioButtonList>
         <asp:Panel ID="pnlPermissionsSettings" runat="server">
             <h4><%= Rolepermissions %></h4>
             <asp:GridView ID="gvRolePremissions" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvPremissions_RowDataBound">
@@ -275,7 +275,7 @@
     <h3 data-pnl="<%= pnlArticleSettings.ClientID %>" data-hf="<%= hfArticleSettingsState.ClientID %>" onclick="lvnToggle(this)"><%= Categoryandauthorselection %></h3>
     <asp:HiddenField ID="hfArticleSettingsState" runat="server" />
     <asp:Panel ID="pnlArticleSettings" runat="server">
-        <asp:RadioButtonList ID="rblArticleSettingsSource" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow" OnSelectedIndexChanged="rblArticleSettingsSource_SelectedIndexChanged" AutoPostBack="true"><asp:ListItem Value="0">Use the general (portal) settings</asp:ListItem><asp:ListItem Value="1">Use settings for this module</asp:ListItem><asp:ListItem Value="" style="display:none" /></asp:RadioButtonList>
+        <lvn:ItemStateRadioButtonList ID="rblArticleSettingsSource" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow" OnSelectedIndexChanged="rblArticleSettingsSource_SelectedIndexChanged" AutoPostBack="true"><asp:ListItem Value="0">Use the general (portal) settings</asp:ListItem><asp:ListItem Value="1">Use settings for this module</asp:ListItem><asp:ListItem Value="" style="display:none" /></lvn:ItemStateRadioButtonList>
         <asp:Panel ID="pnlArticleSettingsTable" runat="server">
             <table>
                 <tr><td>Filter articles</td><td><asp:RadioButtonList ID="rblFilterArticlesBy" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow" OnSelectedIndexChanged="rblFilterArticlesBy_SelectedIndexChanged" AutoPostBack="true"><asp:ListItem Value="ByCategories" Selected="true">By categories, authors and tags</asp:ListItem><asp:ListItem Value="filter-by-article">By chosen articles</asp:ListItem></asp:RadioButtonList></td></tr>
