@@ -69,6 +69,7 @@ namespace LanraVexNews.Tests
         public void Dispose()
         {
             Run("stop", 0);
+            Directory.Delete(siteDir, true);
         }
     }
 

@@ -23,7 +23,8 @@ namespace LanraVexNews.Tests
         /// <summary>Points the data layer at a new database file and runs the platform's and the module's scripts.</summary>
         public static void Create()
         {
-            string file = Path.Combine(Path.GetTempPath(), "lvn-test-" + Guid.NewGuid().ToString("N") + ".db");
+            string file = Path.Combine(Path.GetTempPath(), "lvn-test-" + System.Diagnostics.Process.GetCurrentProcess().Id + ".db");
+            File.Delete(file);
             DataProvider.ConnectionString = "Data Source=" + file + ";Version=3";
             string root = RepositoryRoot;
             var scripts = new[] { Path.Combine(root, "stubs", "DotNetNuke", "Schema.sql") }
