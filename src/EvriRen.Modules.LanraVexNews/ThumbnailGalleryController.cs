@@ -1,7 +1,7 @@
 namespace EvriRen.Modules.LanraVexNews
 {
-    /// <summary>Settings of one of the gallery module's media galleries (audio, video) shown in articles.</summary>
-    public class MediaGallerySettings
+    /// <summary>Settings of a gallery shown in articles as a grid of thumbnails (lightbox, audio, video).</summary>
+    public class ThumbnailGallerySettings
     {
         public int PortalID { get; set; }
         public int? ModuleID { get; set; }
@@ -15,12 +15,12 @@ namespace EvriRen.Modules.LanraVexNews
         public bool ShowDescription { get; set; }
     }
 
-    /// <summary>Stores and reads the settings of one media gallery kind.</summary>
-    public abstract class MediaGalleryController<T> where T : MediaGallerySettings
+    /// <summary>Stores and reads the settings of one thumbnail gallery kind.</summary>
+    public abstract class ThumbnailGalleryController<T> where T : ThumbnailGallerySettings
     {
         private readonly string kind;
 
-        protected MediaGalleryController(string kind)
+        protected ThumbnailGalleryController(string kind)
         {
             this.kind = kind;
         }
@@ -45,18 +45,18 @@ namespace EvriRen.Modules.LanraVexNews
     }
 
     /// <summary>Settings of the gallery module's audio gallery shown in articles.</summary>
-    public class AudioGalleryController : MediaGalleryController<AudioGalleryController.AudioGallerySettings>
+    public class AudioGalleryController : ThumbnailGalleryController<AudioGalleryController.AudioGallerySettings>
     {
         public AudioGalleryController() : base("Audio") { }
 
-        public class AudioGallerySettings : MediaGallerySettings { }
+        public class AudioGallerySettings : ThumbnailGallerySettings { }
     }
 
     /// <summary>Settings of the gallery module's video gallery shown in articles.</summary>
-    public class VideoGalleryController : MediaGalleryController<VideoGalleryController.VideoGallerySettings>
+    public class VideoGalleryController : ThumbnailGalleryController<VideoGalleryController.VideoGallerySettings>
     {
         public VideoGalleryController() : base("Video") { }
 
-        public class VideoGallerySettings : MediaGallerySettings { }
+        public class VideoGallerySettings : ThumbnailGallerySettings { }
     }
 }
