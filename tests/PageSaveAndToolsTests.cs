@@ -30,6 +30,14 @@ namespace LanraVexNews.Tests
                 // The module keeps its own settings, and its main display section is its own.
                 site.Database.ExecuteNonQuery("UPDATE LanraVexNews_ModuleSettings SET Settings = json_set(Settings, '$.UseGeneralSettingsAll', json('false')) WHERE ModuleID = 1");
                 var browser = new Browser(site).Get("Default.aspx");
+
+                // A browser saves only when every list that a required validator checks offers a value.
+                string markup = File.ReadAllText(Path.Combine(site.SiteDir, "DesktopModules", "LanraVexNews", "Administration", "EditSettings.ascx"));
+                foreach (Match required in Regex.Matches(markup, "<asp:RequiredFieldValidator\\b[^>]*ControlToValidate=\"(ddl\\w+)\""))
+                {
+                    Match list = Regex.Match(browser.Html, "<select\\b[^>]*\\bid=\"EditSettings_" + required.Groups[1].Value + "\"[^>]*>(.*?)</select>", RegexOptions.Singleline);
+                    if (list.Success) Assert.Matches("<option\\b[^>]*value=\"[^\"]+\"", list.Groups[1].Value);
+                }
                 browser.PostBack(Es + "rblMainDisplaySettingsSource", new Dictionary<string, string> { { Es + "rblMainDisplaySettingsSource", "1" } });
                 browser.PostBack(browser.NameOf("btnSaveSettings"), new Dictionary<string, string> { { Es + "tbNumberOfPosts", "13" } });
                 Assert.Contains("The settings were saved.", browser.Html);

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" %>
+<%-- Default details comments template of the Default theme. --%>

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" %>
+<%-- Default details documents template of the Default theme. --%>

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" %>
+<%-- Default details links template of the Default theme. --%>

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" %>
+<%-- Default details related articles template of the Default theme. --%>
