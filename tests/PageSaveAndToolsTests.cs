@@ -67,12 +67,28 @@ namespace LanraVexNews.Tests
             browser.PostBack(browser.NameOf("btnCancel"));
             Assert.Equal(302, (int)browser.Response.StatusCode);
             Assert.Equal("/Default.aspx?tabid=1", browser.Response.Headers.Location.ToString());
+
+            // A news module on another page returns there; that page's address names no module.
+            site.Database.ExecuteNonQuery("INSERT INTO Tabs (TabID, PortalID, TabName) VALUES (32, 0, 'Other'); INSERT INTO Modules (ModuleID, TabID, PortalID, ModuleTitle, FriendlyName) VALUES (32, 32, 0, 'News', 'LanraVexNews')");
+            try
+            {
+                browser = new Browser(site).Get("Default.aspx?tabid=32&mid=32");
+                browser.PostBack(browser.NameOf("btnCancel"));
+                Assert.Equal("/Default.aspx?tabid=32", browser.Response.Headers.Location.ToString());
+                Assert.Equal(200, (int)new Browser(site).Get("Default.aspx?tabid=32").Response.StatusCode);
+            }
+            finally
+            {
+                site.Database.ExecuteNonQuery("DELETE FROM Modules WHERE ModuleID = 32; DELETE FROM Tabs WHERE TabID = 32");
+            }
         }
 
         [Fact]
         public void Job15_ACharacterPairIsAddedAndListedAndAnIdenticalPairIsRefused()
         {
             var browser = new Browser(site).Get("Default.aspx");
+            // A browser posts the form in the charset the page declares, and the server reads UTF-8.
+            Assert.True(Regex.IsMatch(browser.Html, "<meta charset=\"utf-8\"", RegexOptions.IgnoreCase) || browser.Response.Content.Headers.ContentType.CharSet == "utf-8");
             browser.PostBack(browser.NameOf("btnAddCharacter"), new Dictionary<string, string> { { Es + "tbOldCharacter", "%q" }, { Es + "tbNewCharacter", "pq" } }, true);
             Assert.Matches("<td>%q</td><td>pq</td>", browser.Html);
             browser.PostBack(browser.NameOf("btnAddCharacter"), new Dictionary<string, string> { { Es + "tbOldCharacter", "zz" }, { Es + "tbNewCharacter", "zz" } }, true);
@@ -158,6 +174,8 @@ namespace LanraVexNews.Tests
                 var browser = new Browser(site).Get("Default.aspx");
                 Assert.Equal(302, (int)browser.Response.StatusCode);
                 Assert.Contains("ctl=Activate", browser.Response.Headers.Location.ToString());
+                // The example page shows the Activate control's place, without a second redirect.
+                Assert.Equal(200, (int)new Browser(site).Get(browser.Response.Headers.Location.ToString().TrimStart('/')).Response.StatusCode);
                 Assert.Equal(logged, LogCount());
             }
             finally
