@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace LanraVexNews.Tests
@@ -24,6 +25,11 @@ namespace LanraVexNews.Tests
             var browser = new Browser(site).Get("Default.aspx");
             Assert.Equal(200, (int)browser.Response.StatusCode);
             Assert.Contains("id=\"EditSettings_rblSettingsMode\"", browser.Html);
+            // The module's stylesheet closes the collapsed sections and hides the lists' "no source" item.
+            string sheet = Regex.Match(browser.Html, "href=\"/([^\"]*LanraVexNewsStandards\\.css)\"").Groups[1].Value;
+            string css = new Browser(site).Get(sheet).Html;
+            Assert.Matches("\\.Settings_panel_content_hide \\{ display: none; \\}", css);
+            Assert.Contains("input[type=\"radio\"][value=\"\"] { display: none; }", css);
             AssertNothingLogged();
         }
     }
