@@ -398,16 +398,16 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     {
                         if (this.Request.Form[this.cbFilterByCustomFields.UniqueID].ToString() == "on")
                         {
-                            this.trFilterByCustomFieldsEdit.Style["display"] = string.Empty;
+                            this.trFilterByCustomFieldsEdit.Style["Visibility"] = string.Empty;
                         }
                         else
                         {
-                            this.trFilterByCustomFieldsEdit.Style["display"] = "none";
+                            this.trFilterByCustomFieldsEdit.Style["Visibility"] = "hidden";
                         }
                     }
                     else
                     {
-                        this.trFilterByCustomFieldsEdit.Style["display"] = "none";
+                        this.trFilterByCustomFieldsEdit.Style["Visibility"] = "hidden";
                     }
                 }
 

@@ -185,22 +185,30 @@ namespace LanraVexNews.Tests
         public void CustomFieldFilterIsAddedAndItsValuesSaved()
         {
             Sql("INSERT OR IGNORE INTO LanraVexNews_CFTemplates (TemplateID, PortalID, TemplateType, Name) VALUES (301, 0, 0, 'Cars')",
-                "INSERT OR IGNORE INTO LanraVexNews_CustomFields (CustomFieldID, TemplateID, Name, ControlType) VALUES (401, 301, 'Year', 3)",
+                "INSERT OR IGNORE INTO LanraVexNews_CustomFields (CustomFieldID, TemplateID, Name, ControlType) VALUES (401, 301, 'Year', 3), (402, 301, 'Price', 4)",
                 "DELETE FROM LanraVexNews_CFFilters WHERE ModuleID = 1");
             Browser browser = OpenNewModule("rblArticleSettingsSource");
             browser.PostBack(browser.NameOf("ddlFilterByCFTemplate"), new Dictionary<string, string> { { browser.NameOf("ddlFilterByCFTemplate"), "301" } });
             Assert.Contains("<option value=\"401\">Year</option>", browser.Html.Replace("selected=\"selected\" ", ""));
-            browser.PostBack(browser.NameOf("btnAddCFFilter"), new Dictionary<string, string> { { browser.NameOf("ddlFilterByCustomField"), "401" } }, true);
+            // The add button's script puts the chosen field into hfAddedFields, as the test does below.
+            Assert.Matches("id=\"EditSettings_btnAddCFFilter\"[^>]*addTextToHidden\\(|addTextToHidden\\([^>]*id=\"EditSettings_btnAddCFFilter\"", browser.Html);
+            browser.PostBack(browser.NameOf("btnAddCFFilter"), new Dictionary<string, string> { { browser.NameOf("ddlFilterByCustomField"), "401" }, { browser.NameOf("hfAddedFields"), "-401-" } }, true);
             Assert.Contains("name=\"EditSettings$1_401_ValueOneBox\"", browser.Html);
-
-            // hfAddedFields is set as the page's script keeps it: the ids of the rows shown.
             Save(browser, new Dictionary<string, string>
             {
-                { browser.NameOf("cbFilterByCustomFields"), "on" }, { browser.NameOf("hfAddedFields"), "-401-" },
+                { browser.NameOf("cbFilterByCustomFields"), "on" },
                 { "EditSettings$1_401_ValueOneComparisonOperator", "GreaterThan" }, { "EditSettings$1_401_ValueOneBox", "2000" },
                 { "EditSettings$1_401_LogicalOperator", "AND" }, { "EditSettings$1_401_ValueTwoComparisonOperator", "LessThan" }, { "EditSettings$1_401_ValueTwoBox", "2010" }
             });
             Assert.Equal("x.GreaterThan 2000 AND x.LessThan 2010", Scalar("SELECT QueryRule FROM LanraVexNews_CFFilters WHERE ModuleID = 1 AND CustomFieldID = 401"));
+
+            // A second field, added on the reopened page, comes before the saved one; both are saved.
+            browser = new Browser(site).Get("Default.aspx");
+            browser.PostBack(browser.NameOf("ddlFilterByCFTemplate"), new Dictionary<string, string> { { browser.NameOf("ddlFilterByCFTemplate"), "301" } });
+            browser.PostBack(browser.NameOf("btnAddCFFilter"), new Dictionary<string, string> { { browser.NameOf("ddlFilterByCustomField"), "402" }, { browser.NameOf("hfAddedFields"), "-401-402-" } }, true);
+            Assert.Contains("name=\"EditSettings$1_402_ValueOneBox\"", browser.Html);
+            Save(browser, new Dictionary<string, string> { { "EditSettings$1_402_ValueOneComparisonOperator", "LessThan" }, { "EditSettings$1_402_ValueOneBox", "9.5" } });
+            Assert.Equal("x.LessThan 9.5", Scalar("SELECT QueryRule FROM LanraVexNews_CFFilters WHERE ModuleID = 1 AND CustomFieldID = 402"));
 
             browser = new Browser(site).Get("Default.aspx");
             Assert.Contains("value=\"2010\" name=\"EditSettings$1_401_ValueTwoBox\"", browser.Html);

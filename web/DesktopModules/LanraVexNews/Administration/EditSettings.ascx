@@ -355,8 +355,9 @@
                     <tr id="trFilterByCustomFieldsEdit" runat="server"><td>
                         <asp:DropDownList ID="ddlFilterByCFTemplate" runat="server" OnSelectedIndexChanged="ddlFilterByCFTemplate_SelectedIndexChanged" AutoPostBack="true" />
                         <asp:DropDownList ID="ddlFilterByCustomField" runat="server" />
-                        <asp:Button ID="btnAddCFFilter" runat="server" Text="Add filter" ValidationGroup="LanraVexNewsFilterSettings" OnClientClick="if (typeof CheckAddedCustomField == 'function') { return CheckAddedCustomField(); }" OnClick="btnAddCFFilter_Click" />
-                        <asp:PlaceHolder ID="phCustomFieldsFilters" runat="server" />
+                        <asp:Button ID="btnAddCFFilter" runat="server" Text="Add filter" ValidationGroup="LanraVexNewsFilterSettings" OnClientClick="if (typeof CheckAddedCustomField == 'function') { if (!CheckAddedCustomField()) return false; addTextToHidden(this.form[this.name.replace('btnAddCFFilter', 'ddlFilterByCustomField')].value); }" OnClick="btnAddCFFilter_Click" />
+                        <%-- The filter rows are built anew on each postback from hfAddedFields: they keep no view state. --%>
+                        <asp:PlaceHolder ID="phCustomFieldsFilters" runat="server" EnableViewState="false" />
                         <asp:HiddenField ID="hfAddedFields" runat="server" />
                     </td></tr>
                 </table>
