@@ -49,6 +49,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 // The data source is disposed right after binding, so it must not be used after
                 // this line.
                 rolePermissionsAndUnregistredsSettings.Dispose();
+                this.BindUserAndGroupPermissions(null);
 
                 this.disableModuleSettingsCheckBoxIfAdminPortalSetting(null);
 
@@ -71,6 +72,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 this.gvRolePremissions.DataBind();
                 // Disposed right after binding, as in the site-wide branch.
                 rolePermissionsAndUnregistredsSettings.Dispose();
+                this.BindUserAndGroupPermissions(ModuleId);
 
                 this.disableModuleSettingsCheckBoxIfAdminPortalSetting(ModuleId);
                 this.pnlPermissionsSettings.Enabled = true;

@@ -515,8 +515,6 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 this.ListOfselectedArticles.Text = Localization.GetString("NoRelatedArticles.Text", this.LocalResourceFile);
                                 this.filterContentByArticlesNoTagsMsg.Style.Add("display", string.Empty);
                             }
-
-                            this.ddlCategoryIDListFilterByArticle_SelectedIndexChanged(sender, e);
                         }
                     }
                     else

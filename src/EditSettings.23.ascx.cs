@@ -96,13 +96,18 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// <summary>
         /// First load: offers the categories whose articles the article filter lists (the
         /// portal's, or the sharing portals'), in tree order and indented by level, after the
-        /// markup's "0" item (no category).
+        /// markup's "0" item (no category); and the portal's categories that the module can be
+        /// bound to.
         /// </summary>
         private void Post_CategoryTab_Setup()
         {
             foreach (CategoryShort category in CategoryDB.GetCategories(DataAccess.ContentPortals(PortalId, categoryIds)))
             {
                 ddlCategoryIDListFilterByArticle.Items.Add(new ListItem(new string('-', category.Level * 2) + category.CategoryName, category.CategoryID.ToString()));
+            }
+            foreach (CategoryShort category in CategoryDB.GetCategoriesByPortal(PortalId))
+            {
+                ddlCatogoryBound.Items.Add(new ListItem(new string('-', category.Level * 2) + category.CategoryName, category.CategoryID.ToString()));
             }
         }
 
@@ -134,17 +139,11 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// <summary>
         /// End of the setup of a request that is not a csei save. The SEO character list shows the
         /// portal's pairs for a module without stored settings too (Page_Load sets the portal only
-        /// for a stored one). On the first load it binds the user permission grid for the
-        /// permission source just chosen ("1" = this module), as the role grid is bound by
-        /// rblPermisionsSource_SelectedIndexChanged.
+        /// for a stored one).
         /// </summary>
         private void Post_Settings_Setup()
         {
             odsGetCharList.SelectParameters[0].DefaultValue = PortalId.ToString();
-            if (!IsPostBack)
-            {
-                BindUserAndGroupPermissions(rblPermisionsSource.SelectedValue == "1" ? (int?)ModuleId : null);
-            }
         }
 
         #endregion
@@ -312,14 +311,12 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         }
 
         /// <summary>
-        /// Called when portal sharing changes (null = no sharing). The user permission rows lock
-        /// or free their posting options from the sharing selection when they are bound, so the
-        /// grid is bound again for the permission source the caller just set; the role grid was
-        /// bound again by rblPermisionsSource_SelectedIndexChanged.
+        /// Called when portal sharing changes (null = no sharing). Both permission grids were
+        /// bound again for the permission source the caller just set, by
+        /// rblPermisionsSource_SelectedIndexChanged.
         /// </summary>
         private void EableElementsInSharedPortals(List<int> portalIds)
         {
-            BindUserAndGroupPermissions(rblPermisionsSource.SelectedValue == "1" ? (int?)ModuleId : null);
         }
 
         #endregion

@@ -42,19 +42,17 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 // display view is chosen.
                 if (rblThemeSettingsSource.SelectedValue == "2" && !GetInGeneralSettingsFlag())
                 {
-                    // Contains matches anywhere in the name, so a file such as "x.ascx.resx" with
-                    // "ViewPage" in it is listed too.
-                    files = from file in objDirektory.GetFiles() where file.Name.Contains(".ascx") && (file.Name.Contains("ViewPage") || file.Name.Contains("AllCategoriesListView")) select file;
+                    files = from file in objDirektory.GetFiles() where file.Name.EndsWith(".ascx") && (file.Name.Contains("ViewPage") || file.Name.Contains("AllCategoriesListView")) select file;
                 }
                 // select all files if grid is selected
                 else if (ddlSelectArticleDisplayView.SelectedValue == "Grid")
                 {
-                    files = from file in objDirektory.GetFiles() where file.Name.Contains(".ascx") && file.Name.Contains("ListGridView") select file;
+                    files = from file in objDirektory.GetFiles() where file.Name.EndsWith(".ascx") && file.Name.Contains("ListGridView") select file;
                 }
                 // select all files if catalog view is selected
                 else if (ddlSelectArticleDisplayView.SelectedValue == "CatalogView")
                 {
-                    files = from file in objDirektory.GetFiles() where file.Name.Contains(".ascx") && file.Name.Contains("AllCategoriesListView") select file;
+                    files = from file in objDirektory.GetFiles() where file.Name.EndsWith(".ascx") && file.Name.Contains("AllCategoriesListView") select file;
                 }
                 #endregion
                 // get all files
@@ -71,7 +69,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 // them before use, so the order of these blocks does not matter.
                 if (objDirektory.Exists)
                 {
-                    files = from file in objDirektory.GetFiles() where file.Name.Contains(".ascx") select file;
+                    files = from file in objDirektory.GetFiles() where file.Name.EndsWith(".ascx") select file;
                     foreach (FileInfo file in files)
                     {
                         ddlListDocumentsTemplate.Items.Add(new ListItem(file.Name, file.Name));
@@ -81,7 +79,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 objDirektory = new DirectoryInfo(Server.MapPath(ddlArticleListTheme.SelectedValue + "/ListLinks"));
                 if (objDirektory.Exists)
                 {
-                    files = from file in objDirektory.GetFiles() where file.Name.Contains(".ascx") select file;
+                    files = from file in objDirektory.GetFiles() where file.Name.EndsWith(".ascx") select file;
                     foreach (FileInfo file in files)
                     {
                         ddlListLinksTemplate.Items.Add(new ListItem(file.Name, file.Name));
@@ -91,7 +89,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 objDirektory = new DirectoryInfo(Server.MapPath(ddlArticleListTheme.SelectedValue + "/RelatedArticles"));
                 if (objDirektory.Exists)
                 {
-                    files = from file in objDirektory.GetFiles() where file.Name.Contains(".ascx") select file;
+                    files = from file in objDirektory.GetFiles() where file.Name.EndsWith(".ascx") select file;
                     foreach (FileInfo file in files)
                     {
                         ddlListRelatedArticlesTemplate.Items.Add(new ListItem(file.Name, file.Name));
@@ -108,7 +106,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     objDirektory = new DirectoryInfo(Server.MapPath(ddlArticleListTheme.SelectedValue + "/NativeComments"));
                     if (objDirektory.Exists)
                     {
-                        files = from file in objDirektory.GetFiles() where file.Name.Contains(".ascx") select file;
+                        files = from file in objDirektory.GetFiles() where file.Name.EndsWith(".ascx") select file;
                         foreach (FileInfo file in files)
                         {
                             ddlListCommentsTemplates.Items.Add(new ListItem(file.Name, "NativeComments/" + file.Name));
@@ -120,7 +118,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     objDirektory = new DirectoryInfo(Server.MapPath(ddlArticleListTheme.SelectedValue + "/ListComments"));
                     if (objDirektory.Exists)
                     {
-                        files = from file in objDirektory.GetFiles() where file.Name.Contains(".ascx") select file;
+                        files = from file in objDirektory.GetFiles() where file.Name.EndsWith(".ascx") select file;
                         foreach (FileInfo file in files)
                         {
                             ddlListCommentsTemplates.Items.Add(new ListItem(file.Name, file.Name));

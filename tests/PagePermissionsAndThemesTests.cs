@@ -77,6 +77,12 @@ namespace LanraVexNews.Tests
             return Regex.IsMatch(browser.Html, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*checked=\"checked\"");
         }
 
+        /// <summary>The options of the page's list with that id.</summary>
+        private static string List(Browser browser, string id)
+        {
+            return Regex.Match(browser.Html, "<select[^>]*id=\"EditSettings_" + id + "\">(.*?)</select>", RegexOptions.Singleline).Groups[1].Value;
+        }
+
         private static string Message(Browser browser)
         {
             return Regex.Match(browser.Html, "id=\"EditSettings_lblAdduserMessage\">([^<]*)<").Groups[1].Value;
@@ -116,6 +122,9 @@ namespace LanraVexNews.Tests
             role = Row(browser, "gvRolePremissions", "hfnRoleID", "1");
             Assert.True(IsChecked(browser, role + "SubmitArticleCheck"));
             Assert.Matches("name=\"" + Regex.Escape(role) + "hfCategories\" value=\",(103,101|101,103),\"", browser.Html);
+            // Taking the rights from the general level shows its user rows, not the module's.
+            browser.PostBack("EditSettings_rblPermisionsSource_0", new Dictionary<string, string> { { "EditSettings$rblPermisionsSource", "0" } });
+            Assert.DoesNotMatch("name=\"EditSettings\\$gvUserPremissions\\$ctl\\d+\\$hfnUserID\" value=\"10\"", browser.Html);
 
             // The general settings store the portal's rights.
             browser = new Browser(site).Get("Default.aspx?msei=true");
@@ -135,7 +144,7 @@ namespace LanraVexNews.Tests
                 Browser browser = OpenNewModule("rblMainDisplaySettingsSource", "rblCanonicalURLsSettings");
                 Assert.Matches("<option value=\"1\">Second site</option>", browser.Html);
                 browser.PostBack(browser.NameOf("btnSharingPortal"), new Dictionary<string, string> { { browser.NameOf("lbSharingPortalID"), "1" } }, true);
-                Assert.Matches("<select[^>]*id=\"EditSettings_ddlCanonicalLinksNewsInstance\">(?:(?!</select>).)*Second news", browser.Html.Replace("\n", " "));
+                Assert.Single(Regex.Matches(List(browser, "ddlCanonicalLinksNewsInstance"), "Second news"));
                 // Sharing takes the permissions from the module and locks the portal choice.
                 Assert.Matches("id=\"EditSettings_rblPermisionsSource_0\"[^>]*disabled=\"disabled\"", browser.Html);
 
@@ -143,7 +152,9 @@ namespace LanraVexNews.Tests
                 Assert.Equal("1", Scalar("SELECT SharedPortalID FROM LanraVexNews_PortalSharing WHERE ModuleID = 1"));
                 browser = new Browser(site).Get("Default.aspx");
                 Assert.Contains("<option selected=\"selected\" value=\"1\">Second site</option>", browser.Html);
-                Assert.Matches("<select[^>]*id=\"EditSettings_ddlOpenDetails\">(?:(?!</select>).)*Second news", browser.Html.Replace("\n", " "));
+                // The shared portal's instance is offered once, for canonical links only.
+                Assert.Single(Regex.Matches(List(browser, "ddlCanonicalLinksNewsInstance"), "Second news"));
+                Assert.DoesNotContain("Second news", List(browser, "ddlOpenDetails"));
             }
             finally
             {
@@ -159,7 +170,7 @@ namespace LanraVexNews.Tests
                 "INSERT OR IGNORE INTO LanraVexNews_Groups (GroupID, PortalID, GroupName) VALUES (201, 0, 'Reporters')",
                 "INSERT OR IGNORE INTO LanraVexNews_Authors (PortalID, UserID) VALUES (0, 10), (0, 2)",
                 "INSERT OR IGNORE INTO LanraVexNews_GroupAuthors (GroupID, UserID) VALUES (201, 10)");
-            Browser browser = OpenNewModule("rblArticleSettingsSource");
+            Browser browser = OpenNewModule("rblArticleSettingsSource", "rblMainDisplaySettingsSource");
             foreach (string label in new[] { ">Sport<", ">Football<", ">Politics<", ">Reporters<", ">Editor<", ">Administrator Account<" })
             {
                 Assert.Contains(label, browser.Html);
@@ -179,6 +190,14 @@ namespace LanraVexNews.Tests
             Assert.False(IsChecked(browser, "EditSettings$phDinamicTreeView_c101"));
             Assert.True(IsChecked(browser, "EditSettings$phGroupsAndAuthorsTreeView_g201"));
             Assert.True(IsChecked(browser, "EditSettings$phGroupsAndAuthorsTreeView_a2"));
+
+            // The catalog view binds the module to one of the portal's categories.
+            browser.PostBack(browser.NameOf("ddlSelectArticleDisplayView"), new Dictionary<string, string> { { browser.NameOf("ddlSelectArticleDisplayView"), "CatalogView" } });
+            browser.PostBack(browser.NameOf("cbBoundModuleToCategory"), new Dictionary<string, string> { { browser.NameOf("cbBoundModuleToCategory"), "on" } });
+            Assert.Contains("<option value=\"102\">--Football</option>", List(browser, "ddlCatogoryBound"));
+            Save(browser, new Dictionary<string, string> { { browser.NameOf("ddlCatogoryBound"), "103" } });
+            Assert.Contains("\"ModuleBoundToCategory\":103", Scalar("SELECT Settings FROM LanraVexNews_ModuleSettings WHERE ModuleID = 1"));
+            Assert.Contains("<option selected=\"selected\" value=\"103\">Politics</option>", List(new Browser(site).Get("Default.aspx"), "ddlCatogoryBound"));
         }
 
         [Fact]
@@ -222,6 +241,7 @@ namespace LanraVexNews.Tests
             string listView = Path.Combine(site.SiteDir, "DesktopModules/LanraVexNews/App_Themes/Portals/0/Blue/ListView");
             Directory.CreateDirectory(listView);
             File.WriteAllText(Path.Combine(listView, "ListGridViewBlue.ascx"), "<%@ Control Language=\"C#\" %>");
+            File.WriteAllText(Path.Combine(listView, "ListGridViewBlue.ascx.resx"), "<root />");
 
             Browser browser = OpenNewModule("rblThemeSettingsSource");
             Assert.Contains("value=\"/DesktopModules/LanraVexNews/App_Themes/Default\">Default (host)</option>", browser.Html);
@@ -231,6 +251,7 @@ namespace LanraVexNews.Tests
             browser.PostBack(browser.NameOf("ddlArticleListTheme"), new Dictionary<string, string> { { browser.NameOf("ddlArticleListTheme"), blue } });
             Assert.Contains(">ListGridViewBlue.ascx</option>", browser.Html);
             Assert.DoesNotContain(">ListGridView.ascx</option>", browser.Html);
+            Assert.DoesNotContain("ListGridViewBlue.ascx.resx", browser.Html);
 
             Save(browser);
             Assert.Contains("\"TemplatesFolder\":\"" + blue + "\"", Scalar("SELECT Settings FROM LanraVexNews_ModuleSettings WHERE ModuleID = 1"));

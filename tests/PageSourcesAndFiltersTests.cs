@@ -104,6 +104,8 @@ namespace LanraVexNews.Tests
             var b = new Browser(site).Get("Default.aspx");
             Assert.Equal("1", Chosen(b, "rblSettingsMode"));
             Assert.DoesNotContain("checked=", Input(b, "cbQueryPermissionsPerArticles"));
+            // "Edit the general settings" shows only while the module follows them.
+            Assert.DoesNotContain("lbEnableEditPortalSettings", b.Html);
 
             // Following the general settings: the portal's value, locked; the save copies it.
             Choose(b, "rblSettingsMode", 0, "0");
@@ -190,7 +192,7 @@ namespace LanraVexNews.Tests
         {
             db.ExecuteNonQuery("DELETE FROM LanraVexNews_Categories; DELETE FROM LanraVexNews_Articles; DELETE FROM LanraVexNews_ArticleCategories; DELETE FROM LanraVexNews_ModuleFilterArticles");
             db.ExecuteNonQuery("INSERT INTO LanraVexNews_Categories (CategoryID, PortalID, CategoryName) VALUES (51, 0, 'News'), (52, 0, 'Sport')");
-            for (int i = 1; i <= 12; i++)
+            for (int i = 1; i <= 25; i++)
             {
                 db.ExecuteNonQuery("INSERT INTO LanraVexNews_Articles (ArticleID, PortalID, Title, PublishDate) VALUES (@p0, 0, @p1, @p2)", 300 + i, "art" + i.ToString("00"), "2024-01-" + i.ToString("00") + " 00:00:00");
                 db.ExecuteNonQuery("INSERT INTO LanraVexNews_ArticleCategories (ArticleID, CategoryID) VALUES (@p0, 51)", 300 + i);
@@ -202,9 +204,10 @@ namespace LanraVexNews.Tests
             var b = new Browser(site).Get("Default.aspx");
             Choose(b, "rblFilterArticlesBy", 1, "filter-by-article");
             b.PostBack(b.NameOf("ddlCategoryIDListFilterByArticle"), new Dictionary<string, string> { { b.NameOf("ddlCategoryIDListFilterByArticle"), "51" } });
-            Assert.Equal(Enumerable.Range(3, 10).Reverse().Select(i => "art" + i.ToString("00")), Offered(b, "hfSelectedArticles"));
+            Assert.Equal(Enumerable.Range(16, 10).Reverse().Select(i => "art" + i.ToString("00")), Offered(b, "hfSelectedArticles"));
             b.PostBack(b.NameOf("ibArticlePagerRight"));
-            Assert.Equal(new[] { "art02", "art01" }, Offered(b, "hfSelectedArticles"));
+            b.PostBack(b.NameOf("ibArticlePagerRight"));
+            Assert.Equal(new[] { "art05", "art04", "art03", "art02", "art01" }, Offered(b, "hfSelectedArticles"));
 
             // Articles 12 and 1 picked, saved and listed again; an unchanged save keeps them.
             Save(b, new Dictionary<string, string> { { "EditSettings$hfSelectedArticles", "-312-301-" } });

@@ -12,18 +12,13 @@ namespace EvriRen.Modules.LanraVexnews.Library
     {
         private const string NewsModuleFriendlyName = "LanraVexNews";
 
-        /// <summary>The news instances of the portal followed by those of the shared portals, each portal once.</summary>
+        /// <summary>
+        /// The news instances of the portal itself. The shared portals' instances are added by the
+        /// callers, to the canonical-link list only.
+        /// </summary>
         public static List<WhereToOpenInfo> GetNewsInstances(int portalId, List<int> sharedPortalIds)
         {
-            var result = GetNewsInstances(portalId);
-            if (sharedPortalIds != null)
-            {
-                foreach (int sharedPortalId in sharedPortalIds.Distinct().Where(id => id != portalId))
-                {
-                    result.AddRange(GetNewsInstances(sharedPortalId));
-                }
-            }
-            return result;
+            return GetNewsInstances(portalId);
         }
 
         /// <summary>The news module instances placed on the portal's pages, by page name and title.</summary>

@@ -19,7 +19,7 @@
     <p><asp:Label ID="lblSettingSitle" runat="server" /></p>
     <asp:HiddenField ID="hfIsInGeneralSettings" runat="server" />
     <table>
-        <tr><td>Settings for this module</td><td><asp:RadioButtonList ID="rblSettingsMode" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow" OnSelectedIndexChanged="rblSettingsMode_SelectedIndexChanged" AutoPostBack="true"><asp:ListItem Value="0">Follow the general (portal) settings</asp:ListItem><asp:ListItem Value="1" Selected="true">Use settings of this module</asp:ListItem></asp:RadioButtonList> <asp:LinkButton ID="lbEnableEditPortalSettings" runat="server" Text="Edit the general settings" CausesValidation="false" OnClick="lbEnableEditPortalSettings_Click" /></td></tr>
+        <tr><td>Settings for this module</td><td><asp:RadioButtonList ID="rblSettingsMode" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow" OnSelectedIndexChanged="rblSettingsMode_SelectedIndexChanged" AutoPostBack="true"><asp:ListItem Value="0">Follow the general (portal) settings</asp:ListItem><asp:ListItem Value="1" Selected="true">Use settings of this module</asp:ListItem></asp:RadioButtonList> <asp:LinkButton ID="lbEnableEditPortalSettings" runat="server" Visible="false" Text="Edit the general settings" CausesValidation="false" OnClick="lbEnableEditPortalSettings_Click" /></td></tr>
     </table>
     <asp:Panel ID="pnlPortalSharing" runat="server">
         <table>
