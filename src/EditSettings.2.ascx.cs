@@ -644,7 +644,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                         // An id of -1 means the module has no stored settings yet. It gets every
                         // source enabled and is switched to module mode, but only if that option
-                        // exists in the list.
+                        // exists in the list and the general settings are not being edited.
                         if (this.moduleSettings.ModuleID != -1)
                         {
                             this.rblFilterArticlesBy.SelectedValue = ((SettingsController.NewsSettings)this.moduleSettingsBackup).FilterByArticleID ? "filter-by-article" : "ByCategories";
@@ -656,7 +656,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             this.EnableAllSettingsSources(sender, e);
                             this.Post_PaidContetTab_Settings();
 
-                            if (this.rblSettingsMode.Items.FindByValue("1") != null)
+                            if (!this.GetInGeneralSettingsFlag() && this.rblSettingsMode.Items.FindByValue("1") != null)
                             {
                                 this.rblSettingsMode.SelectedValue = "1";
                                 // Called with null arguments, like the other direct handler calls

@@ -109,6 +109,7 @@ namespace LanraVexNews.Tests
 
             // Following the general settings: the portal's value, locked; the save copies it.
             Choose(b, "rblSettingsMode", 0, "0");
+            Assert.Contains("This module follows the general (portal) settings.", b.Html);
             Assert.Contains("checked=", Input(b, "cbQueryPermissionsPerArticles"));
             Assert.Contains("disabled=", Input(b, "cbQueryPermissionsPerArticles"));
             Save(b);
@@ -128,6 +129,14 @@ namespace LanraVexNews.Tests
             Assert.DoesNotContain("disabled=", Input(b, "cbQueryPermissionsPerArticles"));
             Save(b, new Dictionary<string, string> { { b.NameOf("cbQueryPermissionsPerArticles"), null } });
             Assert.False(new SettingsController().GetPortalSettings(0).QueryPermissionsPerArticles);
+
+            // So does it for a module that has no stored settings yet; the module gets no row.
+            db.ExecuteNonQuery("DELETE FROM LanraVexNews_ModuleSettings WHERE ModuleID = 1");
+            b = new Browser(site).Get("Default.aspx?msei=true");
+            Assert.DoesNotContain("disabled=", Input(b, "tbNumberOfPosts"));
+            Save(b, new Dictionary<string, string> { { b.NameOf("tbNumberOfPosts"), "25" } });
+            Assert.Equal(25, new SettingsController().GetPortalSettings(0).NumberOfPosts);
+            Assert.Null(db.ExecuteScalar("SELECT Settings FROM LanraVexNews_ModuleSettings WHERE ModuleID = 1"));
             Assert.Equal(logRows, LogRows());
         }
 

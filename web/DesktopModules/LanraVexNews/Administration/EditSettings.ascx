@@ -5,7 +5,7 @@
 <asp:Literal ID="liAdminNavigation" runat="server" />
 <asp:Literal ID="literalFlashMessage" runat="server" />
 <asp:Panel ID="pnlUseGeneralSettingsAll" runat="server" Visible="false">
-    <asp:Label ID="lblUseGeneralSettingsAll" runat="server" Text="The settings of this module are switched off for this portal." />
+    <asp:Label ID="lblUseGeneralSettingsAll" runat="server" Text="This module follows the general (portal) settings." />
 </asp:Panel>
 <asp:Panel ID="pnlAllSettings" runat="server">
     <h2><%= NewsSettings %></h2>
