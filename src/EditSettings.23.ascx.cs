@@ -101,14 +101,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// </summary>
         private void Post_CategoryTab_Setup()
         {
-            foreach (CategoryShort category in CategoryDB.GetCategories(DataAccess.ContentPortals(PortalId, categoryIds)))
-            {
-                ddlCategoryIDListFilterByArticle.Items.Add(new ListItem(new string('-', category.Level * 2) + category.CategoryName, category.CategoryID.ToString()));
-            }
-            foreach (CategoryShort category in CategoryDB.GetCategoriesByPortal(PortalId))
-            {
-                ddlCatogoryBound.Items.Add(new ListItem(new string('-', category.Level * 2) + category.CategoryName, category.CategoryID.ToString()));
-            }
+            Func<CategoryShort, ListItem> categoryItem = category => new ListItem(new string('-', category.Level * 2) + category.CategoryName, category.CategoryID.ToString());
+            ddlCategoryIDListFilterByArticle.Items.AddRange(CategoryDB.GetCategories(DataAccess.ContentPortals(PortalId, categoryIds)).Select(categoryItem).ToArray());
+            ddlCatogoryBound.Items.AddRange(CategoryDB.GetCategoriesByPortal(PortalId).Select(categoryItem).ToArray());
         }
 
         private void Post_AdvancedArticleTab_Setup(int? moduleId)
