@@ -134,8 +134,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
             // General-settings mode comes from the "msei" query value or from the hidden field
             // holding "1". The hidden field keeps the mode on postbacks whose URL lacks the query
-            // value.
-            if ((Request.QueryString["msei"] != null && Request.QueryString["msei"].ToLowerInvariant().Equals("true")) || this.hfIsInGeneralSettings.Value == "1")
+            // value; posted values are not loaded into it yet at init, so the form is read.
+            if ((Request.QueryString["msei"] != null && Request.QueryString["msei"].ToLowerInvariant().Equals("true")) || Request.Form[this.hfIsInGeneralSettings.UniqueID] == "1")
             {
                 SetInGeneralSettingsFlag(true);
             }

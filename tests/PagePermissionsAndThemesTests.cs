@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
+using EvriRen.Modules.LanraVexNews;
 using Xunit;
 
 namespace LanraVexNews.Tests
@@ -155,10 +156,22 @@ namespace LanraVexNews.Tests
                 // The shared portal's instance is offered once, for canonical links only.
                 Assert.Single(Regex.Matches(List(browser, "ddlCanonicalLinksNewsInstance"), "Second news"));
                 Assert.DoesNotContain("Second news", List(browser, "ddlOpenDetails"));
+
+                // Editing the general settings from the module's page stays on this portal's
+                // categories on the postbacks that follow.
+                Sql("INSERT OR IGNORE INTO LanraVexNews_Categories (CategoryID, PortalID, CategoryName) VALUES (901, 1, 'Shared desk')");
+                var module = new SettingsController().GetModuleSettings(null, 1, false);
+                module.UseGeneralSettingsAll = true;
+                module.InsertUpdateNewsModuleSettings(module);
+                browser = new Browser(site).Get("Default.aspx");
+                browser.PostBack(browser.NameOf("lbEnableEditPortalSettings"));
+                browser.PostBack("");
+                Assert.Contains("phDinamicTreeView_tree", browser.Html);
+                Assert.DoesNotContain("phDinamicTreeView_c901", browser.Html);
             }
             finally
             {
-                Sql("DELETE FROM LanraVexNews_PortalSharing", "DELETE FROM Modules WHERE ModuleID = 2", "DELETE FROM Tabs WHERE TabID = 2", "DELETE FROM Portals WHERE PortalID = 1");
+                Sql("DELETE FROM LanraVexNews_Categories WHERE CategoryID = 901", "DELETE FROM LanraVexNews_ModuleSettings WHERE ModuleID = 1", "DELETE FROM LanraVexNews_PortalSharing", "DELETE FROM Modules WHERE ModuleID = 2", "DELETE FROM Tabs WHERE TabID = 2", "DELETE FROM Portals WHERE PortalID = 1");
             }
         }
 
