@@ -77,18 +77,22 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 this.cbShowAuthorGroupProfiles.Checked = portalSettings.ShowAuthorsGroupProfile;
                 this.cbContactEmailByArticle.Checked = portalSettings.ContactEmailByArticle;
                 this.cbAuthorProfileUseHtmlEditor.Checked = portalSettings.AuthorProfileUseHtmlEditor;
-                // The CC box and its text are only written when a stored list exists. With a null
-                // or empty list they keep whatever they already held, so switching from one source
-                // to the other can leave the earlier source's CC values on screen.
+                // A null or empty stored list clears the CC box and its text, so switching from one
+                // source to the other never leaves the earlier source's CC values on screen.
                 if (!string.IsNullOrEmpty(portalSettings.CCEmailsForAuthors))
                 {
                     this.tbCCEmailsForAuthors.Text = portalSettings.CCEmailsForAuthors;
                     this.cbCCEmailsForAuthors.Checked = true;
-                    // Passing null sender and args is acceptable only while that handler ignores
-                    // both; it must run after the checkbox is set to true so the dependent
-                    // controls follow the restored state.
-                    this.cbCCEmailsForAuthors_CheckedChanged(null, null);
                 }
+                else
+                {
+                    this.tbCCEmailsForAuthors.Text = string.Empty;
+                    this.cbCCEmailsForAuthors.Checked = false;
+                }
+                // Passing null sender and args is acceptable only while that handler ignores
+                // both; it must run after the checkbox is set so the dependent controls follow
+                // the restored state.
+                this.cbCCEmailsForAuthors_CheckedChanged(null, null);
 
                 // Each contact-form field has a Visible and a Required flag, copied as stored with
                 // no check that a required field is also visible.
@@ -133,14 +137,19 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             this.cbShowAuthorGroupProfiles.Checked = moduleSettings.ShowAuthorsGroupProfile;
             this.cbContactEmailByArticle.Checked = moduleSettings.ContactEmailByArticle;
             this.cbAuthorProfileUseHtmlEditor.Checked = moduleSettings.AuthorProfileUseHtmlEditor;
-            // Same rule as the site-wide branch: an empty or null module list leaves the CC
-            // controls as they were rather than clearing them.
+            // Same rule as the site-wide branch: an empty or null module list clears the CC
+            // controls.
             if (!string.IsNullOrEmpty(moduleSettings.CCEmailsForAuthors))
             {
                 this.tbCCEmailsForAuthors.Text = moduleSettings.CCEmailsForAuthors;
                 this.cbCCEmailsForAuthors.Checked = true;
-                this.cbCCEmailsForAuthors_CheckedChanged(null, null);
             }
+            else
+            {
+                this.tbCCEmailsForAuthors.Text = string.Empty;
+                this.cbCCEmailsForAuthors.Checked = false;
+            }
+            this.cbCCEmailsForAuthors_CheckedChanged(null, null);
 
             this.cbContactFormCompanyVisible.Checked = moduleSettings.ContactFormCompanyVisible;
             this.cbContactFormCompanyRequired.Checked = moduleSettings.ContactFormCompanyRequired;

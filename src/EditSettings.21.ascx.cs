@@ -34,6 +34,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// returns false on any validation failure and leaves the matching error label visible. The
         /// news and rotator cache is cleared only when it returns true.
         /// </summary>
+        /// <summary>Set when a part of the save fails; SaveSettings then reports failure.</summary>
+        private bool saveFailed;
+
         private bool SaveSettings()
         {
             DateTime dateout;
@@ -278,10 +281,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             hfSelectedArticles.Value = "";
                         }
                     }
-                    catch
-                    {
-                        
-                    }
+                    catch (Exception ex) { DataAccess.LogException(ex, "Saving the portal article filter", UserId, PortalSettings); saveFailed = true; }
                 }
                 else
                 {
@@ -339,7 +339,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             hfSelectedTags.Value = "";
                         }
                     }
-                    catch { }
+                    catch (Exception ex) { DataAccess.LogException(ex, "Saving the portal tag filter", UserId, PortalSettings); saveFailed = true; }
 
                     try
                     {
@@ -361,7 +361,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             settings.UseANDOperatorByCategory = cbUseANDOperatorByCategory.Checked;
                         }
                     }
-                    catch { }
+                    catch (Exception ex) { DataAccess.LogException(ex, "Saving the portal category links", UserId, PortalSettings); saveFailed = true; }
                 }
 
                 settings.FilterByCustomFields = cbFilterByCustomFields.Checked;
@@ -1095,12 +1095,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                 settings.ContactEmailByArticle = cbContactEmailByArticle.Checked;
                 settings.AuthorProfileUseHtmlEditor = cbAuthorProfileUseHtmlEditor.Checked;
-                // Blank CC text keeps the previously stored addresses, so this field cannot be
-                // cleared by emptying it.
-                if (!string.IsNullOrEmpty(tbCCEmailsForAuthors.Text.Trim()))
-                {
-                    settings.CCEmailsForAuthors = tbCCEmailsForAuthors.Text.Trim();
-                }
+                // An unchecked CC box clears the stored addresses; its hidden text box still
+                // holds them.
+                settings.CCEmailsForAuthors = cbCCEmailsForAuthors.Checked ? tbCCEmailsForAuthors.Text.Trim() : string.Empty;
 
                 // Each required contact field is forced visible, and the checkbox itself is
                 // updated, so a required field is never saved as hidden.
@@ -1548,10 +1545,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             }
                         }
                     }
-                    catch
-                    {
-                        
-                    }
+                    catch (Exception ex) { DataAccess.LogException(ex, "Saving the module article filter", UserId, PortalSettings); saveFailed = true; }
                 }
                 else
                 {
@@ -1610,7 +1604,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                         }
                     }
-                    catch { }
+                    catch (Exception ex) { DataAccess.LogException(ex, "Saving the module tag filter", UserId, PortalSettings); saveFailed = true; }
 
                     try
                     {
@@ -1636,7 +1630,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             }
                         }
                     }
-                    catch { }
+                    catch (Exception ex) { DataAccess.LogException(ex, "Saving the module category links", UserId, PortalSettings); saveFailed = true; }
 
                 }
 
@@ -2300,10 +2294,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 moduleSettings.ContactEmailByArticle = cbContactEmailByArticle.Checked;
                 moduleSettings.AuthorProfileUseHtmlEditor = cbAuthorProfileUseHtmlEditor.Checked;
 
-                if (!string.IsNullOrEmpty(tbCCEmailsForAuthors.Text.Trim()))
-                {
-                    moduleSettings.CCEmailsForAuthors = tbCCEmailsForAuthors.Text.Trim();
-                }
+                moduleSettings.CCEmailsForAuthors = cbCCEmailsForAuthors.Checked ? tbCCEmailsForAuthors.Text.Trim() : string.Empty;
 
                 moduleSettings.ContactFormCompanyRequired = cbContactFormCompanyRequired.Checked;
                 if (cbContactFormCompanyRequired.Checked)
@@ -2579,6 +2570,14 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             
             
             
+            // A part that failed was logged where it failed; the save is then reported as failed.
+            if (saveFailed)
+            {
+                lblSaveSettings.Text = Localization.GetString("SaveError.WarningMessage", LocalResourceFile);
+                lblSaveSettings.CssClass = "dnnFormMessage dnnFormValidationSummary";
+                return false;
+            }
+
             lblSaveSettings.Text = Localization.GetString("Update.WarningMessage", LocalResourceFile);
             lblSaveSettings.CssClass = "dnnFormMessage dnnFormSuccess";
             

@@ -444,8 +444,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// <param name="moduleId"></param>
         void SaveChameleonGallerySettings(int? moduleId)
         {
-            // Any exception thrown while building or saving the settings is swallowed, so a failed
-            // save leaves the previous settings in place with no error shown. This also covers an
+            // Any exception thrown while building or saving the settings is logged and makes the
+            // save report failure; the previous settings stay in place. This also covers an
             // unknown value reaching Enum.Parse.
             try
             {
@@ -513,7 +513,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     ctrl.CalculateAndSaveSettings(settings);
                 }
             }
-            catch { }
+            catch (Exception ex) { DataAccess.LogException(ex, "Saving chameleon gallery settings", UserId, PortalSettings); saveFailed = true; }
         }
 
         /// <summary>
@@ -555,7 +555,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 // save
                 ctrl.InsertUpdateSettings(settings);
             }
-            catch { }
+            catch (Exception ex) { DataAccess.LogException(ex, "Saving lightbox gallery settings", UserId, PortalSettings); saveFailed = true; }
         }
     }
 }

@@ -26,7 +26,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// <summary>
         /// Saves the audio gallery display settings for the given module. ArticleID is left null so
         /// the row applies to the module rather than to one article. Any exception thrown here is
-        /// discarded, so the caller gets no sign that the save failed.
+        /// logged and makes the save report failure.
         /// </summary>
         private void SaveAudioGallerySettings(int? moduleID)
         {
@@ -63,13 +63,15 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 
                 c.InsertUpdateSettings(s);
             }
-            catch
+            catch (Exception ex)
             {
+                DataAccess.LogException(ex, "Saving audio gallery settings", UserId, PortalSettings);
+                saveFailed = true;
             }
         }
         /// <summary>
         /// Reads the same text boxes, theme list and check boxes as the audio save, so both
-        /// galleries receive identical values from one form. Exceptions are discarded here in the
+        /// galleries receive identical values from one form. Exceptions are logged here in the
         /// same way.
         /// </summary>
         private void SaveVideoGallerySettings(int? moduleID)
@@ -103,8 +105,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                 c.InsertUpdateSettings(s);
             }
-            catch
+            catch (Exception ex)
             {
+                DataAccess.LogException(ex, "Saving video gallery settings", UserId, PortalSettings);
+                saveFailed = true;
             }
         }
 
@@ -608,7 +612,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             }
             else
             {
-                lblAdduserMessage.Text = "AdUserError";
+                lblAdduserMessage.Text = Localization.GetString("AdUserError", LocalResourceFile);
             }
         }
     }

@@ -56,6 +56,13 @@ namespace LanraVexNews.Tests
                 Assert.True(Shown(reopened, "pnlLightboxGallery"));
                 Assert.Matches("<input [^>]*value=\"123\" name=\"EditSettings\\$tbGalleryThumbWidth\"", reopened.Html);
                 Assert.Equal("fixed", Checked(reopened, "rblFixedResponsiveLayoutTypeSelect"));
+
+                // Gallery settings that cannot be stored make the save say so, and the error is logged.
+                site.Database.ExecuteNonQuery("ALTER TABLE LanraVexNews_GallerySettings RENAME TO GallerySettingsAway");
+                try { reopened.PostBack("EditSettings$btnSaveSettings"); }
+                finally { site.Database.ExecuteNonQuery("ALTER TABLE GallerySettingsAway RENAME TO LanraVexNews_GallerySettings"); }
+                Assert.Contains("Some of the settings could not be saved", reopened.Html);
+                Assert.Equal(1, site.Database.ExecuteNonQuery("DELETE FROM LanraVexNews_Log WHERE Message = 'Saving lightbox gallery settings'"));
             }
             finally
             {

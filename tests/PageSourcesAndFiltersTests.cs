@@ -163,6 +163,27 @@ namespace LanraVexNews.Tests
             Choose(b, "rblPerformanceSettingsSource", 0, "0");
             Assert.Contains("checked=", Input(b, "cbQueryPermissionsPerArticles"));
             Assert.Contains("disabled=", Input(b, "cbQueryPermissionsPerArticles"));
+
+            // The authors' CC list comes from the chosen source, also when that source has none.
+            var portal = new SettingsController().GetPortalSettings(0);
+            portal.CCEmailsForAuthors = "portal@example.com";
+            portal.InsertUpdateNewsPortalSettings(portal);
+            Choose(b, "rblAuthorProfiles", 0, "0");
+            Assert.Contains("portal@example.com", Input(b, "tbCCEmailsForAuthors"));
+            Choose(b, "rblAuthorProfiles", 1, "1");
+            Assert.Equal("", Input(b, "tbCCEmailsForAuthors"));
+            portal.CCEmailsForAuthors = null;
+            portal.InsertUpdateNewsPortalSettings(portal);
+            SetModule(m => m.CCEmailsForAuthors = "module@example.com");
+            b = new Browser(site).Get("Default.aspx");
+            Assert.Contains("module@example.com", Input(b, "tbCCEmailsForAuthors"));
+            Save(b, new Dictionary<string, string> { { "EditSettings$cbCCEmailsForAuthors", null } });
+            Assert.Equal("", Module().CCEmailsForAuthors);
+            SetModule(m => m.CCEmailsForAuthors = "module@example.com");
+            b = new Browser(site).Get("Default.aspx");
+            Choose(b, "rblAuthorProfiles", 0, "0");
+            Assert.Equal("", Input(b, "tbCCEmailsForAuthors"));
+            Assert.DoesNotContain("checked=", Input(b, "cbCCEmailsForAuthors"));
             Assert.Equal(logRows, LogRows());
         }
 
