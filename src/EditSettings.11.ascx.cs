@@ -468,6 +468,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 {
                     this.cbDisplayAllCategories.Checked = true;
                     this.cbAutoAddCatChilds.Checked = false;
+                    this.cbUseANDOperatorByCategory.Checked = false;
                 }
                 else
                 {

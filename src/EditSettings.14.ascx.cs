@@ -91,13 +91,14 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 								// The list items use the values "fluid" and "fixed". A true
 								// Responsive flag maps to "fluid".
 								rblFixedResponsiveLayoutTypeSelect.SelectedValue = settingsPortalLightbox.Responsive ? "fluid" : "fixed";
-								// These two lists are set without a FindByValue check. A stored
-								// value missing from a list throws here, the catch swallows it,
-								// and the theme below is then never applied.
-								rblLightboxGalleryResizeMethod.SelectedValue = settingsPortalLightbox.ThumbnailResizeMethod.ToString();
+								// A stored value missing from one of these two lists leaves that
+								// list as it is, and the rows below are still loaded.
+								if (rblLightboxGalleryResizeMethod.Items.FindByValue(settingsPortalLightbox.ThumbnailResizeMethod.ToString()) != null)
+									rblLightboxGalleryResizeMethod.SelectedValue = settingsPortalLightbox.ThumbnailResizeMethod.ToString();
 								// The enum is stored as its integer, so the list item values must
 								// be the numeric strings, for example "2", not the enum names.
-								rblGalleryLightbox.SelectedValue = ((int)settingsPortalLightbox.GalleryLightbox).ToString();
+								if (rblGalleryLightbox.Items.FindByValue(((int)settingsPortalLightbox.GalleryLightbox).ToString()) != null)
+									rblGalleryLightbox.SelectedValue = ((int)settingsPortalLightbox.GalleryLightbox).ToString();
 								// Called with null sender and args once the layout type is set, so
 								// the rows that depend on fixed or fluid layout match it. The
 								// handler must not use its arguments.
@@ -129,7 +130,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 								tbxChameleonResponsiveMainImageWidth.Text = settingsPortalChameleon.ResponsiveMainImageWidth.ToString();
 								tbxChameleonResponsiveMainImageHeight.Text = settingsPortalChameleon.ResponsiveMainImageHeight.ToString();
 								tbChameleonJpegQuality.Text = settingsPortalChameleon.JpegQuality.ToString();
-								rblChameleonResizeMethod.SelectedValue = settingsPortalChameleon.MainImageResizeMode.ToString();
+								if (rblChameleonResizeMethod.Items.FindByValue(settingsPortalChameleon.MainImageResizeMode.ToString()) != null)
+									rblChameleonResizeMethod.SelectedValue = settingsPortalChameleon.MainImageResizeMode.ToString();
 								if (ddlChameleonGalleryHeightType.Items.FindByValue(((int)settingsPortalChameleon.HeightReference).ToString()) != null)
 									ddlChameleonGalleryHeightType.SelectedValue = ((int)settingsPortalChameleon.HeightReference).ToString();
 								// Called after the height type is selected so the controls that
@@ -143,7 +145,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 								ddlChameleonGalleryThemeSelect_SelectedIndexChanged(null, null);
 								if (ddlChameleonGalleryThemeSelectStyling.Items.FindByValue(settingsPortalChameleon.ThemeStyle) != null)
 									ddlChameleonGalleryThemeSelectStyling.SelectedValue = settingsPortalChameleon.ThemeStyle;
-								rblGalleryLightbox.SelectedValue = ((int)settingsPortalChameleon.GalleryLightbox).ToString();
+								if (rblGalleryLightbox.Items.FindByValue(((int)settingsPortalChameleon.GalleryLightbox).ToString()) != null)
+									rblGalleryLightbox.SelectedValue = ((int)settingsPortalChameleon.GalleryLightbox).ToString();
 								cbChameleonOpenDetailsInGravityGallery.Checked = settingsPortalChameleon.ShowLinkToGravityGallery;
 								if (settingsPortalChameleon.ShowLinkToGravityGallery)
 								{
@@ -280,8 +283,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 								tbGalleryNuberOfColumns.Text = settingsLightbox.NumOfColumns.ToString();
 								tbGalleryJpegQuality.Text = settingsLightbox.JpegQuality.ToString();
 								rblFixedResponsiveLayoutTypeSelect.SelectedValue = settingsLightbox.Responsive ? "fluid" : "fixed";
-								rblLightboxGalleryResizeMethod.SelectedValue = settingsLightbox.ThumbnailResizeMethod.ToString();
-								rblGalleryLightbox.SelectedValue = ((int)settingsLightbox.GalleryLightbox).ToString();
+								if (rblLightboxGalleryResizeMethod.Items.FindByValue(settingsLightbox.ThumbnailResizeMethod.ToString()) != null)
+									rblLightboxGalleryResizeMethod.SelectedValue = settingsLightbox.ThumbnailResizeMethod.ToString();
+								if (rblGalleryLightbox.Items.FindByValue(((int)settingsLightbox.GalleryLightbox).ToString()) != null)
+									rblGalleryLightbox.SelectedValue = ((int)settingsLightbox.GalleryLightbox).ToString();
 								rblFixedResponsiveLayoutTypeSelect_SelectedIndexChanged(null, null);
 								if (ddlGalleryTheme.Items.FindByValue(settingsLightbox.GalleryTheme) != null)
 									ddlGalleryTheme.SelectedValue = settingsLightbox.GalleryTheme;
@@ -307,7 +312,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 								tbxChameleonResponsiveMainImageWidth.Text = settingsChameleon.ResponsiveMainImageWidth.ToString();
 								tbxChameleonResponsiveMainImageHeight.Text = settingsChameleon.ResponsiveMainImageHeight.ToString();
 								tbChameleonJpegQuality.Text = settingsChameleon.JpegQuality.ToString();
-								rblChameleonResizeMethod.SelectedValue = settingsChameleon.MainImageResizeMode.ToString();
+								if (rblChameleonResizeMethod.Items.FindByValue(settingsChameleon.MainImageResizeMode.ToString()) != null)
+									rblChameleonResizeMethod.SelectedValue = settingsChameleon.MainImageResizeMode.ToString();
 								if (ddlChameleonGalleryHeightType.Items.FindByValue(((int)settingsChameleon.HeightReference).ToString()) != null)
 									ddlChameleonGalleryHeightType.SelectedValue = ((int)settingsChameleon.HeightReference).ToString();
 								ddlChameleonGalleryHeightType_SelectedIndexChanged(null, null);
@@ -321,7 +327,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 								ddlChameleonGalleryThemeSelect_SelectedIndexChanged(null, null);
 								if (ddlChameleonGalleryThemeSelectStyling.Items.FindByValue(settingsChameleon.ThemeStyle) != null)
 									ddlChameleonGalleryThemeSelectStyling.SelectedValue = settingsChameleon.ThemeStyle;
-								rblGalleryLightbox.SelectedValue = ((int)settingsChameleon.GalleryLightbox).ToString();
+								if (rblGalleryLightbox.Items.FindByValue(((int)settingsChameleon.GalleryLightbox).ToString()) != null)
+									rblGalleryLightbox.SelectedValue = ((int)settingsChameleon.GalleryLightbox).ToString();
 								cbChameleonOpenDetailsInGravityGallery.Checked = settingsChameleon.ShowLinkToGravityGallery;
 								// The link is kept only when both ids are present and the
 								// "tabId,moduleId" item exists. If either id has no value, the

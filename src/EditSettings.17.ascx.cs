@@ -139,10 +139,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         lblConectedToLinkedIn.CssClass = "vb-unacceptable";
                         lblConectedToLinkedIn.Text = Localization.GetString("lblConectedToLinkedIn_No.Text", LocalResourceFile);
 
-                        // In the not-connected state the link and the button both read the
-                        // btnConnectToLinkedIn_NotConfigured resource key, so they show the same
-                        // text.
-                        hlConnectToLinkedIn.Text = Localization.GetString("btnConnectToLinkedIn_NotConfigured.Text", LocalResourceFile);
+                        hlConnectToLinkedIn.Text = Localization.GetString("hlConnectToLinkedIn_NotConfigured.Text", LocalResourceFile);
                         btnConnectToLinkedIn.Text = Localization.GetString("btnConnectToLinkedIn_NotConfigured.Text", LocalResourceFile);
                     }
                     #endregion
@@ -320,7 +317,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         lblConectedToLinkedIn.CssClass = "vb-unacceptable";
                         lblConectedToLinkedIn.Text = Localization.GetString("lblConectedToLinkedIn_No.Text", LocalResourceFile);
 
-                        hlConnectToLinkedIn.Text = Localization.GetString("btnConnectToLinkedIn_NotConfigured.Text", LocalResourceFile);
+                        hlConnectToLinkedIn.Text = Localization.GetString("hlConnectToLinkedIn_NotConfigured.Text", LocalResourceFile);
                         btnConnectToLinkedIn.Text = Localization.GetString("btnConnectToLinkedIn_NotConfigured.Text", LocalResourceFile);
                     }
                     #endregion

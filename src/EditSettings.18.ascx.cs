@@ -426,13 +426,17 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                 hfTwitterAccessToken.Value = "";
                 hfTwitterAccessSecret.Value = "";
                 lblTwitterMessage.Text = DotNetNuke.Services.Localization.Localization.GetString("TwitterErrorMessage", base.LocalResourceFile) + hlSetupTwitter.Text;
-                // generate new with get request token
-                TweetSharp.TwitterService service1 = new TweetSharp.TwitterService(consumerKey, consumerSecret);
-                OAuthRequestToken reqToken1 = new OAuthRequestToken();
-                reqToken1 = service1.GetRequestToken();
-                hfTwitterRequestToken.Value = reqToken1.Token;
-                hfTwitterRequestTokenSecret.Value = reqToken1.TokenSecret;
-                hlSetupTwitter.NavigateUrl = service1.GetAuthorizationUri(reqToken1).ToString();
+                // generate new with get request token; the service may fail here as well, and the
+                // message above is shown all the same
+                try {
+                    TweetSharp.TwitterService service1 = new TweetSharp.TwitterService(consumerKey, consumerSecret);
+                    OAuthRequestToken reqToken1 = new OAuthRequestToken();
+                    reqToken1 = service1.GetRequestToken();
+                    hfTwitterRequestToken.Value = reqToken1.Token;
+                    hfTwitterRequestTokenSecret.Value = reqToken1.TokenSecret;
+                    hlSetupTwitter.NavigateUrl = service1.GetAuthorizationUri(reqToken1).ToString();
+                } catch {
+                }
             }
         }
 

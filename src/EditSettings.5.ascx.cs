@@ -232,7 +232,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 phCustomFieldsFilters.Controls.Add(pnCFContainer);
 
                                 //validators
-                                if (cf.ControlType == CFControlType.InputBox) {
+                                if (cf.ControlType == CFControlType.InputBox || cf.ControlType == CFControlType.InputDecimalBox || cf.ControlType == CFControlType.InputCurrencyBox) {
                                     var cftbContainerValidator = new CompareValidator();
                                     cftbContainerValidator.ID = ModuleId + "_" + cf.CustomFieldID + "_cfFilterContainerBoxValidator";
                                     cftbContainerValidator.ControlToValidate = tbCFValContainer.ID;

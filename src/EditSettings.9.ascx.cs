@@ -197,7 +197,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         Panel pnlAddInCat = (Panel)e.Row.FindControl("pnlAddInCat");
                         // The value is written as the whole style attribute, so any other inline
                         // style on the panel is replaced.
-                        pnlAddInCat.Attributes["style"] = string.IsNullOrEmpty(hfAddInCategoryID.Value) ? "display-none" : "display-block";
+                        pnlAddInCat.Attributes["style"] = string.IsNullOrEmpty(hfAddInCategoryID.Value) ? "display:none" : "display:block";
                     }
                 }
                 {
@@ -206,7 +206,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     {
                         HiddenField hfShowInCategoryIDs = (HiddenField)e.Row.FindControl("hfShowInCategoryIDs");
                         Panel pnlShowCat = (Panel)e.Row.FindControl("pnlShowCat");
-                        pnlShowCat.Attributes["style"] = string.IsNullOrEmpty(hfShowInCategoryIDs.Value) ? "display-none" : "display-block";
+                        pnlShowCat.Attributes["style"] = string.IsNullOrEmpty(hfShowInCategoryIDs.Value) ? "display:none" : "display:block";
                     }
                 }
             }
