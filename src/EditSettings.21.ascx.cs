@@ -28,15 +28,16 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 {
     public partial class EditSettings : AdminModuleBase
     {
-        /// <summary>
-        /// Validates the form, then writes settings by one of three paths: portal-wide (general
-        /// settings), switching this instance back to portal-wide values, or this instance only. It
-        /// returns false on any validation failure and leaves the matching error label visible. The
-        /// news and rotator cache is cleared only when it returns true.
-        /// </summary>
         /// <summary>Set when a part of the save fails; SaveSettings then reports failure.</summary>
         private bool saveFailed;
 
+        /// <summary>
+        /// Validates the form, then writes settings by one of three paths: portal-wide (general
+        /// settings), switching this instance back to portal-wide values, or this instance only. It
+        /// returns false on any validation failure and leaves the matching error label visible, and
+        /// when a part of the save failed (saveFailed). The news and rotator cache is cleared only
+        /// when it returns true.
+        /// </summary>
         private bool SaveSettings()
         {
             DateTime dateout;
