@@ -44,7 +44,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 string sAppId = DataAccess.DecodeData(portalSettings.FacebookAppID, "DECODE_KEY_1", "DECODE_KEY_2", "DECODE_KEY_3", 2, "DECODE_KEY_4", 128);
                 string sAppSecret = DataAccess.DecodeData(portalSettings.FacebookAppSecret, "DECODE_KEY_1", "DECODE_KEY_2", "DECODE_KEY_3", 2, "DECODE_KEY_4", 128);
                 string sGuid = Guid.NewGuid().ToString();
-                Facebook235.FacebookClient oFbClient = new Facebook235.FacebookClient();
+                Facebook.FacebookClient oFbClient = new Facebook.FacebookClient();
                 // The state sent to Facebook is base64 of a JSON object carrying the return
                 // address, a fresh GUID and the module and user ids, so the callback can tell
                 // which module and user started the login.

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace LanraVexNews.Tests
 {
-    /// <summary>Jobs 6 (dependent options), 14 (gallery display settings) and 19 (forum comments), through the page.</summary>
+    /// <summary>Dependent options, gallery display settings and forum comments, through the page.</summary>
     [Collection("site")]
     public class PageOptionsAndGalleryTests
     {

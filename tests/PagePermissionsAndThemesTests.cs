@@ -7,7 +7,7 @@ using Xunit;
 
 namespace LanraVexNews.Tests
 {
-    /// <summary>Jobs 7, 8, 9, 12 and 13 of the settings page (shared/JOBS.md), run through the page as the administrator.</summary>
+    /// <summary>Permissions, portal sharing, categories, custom-field filters and themes, run through the page as the administrator.</summary>
     [Collection("site")]
     public class PagePermissionsAndThemesTests
     {
@@ -51,7 +51,7 @@ namespace LanraVexNews.Tests
         /// <summary>
         /// Clicks Save (the one at the bottom: the toolbar's is hidden in module mode). The five
         /// "open details from" lists get module 1 chosen: their "current instance" item is not
-        /// yet a value the save can read (VALUES.md section 7).
+        /// yet a value the save can read.
         /// </summary>
         private static Browser Save(Browser browser, Dictionary<string, string> changes = null)
         {

@@ -8,8 +8,8 @@ using Xunit;
 namespace LanraVexNews.Tests
 {
     /// <summary>
-    /// Jobs 2, 3, 15, 16, 17, 18 and 20 of the settings page (shared/JOBS.md), run through the page as
-    /// the portal's administrator. Each test puts back the stored settings rows it changes.
+    /// Saving, closing and the page's tools (characters, social connections, search index, AMP pages,
+    /// switched-off settings), run through the page as the portal's administrator. Each test puts back the stored settings rows it changes.
     /// </summary>
     [Collection("site")]
     public class PageSaveAndToolsTests
@@ -23,7 +23,7 @@ namespace LanraVexNews.Tests
         }
 
         [Fact]
-        public void Job2_SaveStoresTheValuesRefusesABadDateAndCseiSavesAndCloses()
+        public void SaveStoresTheValuesRefusesABadDateAndCseiSavesAndCloses()
         {
             using (new StoredSettings(site))
             {
@@ -60,7 +60,7 @@ namespace LanraVexNews.Tests
         }
 
         [Fact]
-        public void Job3_CancelAndCloseReturnToTheModulesPage()
+        public void CancelAndCloseReturnToTheModulesPage()
         {
             var browser = new Browser(site).Get("Default.aspx");
             Assert.Matches("id=\"EditSettings_linkClose\" href=\"/Default.aspx\\?tabid=1\"", browser.Html);
@@ -84,7 +84,7 @@ namespace LanraVexNews.Tests
         }
 
         [Fact]
-        public void Job15_ACharacterPairIsAddedAndListedAndAnIdenticalPairIsRefused()
+        public void ACharacterPairIsAddedAndListedAndAnIdenticalPairIsRefused()
         {
             var browser = new Browser(site).Get("Default.aspx");
             // A browser posts the form in the charset the page declares, and the server reads UTF-8.
@@ -97,7 +97,7 @@ namespace LanraVexNews.Tests
         }
 
         [Fact]
-        public void Job16_TwitterGivesAnAccessTokenForAPinAndFacebookAndLinkedInLinksCarryTheAppIds()
+        public void TwitterGivesAnAccessTokenForAPinAndFacebookAndLinkedInLinksCarryTheAppIds()
         {
             using (new StoredSettings(site))
             {
@@ -121,7 +121,7 @@ namespace LanraVexNews.Tests
         }
 
         [Fact]
-        public void Job17_ThisPortalsOrEveryPortalsIndexedArticlesAreRemoved()
+        public void ThisPortalsOrEveryPortalsIndexedArticlesAreRemoved()
         {
             site.Database.ExecuteNonQuery("INSERT INTO LanraVexNews_SearchIndex (PortalID, ModuleID, ArticleID) VALUES (0, 1, 171), (0, 1, 172), (5, NULL, 173)");
             var browser = new Browser(site).Get("Default.aspx");
@@ -133,7 +133,7 @@ namespace LanraVexNews.Tests
         }
 
         [Fact]
-        public void Job18_AmpTemplatesFollowTheThemeAndTheModulesAmpPagesAreDeleted()
+        public void AmpTemplatesFollowTheThemeAndTheModulesAmpPagesAreDeleted()
         {
             string moduleRoot = Path.Combine(site.SiteDir, "DesktopModules", "LanraVexNews");
             string theme = Path.Combine(moduleRoot, "App_Themes", "AmpTwo"), templates = Path.Combine(moduleRoot, "AMPArticleTemplates", "AmpTwo");
@@ -165,7 +165,7 @@ namespace LanraVexNews.Tests
         }
 
         [Fact]
-        public void Job20_WhenTheSettingsAreSwitchedOffTheAdministratorIsSentOn()
+        public void WhenTheSettingsAreSwitchedOffTheAdministratorIsSentOn()
         {
             long logged = LogCount();
             site.Database.ExecuteNonQuery("INSERT OR IGNORE INTO LanraVexNews_SettingsData (SettingsDataID) VALUES (8)");

@@ -9,7 +9,7 @@ using Xunit;
 namespace LanraVexNews.Tests
 {
     /// <summary>
-    /// Jobs 4, 5, 10 and 11 through the page: settings mode, section sources, filter by tags and
+    /// Through the page: settings mode, section sources, filter by tags and
     /// filter by articles, for news module 1 on portal 0.
     /// </summary>
     [Collection("site")]

@@ -1,6 +1,6 @@
 namespace EvriRen.Modules.LanraVexNews.Common
 {
-    /// <summary>The same data access reached as Common.DataAccess (EditSettings file 2).</summary>
+    /// <summary>The same data access reached as Common.DataAccess (as Page_Load calls it).</summary>
     public class DataAccess : EvriRen.Modules.LanraVexNews.DataAccess
     {
     }

@@ -30,8 +30,7 @@ namespace EvriRen.Modules.LanraVexNews
         }
 
         /// <summary>
-        /// Hands the stored value on as it is. The keys are hidden strings of the original code;
-        /// nothing is decoded here (see DESIGN.md, hidden strings).
+        /// Hands the stored value on as it is. The keys are hidden strings; nothing is decoded here.
         /// </summary>
         public static string DecodeData(string data, string key1, string key2, string key3, int keyNumber, string key4, int keySize)
         {

@@ -7,12 +7,6 @@ using Newtonsoft.Json.Linq;
 
 namespace Facebook
 {
-    /// <summary>The namespace is imported by the module's code, which uses nothing from it.</summary>
-    internal class NamespaceMarker { }
-}
-
-namespace Facebook235
-{
     public class FacebookClient
     {
         private const string LoginDialogAddress = "https://www.facebook.com/dialog/oauth";

@@ -1,7 +1,7 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="EvriRen.Modules.LanraVexNews.Administration.EditSettings" %>
 <%@ Register TagPrefix="lvn" Namespace="EvriRen.Modules.LanraVexnews.Library" Assembly="EvriRen.Modules.LanraVexNews" %>
 <%-- Settings page of the news module. Every server control below carries the ID and type of a
-     field declared in Administration.ascx.cs; list values follow shared/VALUES.md. --%>
+     field declared in EditSettings.Fields.ascx.cs. --%>
 <asp:Literal ID="liAdminNavigation" runat="server" />
 <asp:Literal ID="literalFlashMessage" runat="server" />
 <asp:Panel ID="pnlUseGeneralSettingsAll" runat="server" Visible="false">
@@ -54,7 +54,7 @@
                             <asp:HiddenField ID="hfUserID" runat="server" Value='<%# Eval("PermissionID") %>' />
                             <asp:HiddenField ID="hdnSelectedPrivileges" runat="server" Value='<%# Eval("SelectedPrivileges") %>' />
                             <asp:HiddenField ID="hdnSelectedLimits" runat="server" Value='<%# string.IsNullOrEmpty(Convert.ToString(Eval("SelectedLimits"))) ? "{}" : Convert.ToString(Eval("SelectedLimits")) %>' />
-                            <%-- Row controls that only the row-binding and styling code reads (8, 6): kept, not shown. --%>
+                            <%-- Row controls that only the row-binding and styling code reads (gvPremissions_RowDataBound, ApplyRolePermissionStyles): kept, not shown. --%>
                             <asp:PlaceHolder runat="server" Visible="false">
                                 <asp:HiddenField ID="hfRoleId" runat="server" Value='<%# Eval("RoleID") %>' />
                                 <asp:HiddenField ID="hfIsDefault" runat="server" />
@@ -130,7 +130,7 @@
                             <asp:HiddenField ID="hfPermissionID" runat="server" Value='<%# Eval("PermissionID") %>' />
                             <asp:HiddenField ID="hdnSelectedPrivileges" runat="server" Value='<%# Eval("SelectedPrivileges") %>' />
                             <asp:HiddenField ID="hdnSelectedLimits" runat="server" Value='<%# string.IsNullOrEmpty(Convert.ToString(Eval("SelectedLimits"))) ? "{}" : Convert.ToString(Eval("SelectedLimits")) %>' />
-                            <%-- Row controls that only the row-binding and styling code reads (9, 6): kept, not shown. --%>
+                            <%-- Row controls that only the row-binding and styling code reads (gvUserPremissions_RowDataBound, ApplyUserPermissionStyles): kept, not shown. --%>
                             <asp:PlaceHolder runat="server" Visible="false">
                                 <asp:HiddenField ID="hfIsSelected" runat="server" />
                                 <asp:HiddenField ID="hfUserIsDefault" runat="server" />
