@@ -17,10 +17,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
         private void BindCustomFieldFilters()
         {
-            // With more than one category selected no filter section is built at all; with exactly
-            // one, that category's id is used as the lookup key on postback, and with none the
+            // With more than one sharing portal selected no filter section is built at all; with
+            // exactly one, that portal's id is used as the lookup key on postback, and with none the
             // portal id is used instead.
-            if (categoryIds.Count > 1)
+            if (sharingPortalIds.Count > 1)
                 return;
 
             if (IsPostBack) {
@@ -101,7 +101,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 stringPlaceHolder = stringPlaceHolder.Remove((stringPlaceHolder.Length - 1), 1);
                 //Load PostBack Data
 
-                customFieldFilters = CustomFieldsDB.GetFilterCustomFieldsByList(categoryIds.Count == 0 ? PortalId : categoryIds[0], stringPlaceHolder);
+                customFieldFilters = CustomFieldsDB.GetFilterCustomFieldsByList(sharingPortalIds.Count == 0 ? PortalId : sharingPortalIds[0], stringPlaceHolder);
             }//end postback
             else if (GetInGeneralSettingsFlag()) {
                 // In general settings the filters are always read at portal level, with no module
@@ -155,7 +155,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 // value pair inside a panel.
                                 var ddlCFOperator = new DropDownList();
                                 ddlCFOperator.ID = ModuleId + "_" + cf.CustomFieldID + "_ValueOneComparisonOperator";
-                                foreach (var item in ResourceTexts) {
+                                foreach (var item in comparisonOperatorTexts) {
                                     ddlCFOperator.Items.Add(new ListItem(item.Value, item.Key));
                                 }
                                 phCustomFieldsFilters.Controls.Add(ddlCFOperator);
@@ -206,9 +206,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 ddlCFFilterOp.Items.Add(new ListItem(StringTable.StringLookup.F17V60guUO(13022), ""));
                                 // The field id is recorded here for every value-box field on every
                                 // request, whether or not it is a postback.
-                                selectedTagNames.Add(cf.CustomFieldID.ToString());
+                                valueBoxFieldIds.Add(cf.CustomFieldID.ToString());
                                 //load op
-                                foreach (var item in ltLogicalOperatorOptions) {
+                                foreach (var item in logicalOperatorOptions) {
                                     ddlCFFilterOp.Items.Add(new ListItem(item.Value, item.Key));
                                 }
                                 phCustomFieldsFilters.Controls.Add(ddlCFFilterOp);
@@ -220,7 +220,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 var ddlCFOperatorContainer = new DropDownList();
                                 ddlCFOperatorContainer.ID = ModuleId + "_" + cf.CustomFieldID + "_ValueTwoComparisonOperator";
                                 //load op
-                                foreach (var item in ResourceTexts) {
+                                foreach (var item in comparisonOperatorTexts) {
                                     ddlCFOperatorContainer.Items.Add(new ListItem(item.Value, item.Key));
                                 }
 
@@ -450,7 +450,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 // so one logical operator is always selected.
                                 var ddLogicalOperatorCtrl = new DropDownList();
                                 ddLogicalOperatorCtrl.ID = ModuleId + "_" + cf.CustomFieldID + "_LogicalOperator";
-                                foreach (var item in ltLogicalOperatorOptions) {
+                                foreach (var item in logicalOperatorOptions) {
                                     ddLogicalOperatorCtrl.Items.Add(new ListItem(item.Value, item.Key));
                                 }
                                 phCustomFieldsFilters.Controls.Add(ddLogicalOperatorCtrl);

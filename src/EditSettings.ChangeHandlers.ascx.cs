@@ -30,14 +30,14 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         private void ValidateFilterSelection(DropDownList ddOpenAndStructued, DropDownList ddTwitter, string tSetting, string tstring, DropDownList ddLinkToArticles)
         {
             if (ddLinkToArticles != null
-                && Q6UBOSW1KB.ContainsKey(ddLinkToArticles.SelectedValue))
+                && linkToArticlesOptions.ContainsKey(ddLinkToArticles.SelectedValue))
 
             {
                 switch (ddLinkToArticles.SelectedValue)
                 {
                     case "possible":
 
-                        if (ddTwitter != null && ResourceTexts.ContainsKey(ddTwitter.SelectedValue))
+                        if (ddTwitter != null && comparisonOperatorTexts.ContainsKey(ddTwitter.SelectedValue))
                         {
 
                             return;
@@ -47,7 +47,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                     case "all":
 
-                        if (ddTwitter != null && ResourceTexts.ContainsKey(ddTwitter.SelectedValue))
+                        if (ddTwitter != null && comparisonOperatorTexts.ContainsKey(ddTwitter.SelectedValue))
                         {
 
                             return;

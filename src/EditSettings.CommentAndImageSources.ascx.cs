@@ -81,7 +81,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 				if (this.rblCommensSource.SelectedValue == "SimpleForum" && this.portalSettings.SimpleForumAllCategoriesDefault == false)
 				{
 
-					this.SelectionCategoryTree.SelectCategories(false, true, false);
+					this.forumCategoryTree.SelectCategories(false, true, false);
 
 					this.cbSimpleForumModuleModulesByCategory.Checked = true;
 				}
@@ -169,7 +169,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 				{
 					this.cbSimpleForumModuleModulesByCategory.Checked = true;
 
-					this.SelectionCategoryTree.SelectCategories(false, false, false);
+					this.forumCategoryTree.SelectCategories(false, false, false);
 				}
 				else
 				{

@@ -17,7 +17,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// Control key of the template editor, passed to UrlResolve.GetUrl by the "edit template"
         /// links (OnPreRender).
         /// </summary>
-        private const string EditSettingsControlType = "EditTemplate";
+        private const string EditTemplateControlKey = "EditTemplate";
 
         /// <summary>
         /// "key=" prefix of the theme part of an editor link; the theme value follows it.
@@ -51,7 +51,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// Logical operators of the custom-field filter rows (key = value stored with the filter,
         /// value = text shown).
         /// </summary>
-        private static readonly Dictionary<string, string> ltLogicalOperatorOptions = new Dictionary<string, string>
+        private static readonly Dictionary<string, string> logicalOperatorOptions = new Dictionary<string, string>
         {
             { "AND", "And" },
             { "OR", "Or" }
@@ -60,12 +60,12 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// <summary>
         /// The logical operators the save accepts: the same entries as the options offered.
         /// </summary>
-        private static readonly Dictionary<string, string> ddlLogicalOperators = ltLogicalOperatorOptions;
+        private static readonly Dictionary<string, string> acceptedLogicalOperators = logicalOperatorOptions;
 
         /// <summary>
         /// Link-to-articles choices that ValidateFilterSelection handles.
         /// </summary>
-        private static readonly Dictionary<string, string> Q6UBOSW1KB = new Dictionary<string, string>
+        private static readonly Dictionary<string, string> linkToArticlesOptions = new Dictionary<string, string>
         {
             { "possible", "Where possible" },
             { "all", "All" }
@@ -77,7 +77,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
         /// <summary>
         /// On the first load, fills the portal sharing list with the site's portals and selects
-        /// the module's saved sharing portals, which LoadPortalSharing put in categoryIds. The
+        /// the module's saved sharing portals, which LoadPortalSharing put in sharingPortalIds. The
         /// list keeps its items in view state on postbacks.
         /// </summary>
         private void PrepareSettingsPage()
@@ -87,7 +87,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 foreach (KeyValuePair<int, string> portal in SettingsDB.GetPortals())
                 {
                     ListItem item = new ListItem(portal.Value, portal.Key.ToString());
-                    item.Selected = categoryIds.Contains(portal.Key);
+                    item.Selected = sharingPortalIds.Contains(portal.Key);
                     lbSharingPortalID.Items.Add(item);
                 }
             }
@@ -102,7 +102,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         private void Post_CategoryTab_Setup()
         {
             Func<CategoryShort, ListItem> categoryItem = category => new ListItem(new string('-', category.Level * 2) + category.CategoryName, category.CategoryID.ToString());
-            ddlCategoryIDListFilterByArticle.Items.AddRange(CategoryDB.GetCategories(DataAccess.ContentPortals(PortalId, categoryIds)).Select(categoryItem).ToArray());
+            ddlCategoryIDListFilterByArticle.Items.AddRange(CategoryDB.GetCategories(DataAccess.ContentPortals(PortalId, sharingPortalIds)).Select(categoryItem).ToArray());
             ddlCatogoryBound.Items.AddRange(CategoryDB.GetCategoriesByPortal(PortalId).Select(categoryItem).ToArray());
         }
 
@@ -310,7 +310,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// bound again for the permission source the caller just set, by
         /// rblPermisionsSource_SelectedIndexChanged.
         /// </summary>
-        private void EableElementsInSharedPortals(List<int> portalIds)
+        private void EnableElementsInSharedPortals(List<int> portalIds)
         {
         }
 

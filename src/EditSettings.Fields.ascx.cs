@@ -929,7 +929,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// in the markup. They are null until built on each request.
         /// </summary>
         private CategoryTreeView categoryTree;
-        private CategoryTreeView SelectionCategoryTree;
+        private CategoryTreeView forumCategoryTree;
         private GroupsAndAuthorsTreeView groupsAndAuthorsTree;
 
         protected string PortalSharingJS = string.Empty;
@@ -1051,7 +1051,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// because the control is created again each time. Anything that has to outlast a postback
         /// must go through view state or one of the hidden fields above.
         /// </summary>
-        private Dictionary<string, string> ResourceTexts = new Dictionary<string, string> { { "Equal", "Equal to" }, { "NotEqual", "Not equal to" }, { "GreaterThan", "Greater than" }, { "GreaterThanEqual", "Greater than or equal to" }, { "LessThan", "Less than" }, { "LessThanEqual", "Less than or equal to" } };
+        private Dictionary<string, string> comparisonOperatorTexts = new Dictionary<string, string> { { "Equal", "Equal to" }, { "NotEqual", "Not equal to" }, { "GreaterThan", "Greater than" }, { "GreaterThanEqual", "Greater than or equal to" }, { "LessThan", "Less than" }, { "LessThanEqual", "Less than or equal to" } };
 
         private Dictionary<string, string> editors;
 
@@ -1074,29 +1074,29 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// </summary>
         private SettingsController.NewsModuleSettings moduleSettingsBackup;
 
-        private List<int> categoryIds = new List<int>();
+        private List<int> sharingPortalIds = new List<int>();
 
         /// <summary>
-        /// Working list of selected tag names. The value kept between requests is in
-        /// hfSelectedTags.
+        /// Ids of the custom fields whose filters take a value box; the pre-render scripts are built
+        /// from them.
         /// </summary>
-        private List<string> selectedTagNames = new List<string>();
+        private List<string> valueBoxFieldIds = new List<string>();
 
-        private bool hasPermissionChanges;
+        private bool useAdminNoSkinUrl;
 
         private bool forumIntegrationEnabled;
 
         private string activeCultureName;
 
-        private int currentPageIndex = 10;
+        private int tagPageSize = 10;
 
         private int articlePageSize = 10;
 
         /// <summary>
-        /// Starts false on each request. It only prevents handling a postback twice within the same
-        /// request.
+        /// Starts false on each request: whether sharing portals are selected
+        /// (PortalSharingIsSelected).
         /// </summary>
-        private bool isPostBackHandled;
+        private bool portalSharingSelected;
         #endregion
     }
 }

@@ -31,7 +31,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 			listItems.Add(new ListItem(Localization.GetString("orderingCreatedDate", this.LocalResourceFile), "CreatedOnDate"));
 
 
-			List<CustomFieldItem> coList = CustomFieldsDB.GetOrderableCustomFields(PortalId, categoryIds);
+			List<CustomFieldItem> coList = CustomFieldsDB.GetOrderableCustomFields(PortalId, sharingPortalIds);
 			foreach (CustomFieldItem cfield in coList)
 			{
 				// Custom field entries use the numeric field Id as their value, while built-in

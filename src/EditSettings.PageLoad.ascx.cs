@@ -31,7 +31,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// <param name="e">parameter</param>
         protected void Page_Load(object sender, EventArgs e)
         {
-            this.hfSelectedSharingPortalID.Value = StringHelpers.ToString(this.categoryIds, ',');
+            this.hfSelectedSharingPortalID.Value = StringHelpers.ToString(this.sharingPortalIds, ',');
             try
             {
                 this.PrepareSettingsPage();
@@ -91,7 +91,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         {
                             // Redirect ends the request without aborting it, so the rest of this
                             // load still runs; the browser follows the redirect.
-                            this.Redirect(UrlResolve.GetActivateUrl(this.TabId, this.ModuleId, this.hasPermissionChanges, new List<string> { WebEdit.UseGeneralSettingsAll }));
+                            this.Redirect(UrlResolve.GetActivateUrl(this.TabId, this.ModuleId, this.useAdminNoSkinUrl, new List<string> { WebEdit.UseGeneralSettingsAll }));
                         }
                         else
                         {
@@ -286,7 +286,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     this.ddlOpenDetailsFromLinkedIn.Items.Add(new ListItem(Currentmoduleinstance, "-1"));
                     this.ddlCanonicalLinksNewsInstance.Items.Add(new ListItem(Currentmoduleinstance, "-1"));
 
-                    var instances = SettingsDB.GetNewsInstances(this.PortalId, this.categoryIds);
+                    var instances = SettingsDB.GetNewsInstances(this.PortalId, this.sharingPortalIds);
                     foreach (var item in instances)
                     {
                         // ddlOpenDetails stores "tabId#moduleId", ddlCanonicalLinksNewsInstance "tabId:moduleId".
@@ -301,13 +301,13 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         this.ddlCanonicalLinksNewsInstance.Items.Add(new ListItem((item.TabName + " / " + item.ModuleTitle + "(" + item.ModuleID + ")"), item.TabID + ":" + item.ModuleID));
                     }
 
-                    // Instances of each shared module are added to the canonical-link list only.
+                    // Instances of each sharing portal are added to the canonical-link list only.
                     // An instance can show up twice if it is also in the portal list above.
-                    if (this.categoryIds != null && this.categoryIds.Count > 0)
+                    if (this.sharingPortalIds != null && this.sharingPortalIds.Count > 0)
                     {
-                        foreach (var mid in this.categoryIds)
+                        foreach (var sharedPortalId in this.sharingPortalIds)
                         {
-                            var sharedInstances = SettingsDB.GetNewsInstances(mid);
+                            var sharedInstances = SettingsDB.GetNewsInstances(sharedPortalId);
                             foreach (var item in sharedInstances)
                             {
                                 this.ddlCanonicalLinksNewsInstance.Items.Add(new ListItem((item.TabName + " / " + item.ModuleTitle + "(" + item.ModuleID + ")"), item.TabID + ":" + item.ModuleID));
@@ -534,7 +534,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         }
                         else
                         {
-                            this.hlToAppiConnection.NavigateUrl = LinkManager.UrlResolve.GetUrl(this.TabId, this.ModuleId, WebEdit.UseGeneralSettingsAll, this.hasPermissionChanges);
+                            this.hlToAppiConnection.NavigateUrl = LinkManager.UrlResolve.GetUrl(this.TabId, this.ModuleId, WebEdit.UseGeneralSettingsAll, this.useAdminNoSkinUrl);
                             this.trSetupTwitterApp.Visible = true;
                             this.trEnableTwitter.Visible = true;
                             this.trEnableTwitterDetails.Visible = true;
@@ -565,7 +565,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             this.trFB3.Visible = false;
                             this.trFB4.Visible = false;
                             this.btnOpenFacebookConnectionPanel.Visible = false;
-                            this.hlToAppiConnectionFB.NavigateUrl = LinkManager.UrlResolve.GetUrl(this.TabId, this.ModuleId, WebEdit.UseGeneralSettingsAll, this.hasPermissionChanges);
+                            this.hlToAppiConnectionFB.NavigateUrl = LinkManager.UrlResolve.GetUrl(this.TabId, this.ModuleId, WebEdit.UseGeneralSettingsAll, this.useAdminNoSkinUrl);
                         }
 
                         if (!string.IsNullOrEmpty(this.portalSettings.LinkedInClientID) && !string.IsNullOrEmpty(this.portalSettings.LinkedInClientSecret))
@@ -587,7 +587,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             this.trLinkedIn5.Visible = false;
                             this.trLinkedIn3.Visible = false;
                             this.trLinkedIn4.Visible = false;
-                            this.hlLinkedInApiConnection.NavigateUrl = LinkManager.UrlResolve.GetUrl(this.TabId, this.ModuleId, WebEdit.UseGeneralSettingsAll, this.hasPermissionChanges);
+                            this.hlLinkedInApiConnection.NavigateUrl = LinkManager.UrlResolve.GetUrl(this.TabId, this.ModuleId, WebEdit.UseGeneralSettingsAll, this.useAdminNoSkinUrl);
                         }
 
                         // When editing general settings, the portal settings are shown, the mode
@@ -761,22 +761,22 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         {
                             this.hlContactFormEnableCaptcha.Visible = true;
                             this.hlCommentsEnableCaptcha.Visible = true;
-                            this.hlContactFormEnableCaptcha.NavigateUrl = LinkManager.UrlResolve.GetUrl(this.TabId, this.ModuleId, WebEdit.UseGeneralSettingsAll, this.hasPermissionChanges);
-                            this.hlCommentsEnableCaptcha.NavigateUrl = LinkManager.UrlResolve.GetUrl(this.TabId, this.ModuleId, WebEdit.UseGeneralSettingsAll, this.hasPermissionChanges);
+                            this.hlContactFormEnableCaptcha.NavigateUrl = LinkManager.UrlResolve.GetUrl(this.TabId, this.ModuleId, WebEdit.UseGeneralSettingsAll, this.useAdminNoSkinUrl);
+                            this.hlCommentsEnableCaptcha.NavigateUrl = LinkManager.UrlResolve.GetUrl(this.TabId, this.ModuleId, WebEdit.UseGeneralSettingsAll, this.useAdminNoSkinUrl);
                         }
                     }
 
                     // Custom Field Integration
                     var newSelectedField = this.ddlFilterByCFTemplate.SelectedValue;
                     List<CfTemplateItem> items;
-                    // With one shared instance, its id is used in place of the portal id to load
+                    // With one sharing portal, its id is used in place of the portal id to load
                     // the templates. With none, the portal's own templates are used. With two or
                     // more, the list is left empty, which hides the filter rows below.
-                    if (this.categoryIds.Count < 2)
+                    if (this.sharingPortalIds.Count < 2)
                     {
-                        items = CustomFieldsDB.GetCustomFieldTemplates(this.categoryIds.Count == 0 ? this.PortalId : this.categoryIds[0], CFTemplateType.Article);
+                        items = CustomFieldsDB.GetCustomFieldTemplates(this.sharingPortalIds.Count == 0 ? this.PortalId : this.sharingPortalIds[0], CFTemplateType.Article);
                     }
-                    else // if there are more than one shared instances, only instance specific filter will be used
+                    else // if there are more than one sharing portals, only instance specific filter will be used
                     {
                         items = new List<CfTemplateItem>();
                     }

@@ -26,7 +26,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// </summary>
         protected bool UserCheckPortalSharing(bool defaultValue)
         {
-            if (categoryIds.Count > 0)
+            if (sharingPortalIds.Count > 0)
                 return false;
             return defaultValue;
         }
@@ -37,7 +37,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// </summary>
         protected bool IsPortalSharingCheck(int roleId, bool defaultValue)
         {
-            if (categoryIds.Count > 0)
+            if (sharingPortalIds.Count > 0)
             {
                 if (this.PortalSettings.AdministratorRoleId != roleId)
                     return false;
@@ -89,12 +89,12 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
         /// <summary>
         /// Emits a script literal "var Categories = [...]" listing categories with their levels.
-        /// When categoryIds is empty it reads only the current portal's categories, otherwise those
+        /// When sharingPortalIds is empty it reads only the current portal's categories, otherwise those
         /// of the listed portals joined by commas.
         /// </summary>
         protected string GetAllCategoriesObject()
         {
-            string portalIDs = StringHelpers.ToString(categoryIds, ',');
+            string portalIDs = StringHelpers.ToString(sharingPortalIds, ',');
             List<CategoryShort> result;
             if (string.IsNullOrEmpty(portalIDs))
                 result= CategoryDB.GetCategoriesByPortal(PortalId);
@@ -117,7 +117,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
         private void LoadPortalSharing()
         {
-            // Nothing is loaded when the portal has no sharing portals, so categoryIds and
+            // Nothing is loaded when the portal has no sharing portals, so sharingPortalIds and
             // PortalSharingIsSelected keep their earlier values.
             if (SettingsDB.GetPortalSharingIDs(this.PortalId).Count == 0)
                 return;
@@ -130,29 +130,29 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 {
                     if (this.Request.Form[lbSharingPortalID.UniqueID] != null)
                     {
-                        this.categoryIds = StringHelpers.ToList(this.Request.Form[lbSharingPortalID.UniqueID], ',');
+                        this.sharingPortalIds = StringHelpers.ToList(this.Request.Form[lbSharingPortalID.UniqueID], ',');
                         // A selection holding only the current portal counts as no sharing, so the
                         // list is emptied and the flag stays unset.
-                        if (categoryIds.Count == 1 && categoryIds[0] == PortalId)
-                            categoryIds.RemoveAt(0);
+                        if (sharingPortalIds.Count == 1 && sharingPortalIds[0] == PortalId)
+                            sharingPortalIds.RemoveAt(0);
                     }
-                    if (categoryIds.Count > 0)
+                    if (sharingPortalIds.Count > 0)
                         PortalSharingIsSelected = true;
                 }
                 else if (this.Request[hfSelectedSharingPortalID.UniqueID] != null)
                 {
-                    this.categoryIds = StringHelpers.ToList(this.Request.Form[hfSelectedSharingPortalID.UniqueID].ToString(), ',');
-                    if (categoryIds.Count == 1 && categoryIds[0] == PortalId)
-                        categoryIds.RemoveAt(0);
-                    if (categoryIds.Count > 0)
+                    this.sharingPortalIds = StringHelpers.ToList(this.Request.Form[hfSelectedSharingPortalID.UniqueID].ToString(), ',');
+                    if (sharingPortalIds.Count == 1 && sharingPortalIds[0] == PortalId)
+                        sharingPortalIds.RemoveAt(0);
+                    if (sharingPortalIds.Count > 0)
                         PortalSharingIsSelected = true;
                 }
             }
             else
             {
                 // On first load the saved sharing list for this portal and module is used.
-                this.categoryIds = SettingsDB.GetPortalSharingIdList(this.PortalId, this.ModuleId);
-                if (categoryIds.Count > 0)
+                this.sharingPortalIds = SettingsDB.GetPortalSharingIdList(this.PortalId, this.ModuleId);
+                if (sharingPortalIds.Count > 0)
                     PortalSharingIsSelected = true;
             }
         }

@@ -24,7 +24,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         protected override void OnPreRender(EventArgs e)
         {
             // set View Templated URLs
-            hlEditArticleDetailsTemplate.NavigateUrl = UrlResolve.GetUrl(TabId, ModuleId, EditSettingsControlType, hasPermissionChanges,
+            hlEditArticleDetailsTemplate.NavigateUrl = UrlResolve.GetUrl(TabId, ModuleId, EditTemplateControlKey, useAdminNoSkinUrl,
                                                                          new List<string>()
                                                                              {
                                                                                  IDQueryStringKey +
@@ -41,7 +41,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             // The comments, documents, links, related articles and gallery links all take the
             // theme from ddlArticleDetailsTheme, not from their own dropdown. Their templates are
             // edited within the article details theme.
-            hlEditArticleCommentsTemplate.NavigateUrl = UrlResolve.GetUrl(TabId, ModuleId, EditSettingsControlType, hasPermissionChanges,
+            hlEditArticleCommentsTemplate.NavigateUrl = UrlResolve.GetUrl(TabId, ModuleId, EditTemplateControlKey, useAdminNoSkinUrl,
                                                                           new List<string>()
                                                                               {
                                                                                   IDQueryStringKey +
@@ -60,8 +60,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             // Documents and links share the EDT and EDL editor keys with their list-view
             // counterparts further down. Only the theme parameter tells a details template apart
             // from a list template.
-            hlEditDetailsDocumentsTemplate.NavigateUrl = UrlResolve.GetUrl(TabId, ModuleId, EditSettingsControlType,
-                                                                           hasPermissionChanges,
+            hlEditDetailsDocumentsTemplate.NavigateUrl = UrlResolve.GetUrl(TabId, ModuleId, EditTemplateControlKey,
+                                                                           useAdminNoSkinUrl,
                                                                            new List<string>()
                                                                                {
                                                                                    IDQueryStringKey +
@@ -77,7 +77,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                                                                }
                 );
 
-            hlEditDetailsLinksTemplate.NavigateUrl = UrlResolve.GetUrl(TabId, ModuleId, EditSettingsControlType, hasPermissionChanges,
+            hlEditDetailsLinksTemplate.NavigateUrl = UrlResolve.GetUrl(TabId, ModuleId, EditTemplateControlKey, useAdminNoSkinUrl,
                                                                        new List<string>()
                                                                            {
                                                                                IDQueryStringKey +
@@ -94,7 +94,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 );
 
             hlDetailsRelatedArticlesTemplate.NavigateUrl = UrlResolve.GetUrl(TabId, ModuleId,
-                                                                             EditSettingsControlType, hasPermissionChanges,
+                                                                             EditTemplateControlKey, useAdminNoSkinUrl,
                                                                              new List<string>()
                                                                                  {
                                                                                      IDQueryStringKey +
@@ -112,8 +112,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                                                                  }
                 );
 
-            hlEditGravityGallerySelectTemplate.NavigateUrl = UrlResolve.GetUrl(TabId, ModuleId, EditSettingsControlType,
-                                                                               hasPermissionChanges,
+            hlEditGravityGallerySelectTemplate.NavigateUrl = UrlResolve.GetUrl(TabId, ModuleId, EditTemplateControlKey,
+                                                                               useAdminNoSkinUrl,
                                                                                new List<string>()
                                                                                    {
                                                                                        IDQueryStringKey +
@@ -134,7 +134,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
             // From here on the theme comes from ddlArticleListTheme. These links open templates
             // that belong to the article list theme.
-            hlEditHtmlTemplate.NavigateUrl = UrlResolve.GetUrl(TabId, ModuleId, EditSettingsControlType, hasPermissionChanges,
+            hlEditHtmlTemplate.NavigateUrl = UrlResolve.GetUrl(TabId, ModuleId, EditTemplateControlKey, useAdminNoSkinUrl,
                                                                new List<string>()
                                                                    {
                                                                        IDQueryStringKey +
@@ -148,8 +148,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                                                    }
                 );
 
-            hlEditListDocumentsHtmlTemplate.NavigateUrl = UrlResolve.GetUrl(TabId, ModuleId, EditSettingsControlType,
-                                                                            hasPermissionChanges,
+            hlEditListDocumentsHtmlTemplate.NavigateUrl = UrlResolve.GetUrl(TabId, ModuleId, EditTemplateControlKey,
+                                                                            useAdminNoSkinUrl,
                                                                             new List<string>()
                                                                                 {
                                                                                     IDQueryStringKey +
@@ -166,7 +166,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                                                                 }
                 );
 
-            hlEditListLinksTemplate.NavigateUrl = UrlResolve.GetUrl(TabId, ModuleId, EditSettingsControlType, hasPermissionChanges,
+            hlEditListLinksTemplate.NavigateUrl = UrlResolve.GetUrl(TabId, ModuleId, EditTemplateControlKey, useAdminNoSkinUrl,
                                                                     new List<string>()
                                                                         {
                                                                             IDQueryStringKey +
@@ -182,7 +182,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 );
 
             hlEditListRelatedArticlesTemplate.NavigateUrl = UrlResolve.GetUrl(TabId, ModuleId,
-                                                                              EditSettingsControlType, hasPermissionChanges,
+                                                                              EditTemplateControlKey, useAdminNoSkinUrl,
                                                                               new List<string>()
                                                                                   {
                                                                                       IDQueryStringKey +
@@ -380,11 +380,11 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     }
                 }
 
-                // For each selected tag field that has a compare dropdown, an onchange handler is
+                // For each value-box field that has a compare dropdown, an onchange handler is
                 // added. It hides the value inputs when a compare option is chosen and shows them
                 // again when the option is cleared.
-                if (selectedTagNames.Count > 0)
-                    foreach (var cfID in selectedTagNames)
+                if (valueBoxFieldIds.Count > 0)
+                    foreach (var cfID in valueBoxFieldIds)
                     {
                         var rblcfFilterActionValueCompare =
                             this.phCustomFieldsFilters.FindControl(this.ModuleId + "_" +

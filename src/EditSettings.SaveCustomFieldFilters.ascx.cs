@@ -58,7 +58,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                 }
                 // Each control is found by the id pattern ModuleId_CustomFieldID_suffix; for
                 // example, module 12 and field 5 give "12_5_ValueOneBox". A missing control, an
-                // unparsable value or an operator not found in ResourceTexts skips that field
+                // unparsable value or an operator not found in comparisonOperatorTexts skips that field
                 // silently. Because the stale rows were already deleted, a skipped field leaves no
                 // stored filter at all.
                 foreach (EvriRen.Modules.LanraVexNews.CustomFields.CFFilter filter in customFieldFilters) {
@@ -73,7 +73,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                             int valueOne;
                             if (((tbValueOne != null) 
                                         && ((ddlOperatorOne != null) 
-                                        && (int.TryParse(tbValueOne.Text.Trim(), out valueOne) && ResourceTexts.ContainsKey(ddlOperatorOne.SelectedValue))))) {
+                                        && (int.TryParse(tbValueOne.Text.Trim(), out valueOne) && comparisonOperatorTexts.ContainsKey(ddlOperatorOne.SelectedValue))))) {
                                 cfFilterInteger.ValueOne = valueOne;
                                 cfFilterInteger.ComparisonOperatorOne = ddlOperatorOne.SelectedValue;
                                 // The query rule starts as "x.<operator> <value>". For example,
@@ -85,7 +85,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                                 // logical operator has been chosen.
                                 DropDownList ddlLogicalOperator = ((DropDownList)(phCustomFieldsFilters.FindControl(ModuleId + "_" + filter.CustomFieldID + "_LogicalOperator")));
                                 if (((ddlLogicalOperator != null) 
-                                            && ddlLogicalOperators.ContainsKey(ddlLogicalOperator.SelectedValue))) {
+                                            && acceptedLogicalOperators.ContainsKey(ddlLogicalOperator.SelectedValue))) {
                                     // tbValueOne and valueOne are reused for the second box.
                                     // valueOne is overwritten only after the first value has been
                                     // copied into the filter.
@@ -95,7 +95,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                                     // null-checked here, so the ValueTwo operator dropdown must
                                     // exist whenever the ValueTwo box does.
                                     if (((tbValueOne != null) 
-                                                && (int.TryParse(tbValueOne.Text.Trim(), out valueOne) && ResourceTexts.ContainsKey(ddlOperatorTwo.SelectedValue)))) {
+                                                && (int.TryParse(tbValueOne.Text.Trim(), out valueOne) && comparisonOperatorTexts.ContainsKey(ddlOperatorTwo.SelectedValue)))) {
                                         cfFilterInteger.LogicalOperator = ddlLogicalOperator.SelectedValue;
                                         cfFilterInteger.ValueTwo = valueOne;
                                         cfFilterInteger.ComparisonOperatorTwo = ddlOperatorTwo.SelectedValue;
@@ -133,7 +133,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                             if (((tbValueOneDec != null) 
                                         && ((ddlOperatorOneDec != null) 
                                         && (decimal.TryParse(tbValueOneDec.Text.Trim(), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture, out valueOneDec) 
-                                        && ResourceTexts.ContainsKey(ddlOperatorOneDec.SelectedValue))))) {
+                                        && comparisonOperatorTexts.ContainsKey(ddlOperatorOneDec.SelectedValue))))) {
                                 cfFilterDecimal.ValueOne = valueOneDec;
                                 cfFilterDecimal.ComparisonOperatorOne = ddlOperatorOneDec.SelectedValue;
                                 cfFilterDecimal.QueryRule = ("x." +
@@ -141,7 +141,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                                     (cfFilterDecimal.ValueOne + ""))));
                                 DropDownList ddlLogicalOperatorDec = ((DropDownList)(phCustomFieldsFilters.FindControl(ModuleId + "_" + filter.CustomFieldID + "_LogicalOperator")));
                                 if (((ddlLogicalOperatorDec != null) 
-                                            && ddlLogicalOperators.ContainsKey(ddlLogicalOperatorDec.SelectedValue))) {
+                                            && acceptedLogicalOperators.ContainsKey(ddlLogicalOperatorDec.SelectedValue))) {
                                     // The variables are reused for the second condition in the
                                     // same way as in the integer branch, and the second operator
                                     // dropdown is again not null-checked.
@@ -149,7 +149,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                                     DropDownList ddlOperatorTwoDec = ((DropDownList)(phCustomFieldsFilters.FindControl(ModuleId + "_" + filter.CustomFieldID + "_ValueTwoComparisonOperator")));
                                     if (((tbValueOneDec != null) 
                                                 && (decimal.TryParse(tbValueOneDec.Text.Trim(), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture, out valueOneDec) 
-                                                && ResourceTexts.ContainsKey(ddlOperatorTwoDec.SelectedValue)))) {
+                                                && comparisonOperatorTexts.ContainsKey(ddlOperatorTwoDec.SelectedValue)))) {
                                         cfFilterDecimal.LogicalOperator = ddlLogicalOperatorDec.SelectedValue;
                                         cfFilterDecimal.ValueTwo = valueOneDec;
                                         cfFilterDecimal.ComparisonOperatorTwo = ddlOperatorTwoDec.SelectedValue;
@@ -176,7 +176,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                             DateTime? valueOneDateTime;
                             if (((tbValueOneDateTime != null) 
                                         && ((ddlOperatorOneDateTime != null) 
-                                        && ResourceTexts.ContainsKey(ddlOperatorOneDateTime.SelectedValue)))) {
+                                        && comparisonOperatorTexts.ContainsKey(ddlOperatorOneDateTime.SelectedValue)))) {
                                 // Dates are validated, converted from portal time to UTC and
                                 // checked against the SQL date range, in that order. The range
                                 // check is done on the UTC value, because that is the value that
@@ -197,11 +197,11 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                                             (cfFilterDateTime.ValueOne + ""))));
                                         DropDownList ddlLogicalOperatorDateTime = ((DropDownList)(phCustomFieldsFilters.FindControl(ModuleId + "_" + filter.CustomFieldID + "_LogicalOperator")));
                                         if (((ddlLogicalOperatorDateTime != null) 
-                                                    && ddlLogicalOperators.ContainsKey(ddlLogicalOperatorDateTime.SelectedValue))) {
+                                                    && acceptedLogicalOperators.ContainsKey(ddlLogicalOperatorDateTime.SelectedValue))) {
                                             tbValueOneDateTime = ((TextBox)(phCustomFieldsFilters.FindControl(ModuleId + "_" + filter.CustomFieldID + "_ValueTwoBox")));
                                             DropDownList ddlOperatorTwoDateTime = ((DropDownList)(phCustomFieldsFilters.FindControl(ModuleId + "_" + filter.CustomFieldID + "_ValueTwoComparisonOperator")));
                                             if (((tbValueOneDateTime != null) 
-                                                        && ResourceTexts.ContainsKey(ddlOperatorTwoDateTime.SelectedValue))) {
+                                                        && comparisonOperatorTexts.ContainsKey(ddlOperatorTwoDateTime.SelectedValue))) {
                                                 // An invalid or out-of-range second date keeps the
                                                 // first condition alone, the same as in the numeric
                                                 // branches.
@@ -305,7 +305,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                                     // Without it, the selection is dropped.
                                     DropDownList ddlValues = ((DropDownList)(phCustomFieldsFilters.FindControl(ModuleId + "_" + filter.CustomFieldID + "_LogicalOperator")));
                                     if (((ddlValues != null) 
-                                                && ddlLogicalOperators.ContainsKey(ddlValues.SelectedValue))) {
+                                                && acceptedLogicalOperators.ContainsKey(ddlValues.SelectedValue))) {
                                         if (sharedTaxonomySetting) {
                                             CustomFieldsDB.InsertUpdateFilterByMultiCF(PortalId, null, filter.CustomFieldID, cblValues, ddlValues.SelectedValue);
                                         }

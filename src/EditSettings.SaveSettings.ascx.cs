@@ -693,7 +693,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     }
                     if (cbSimpleForumModuleModulesByCategory.Checked)
                     {
-                        SelectionCategoryTree.Save(false, true, true);
+                        forumCategoryTree.Save(false, true, true);
                         settings.SimpleForumAllCategoriesDefault = false;
                     }
                     else
@@ -1946,7 +1946,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     {
                         // At instance scope the tree save takes two arguments. The portal path
                         // passes a third.
-                        SelectionCategoryTree.Save(false, true);
+                        forumCategoryTree.Save(false, true);
                         moduleSettings.SimpleForumAllCategoriesDefault = false;
                     }
                     else
@@ -2544,8 +2544,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 // The instance row is written before the sharing settings that refer to it.
                 moduleSettings.InsertUpdateNewsModuleSettings(moduleSettings);
                 
-                // The category IDs come from class state set elsewhere on the page.
-                SettingsDB.InsertUpdatePortalSharingModuleSettings(PortalId, ModuleId, categoryIds);
+                // The sharing portal ids come from class state set elsewhere on the page.
+                SettingsDB.InsertUpdatePortalSharingModuleSettings(PortalId, ModuleId, sharingPortalIds);
 
                 SaveAdditionalSettings(ModuleId);
 

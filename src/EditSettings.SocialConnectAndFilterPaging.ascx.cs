@@ -161,22 +161,21 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             // a different ordering.
             SetTagSortKey("LastModifiedOnDate");
             hgPageIDFilterByTags.Value = "0";
-            // The page size passed in is currentPageIndex.
-            LoadTagCloud(0, currentPageIndex, GetTagSortKey());
+            LoadTagCloud(0, tagPageSize, GetTagSortKey());
         }
 
         protected void lbMostPopularTags_Click(object sender, EventArgs e)
         {
             SetTagSortKey("HitCount");
             hgPageIDFilterByTags.Value = "0";
-            LoadTagCloud(0, currentPageIndex, GetTagSortKey());
+            LoadTagCloud(0, tagPageSize, GetTagSortKey());
         }
 
         protected void lbAllAddedTags_Click(object sender, EventArgs e)
         {
             SetTagSortKey("TagName");
             hgPageIDFilterByTags.Value = "0";
-            LoadTagCloud(0, currentPageIndex, GetTagSortKey());
+            LoadTagCloud(0, tagPageSize, GetTagSortKey());
         }
 
         protected void cbFilterArticlesByTags_CheckedChanged(object sender, EventArgs e)
@@ -184,7 +183,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             if (cbFilterArticlesByTags.Checked)
             {
                 trFilterArticlesByTags.Visible = true;
-                LoadTagCloud(0, currentPageIndex, "TagName");
+                LoadTagCloud(0, tagPageSize, "TagName");
             }
             else
             {
@@ -237,7 +236,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             if (int.TryParse(e.CommandArgument.ToString(), out _pageIndex))
             {
                 hgPageIDFilterByTags.Value = _pageIndex.ToString();
-                LoadTagCloud(_pageIndex, currentPageIndex, GetTagSortKey());
+                LoadTagCloud(_pageIndex, tagPageSize, GetTagSortKey());
             }
 
         }
@@ -245,7 +244,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         protected void ibFilterByTagsFirst_Click(object sender, EventArgs e)
         {
             hgPageIDFilterByTags.Value = "0";
-            LoadTagCloud(0, currentPageIndex, GetTagSortKey());
+            LoadTagCloud(0, tagPageSize, GetTagSortKey());
         }
 
         protected void ibFilterByTagsLeft_Click(object sender, EventArgs e)
@@ -258,7 +257,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 if (_pageIndex - 1 >= 0)
                 {
                     hgPageIDFilterByTags.Value = (_pageIndex - 1).ToString();
-                    LoadTagCloud(_pageIndex - 1, currentPageIndex, GetTagSortKey());
+                    LoadTagCloud(_pageIndex - 1, tagPageSize, GetTagSortKey());
                 }
             }
 
@@ -273,14 +272,14 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 // Going right has no upper bound here; past the last page the query returns no
                 // rows, so the total becomes 0 and the pager is hidden.
                 hgPageIDFilterByTags.Value = (_pageIndex + 1).ToString();
-                LoadTagCloud(_pageIndex + 1, currentPageIndex, GetTagSortKey());
+                LoadTagCloud(_pageIndex + 1, tagPageSize, GetTagSortKey());
             }
         }
 
         protected void ibFilterByTagsLast_Click(object sender, EventArgs e)
         {
             hgPageIDFilterByTags.Value = (GetTagPageCount() - 1).ToString();
-            LoadTagCloud(GetTagPageCount() - 1, currentPageIndex, GetTagSortKey());
+            LoadTagCloud(GetTagPageCount() - 1, tagPageSize, GetTagSortKey());
         }
 
         #region Repeater Articles Paging
@@ -319,7 +318,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     (PageIndex - 1) * PageSize + 1,
                     ((PageIndex - 1) * PageSize) + 1 + PageSize - 1,
                     selectedCategoryIdInt,
-                    this.categoryIds);
+                    this.sharingPortalIds);
             }
 
             dlFilterPerArticle.DataSource = result.articleFilterList;
@@ -469,7 +468,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                                             PortalId,
                                                             (PageIndexDB * PageSize) + 1,
                                                             ((PageIndexDB * PageSize) + PageSize),
-                                                            this.categoryIds);
+                                                            this.sharingPortalIds);
                     break;
 
                 case "LastModifiedOnDate":
@@ -477,7 +476,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                                             PortalId,
                                                             (PageIndexDB * PageSize) + 1,
                                                             ((PageIndexDB * PageSize) + PageSize),
-                                                            this.categoryIds);
+                                                            this.sharingPortalIds);
                     break;
 
                 case "HitCount":
@@ -485,7 +484,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                                             PortalId,
                                                             (PageIndexDB * PageSize) + 1,
                                                             ((PageIndexDB * PageSize) + PageSize),
-                                                            this.categoryIds);
+                                                            this.sharingPortalIds);
                     break;
             }
 
@@ -497,7 +496,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                                                     PortalId,
                                                                     0,
                                                                     0,
-                                                                    this.categoryIds);
+                                                                    this.sharingPortalIds);
             }
 
             dlListOfExistingTags.DataSource = allTags;

@@ -182,9 +182,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         protected void btnSharingPortal_Click(object sender, EventArgs e)
         {
             // getting selected values
-            this.categoryIds.Clear();
-            // categoryIds is reused here to hold portal ids, not categories, and later drives the
-            // list of shared news instances.
+            this.sharingPortalIds.Clear();
+            // sharingPortalIds later drives the list of shared news instances.
             int tempInt;
             if (lbSharingPortalID.SelectedIndex != -1)
             {
@@ -192,16 +191,16 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 {
                     if (item.Selected && int.TryParse(item.Value, out tempInt))
                     {
-                        categoryIds.Add(tempInt);
+                        sharingPortalIds.Add(tempInt);
                     }
                 }
                 // if only current protal is choosen than clean up selection
-                if (categoryIds.Count == 1 && categoryIds[0] == this.PortalId)
+                if (sharingPortalIds.Count == 1 && sharingPortalIds[0] == this.PortalId)
                 {
-                    categoryIds.RemoveAt(0);
+                    sharingPortalIds.RemoveAt(0);
                 }
             }
-            if (categoryIds.Count > 0)
+            if (sharingPortalIds.Count > 0)
             {
                 this.PortalSharingIsSelected = true;
                 // Sharing forces the second option of both sources and disables the first, so the
@@ -216,11 +215,11 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 rblArticleSettingsSource.Items[0].Enabled = false;
 
                 // hide contorl that should not be changed
-                EableElementsInSharedPortals(categoryIds);
+                EnableElementsInSharedPortals(sharingPortalIds);
 
                 // Hide tags of other portals
                 if (cbFilterArticlesByTags.Checked)
-                    LoadTagCloud(0, this.currentPageIndex, GetTagSortKey());
+                    LoadTagCloud(0, this.tagPageSize, GetTagSortKey());
             }
             else
             {
@@ -234,11 +233,11 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 rblArticleSettingsSource.Items[0].Enabled = true;
 
                 // hide contorl that should not be changed
-                EableElementsInSharedPortals(null);
+                EnableElementsInSharedPortals(null);
 
                 // Show Tags from all protal on list
                 if (cbFilterArticlesByTags.Checked)
-                    LoadTagCloud(0, this.currentPageIndex, GetTagSortKey());
+                    LoadTagCloud(0, this.tagPageSize, GetTagSortKey());
             }
             // caninical link 
             // repopulating list for link to specific news instance
@@ -248,16 +247,16 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             this.ddlCanonicalLinksNewsInstance.Items.Add(new ListItem(this.Currentmoduleinstance, "-1"));
 
             // get instances from current portal
-            List<EvriRen.Modules.LanraVexNews.Common.Settings.WhereToOpenInfo> conectedNewsInstances = SettingsDB.GetNewsInstances(base.PortalId, this.categoryIds);
+            List<EvriRen.Modules.LanraVexNews.Common.Settings.WhereToOpenInfo> conectedNewsInstances = SettingsDB.GetNewsInstances(base.PortalId, this.sharingPortalIds);
             foreach (EvriRen.Modules.LanraVexNews.Common.Settings.WhereToOpenInfo x in conectedNewsInstances)
             {
                 this.ddlCanonicalLinksNewsInstance.Items.Add(new ListItem(x.TabName + " - " + x.ModuleTitle + " (" + x.ModuleID + ")", x.TabID.ToString() + ":" + x.ModuleID.ToString()));
             }
 
             // get instances from shared portals
-            if (categoryIds != null && categoryIds.Count > 0)
+            if (sharingPortalIds != null && sharingPortalIds.Count > 0)
             {
-                foreach (int x in categoryIds)
+                foreach (int x in sharingPortalIds)
                 {
                     conectedNewsInstances = SettingsDB.GetNewsInstances(x);
                     foreach (EvriRen.Modules.LanraVexNews.Common.Settings.WhereToOpenInfo y in conectedNewsInstances)

@@ -71,8 +71,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
         protected bool PortalSharingIsSelected
         {
-            get { return isPostBackHandled; }
-            set { isPostBackHandled = value; }
+            get { return portalSharingSelected; }
+            set { portalSharingSelected = value; }
         }
 
         private bool GetInGeneralSettingsFlag()
@@ -113,7 +113,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         // This flag must be set here, because it later decides whether the forum
                         // tree's Create is called.
                         forumIntegrationEnabled = true;
-                        SelectionCategoryTree = new CategoryTreeView(PortalId, ModuleId, phDinamicTreeViewForum);
+                        forumCategoryTree = new CategoryTreeView(PortalId, ModuleId, phDinamicTreeViewForum);
                     }
                 }
             }
@@ -124,7 +124,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
             SettingsController.NewsPortalSettings settings = new SettingsController().GetPortalSettings(PortalId);
             // If there are no portal settings, this is false.
-            hasPermissionChanges = (settings != null) ? settings.UseAdminNoSkinUrl : false;
+            useAdminNoSkinUrl = (settings != null) ? settings.UseAdminNoSkinUrl : false;
 
             // This is the current culture's short date pattern in lower case. For example,
             // "M/d/yyyy" becomes "m/d/yyyy".
@@ -153,11 +153,11 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
 
             // An empty id list is passed on as null rather than as an empty list.
-            if (categoryIds.Count > 0)
+            if (sharingPortalIds.Count > 0)
             {
-                categoryTree.Create((categoryIds), TreeViewDDLSelect.Multiple, true, PortalSettings);
+                categoryTree.Create((sharingPortalIds), TreeViewDDLSelect.Multiple, true, PortalSettings);
 
-                groupsAndAuthorsTree.Create(categoryIds, true);
+                groupsAndAuthorsTree.Create(sharingPortalIds, true);
             }
             else
             {
@@ -170,7 +170,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             //Simple Forum integration
             if (forumIntegrationEnabled)
             {
-                SelectionCategoryTree.Create(null, TreeViewDDLSelect.Single_NotAll, false, PortalSettings);
+                forumCategoryTree.Create(null, TreeViewDDLSelect.Single_NotAll, false, PortalSettings);
             }
 
 
