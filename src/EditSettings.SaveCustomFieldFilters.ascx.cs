@@ -16,29 +16,29 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
         
         /// <summary>
         /// Saves the custom-field filters entered in phCustomFieldsFilters and returns true only
-        /// when at least one filter remains stored for the chosen scope. When sharedTaxonomySetting
-        /// is set, filters are stored under PortalId with a null module; otherwise, when flag is
-        /// set, they are stored under ModuleId with a null portal. When neither is set, stale
-        /// filters are deleted but nothing new is written. The method returns false whenever
+        /// when at least one filter remains stored for the chosen scope. When inGeneralSettings
+        /// is set, filters are stored under PortalId with a null module; otherwise, when
+        /// articleSettingsFromModule is set, they are stored under ModuleId with a null portal. When
+        /// neither is set, stale filters are deleted but nothing new is written. The method returns false whenever
         /// filtering is off or there are no filters.
         /// </summary>
         private bool SaveCustomFieldFilters() {
-            // flag is true only when the article settings source is "1" (this module). Otherwise
-            // this module does not keep its own filters, so no insert below runs for the module
-            // scope.
-            bool flag = rblArticleSettingsSource.SelectedValue == "1";
-            bool sharedTaxonomySetting = GetInGeneralSettingsFlag();
+            // articleSettingsFromModule is true only when the article settings source is "1" (this
+            // module). Otherwise this module does not keep its own filters, so no insert below runs
+            // for the module scope.
+            bool articleSettingsFromModule = rblArticleSettingsSource.SelectedValue == "1";
+            bool inGeneralSettings = GetInGeneralSettingsFlag();
             // Filters are saved only when the checkbox is on and at least one filter is defined. A
             // null or empty customFieldFilters falls through to the else branch, which clears
             // every stored filter for the scope.
             if (cbFilterByCustomFields.Checked && customFieldFilters != null && customFieldFilters.Count > 0) {
-                if (sharedTaxonomySetting) {
+                if (inGeneralSettings) {
                     // Filters for fields that are no longer in customFieldFilters are removed
                     // before the upserts below. Because of this order, a field dropped from the
                     // list does not leave a stale row behind once new values are written.
                     CustomFieldsDB.DeleteUnusedFiltersByMultiCF(PortalId, null, customFieldFilters);
                 }
-                else if (flag) {
+                else if (articleSettingsFromModule) {
                     CustomFieldsDB.DeleteUnusedFiltersByMultiCF(null, ModuleId, customFieldFilters);
                 }
                 else {
@@ -46,10 +46,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                     // multi-value filters of this module, because nothing will be saved for it.
                     CustomFieldsDB.DeleteUnusedFiltersByMultiCF(null, ModuleId, null);
                 }
-                if (sharedTaxonomySetting) {
+                if (inGeneralSettings) {
                     CustomFieldsDB.DeleteUnusedFiltersBySingleCF(PortalId, null, customFieldFilters);
                 }
-                else if (flag) {
+                else if (articleSettingsFromModule) {
                     CustomFieldsDB.DeleteUnusedFiltersBySingleCF(null, ModuleId, customFieldFilters);
                 }
                 else {
@@ -80,7 +80,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                                 // operator "GreaterThan" with value 10 gives "x.GreaterThan 10".
                                 cfFilterInteger.QueryRule = ("x." +
                                     (cfFilterInteger.ComparisonOperatorOne + (" " +
-                                    (cfFilterInteger.ValueOne + ""))));
+                                    (cfFilterInteger.ValueOne))));
                                 // The second condition is optional. It is read only when a known
                                 // logical operator has been chosen.
                                 DropDownList ddlLogicalOperator = ((DropDownList)(phCustomFieldsFilters.FindControl(ModuleId + "_" + filter.CustomFieldID + "_LogicalOperator")));
@@ -104,19 +104,19 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                                         // becomes "x.GreaterThan 10 AND x.LessThan 20". If the
                                         // second value fails to parse, only the first condition is
                                         // kept.
-                                        cfFilterInteger.QueryRule = ("" +
+                                        cfFilterInteger.QueryRule = (
                                             (cfFilterInteger.QueryRule + (" " +
                                             (cfFilterInteger.LogicalOperator + (" x." +
                                             (cfFilterInteger.ComparisonOperatorTwo + (" " +
-                                            (cfFilterInteger.ValueTwo.Value + ""))))))));
+                                            (cfFilterInteger.ValueTwo.Value))))))));
                                     }
                                 }
                                 // Only one scope is written. When neither setting applies, the
                                 // parsed filter is discarded.
-                                if (sharedTaxonomySetting) {
+                                if (inGeneralSettings) {
                                     CustomFieldsDB.InsertUpdateCFFilterInteger(PortalId, null, cfFilterInteger);
                                 }
-                                else if (flag) {
+                                else if (articleSettingsFromModule) {
                                     CustomFieldsDB.InsertUpdateCFFilterInteger(null, ModuleId, cfFilterInteger);
                                 }
                             }
@@ -138,7 +138,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                                 cfFilterDecimal.ComparisonOperatorOne = ddlOperatorOneDec.SelectedValue;
                                 cfFilterDecimal.QueryRule = ("x." +
                                     (cfFilterDecimal.ComparisonOperatorOne + (" " +
-                                    (cfFilterDecimal.ValueOne + ""))));
+                                    (cfFilterDecimal.ValueOne))));
                                 DropDownList ddlLogicalOperatorDec = ((DropDownList)(phCustomFieldsFilters.FindControl(ModuleId + "_" + filter.CustomFieldID + "_LogicalOperator")));
                                 if (((ddlLogicalOperatorDec != null) 
                                             && acceptedLogicalOperators.ContainsKey(ddlLogicalOperatorDec.SelectedValue))) {
@@ -153,17 +153,17 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                                         cfFilterDecimal.LogicalOperator = ddlLogicalOperatorDec.SelectedValue;
                                         cfFilterDecimal.ValueTwo = valueOneDec;
                                         cfFilterDecimal.ComparisonOperatorTwo = ddlOperatorTwoDec.SelectedValue;
-                                        cfFilterDecimal.QueryRule = ("" +
+                                        cfFilterDecimal.QueryRule = (
                                             (cfFilterDecimal.QueryRule + (" " +
                                             (cfFilterDecimal.LogicalOperator + (" x." +
                                             (cfFilterDecimal.ComparisonOperatorTwo + (" " +
-                                            (cfFilterDecimal.ValueTwo.Value + ""))))))));
+                                            (cfFilterDecimal.ValueTwo.Value))))))));
                                     }
                                 }
-                                if (sharedTaxonomySetting) {
+                                if (inGeneralSettings) {
                                     CustomFieldsDB.InsertUpdateCFFilterDecimal(PortalId, null, cfFilterDecimal);
                                 }
-                                else if (flag) {
+                                else if (articleSettingsFromModule) {
                                     CustomFieldsDB.InsertUpdateCFFilterDecimal(null, ModuleId, cfFilterDecimal);
                                 }
                             }
@@ -194,7 +194,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                                         // culture.
                                         cfFilterDateTime.QueryRule = ("x." +
                                             (cfFilterDateTime.ComparisonOperatorOne + (" " +
-                                            (cfFilterDateTime.ValueOne + ""))));
+                                            (cfFilterDateTime.ValueOne))));
                                         DropDownList ddlLogicalOperatorDateTime = ((DropDownList)(phCustomFieldsFilters.FindControl(ModuleId + "_" + filter.CustomFieldID + "_LogicalOperator")));
                                         if (((ddlLogicalOperatorDateTime != null) 
                                                     && acceptedLogicalOperators.ContainsKey(ddlLogicalOperatorDateTime.SelectedValue))) {
@@ -212,19 +212,19 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                                                         cfFilterDateTime.LogicalOperator = ddlLogicalOperatorDateTime.SelectedValue;
                                                         cfFilterDateTime.ValueTwo = valueOneDateTime.Value;
                                                         cfFilterDateTime.ComparisonOperatorTwo = ddlOperatorTwoDateTime.SelectedValue;
-                                                        cfFilterDateTime.QueryRule = ("" +
+                                                        cfFilterDateTime.QueryRule = (
                                                             (cfFilterDateTime.QueryRule + (" " +
                                                             (cfFilterDateTime.LogicalOperator + (" x." +
                                                             (cfFilterDateTime.ComparisonOperatorTwo + (" " +
-                                                            (cfFilterDateTime.ValueTwo.Value + ""))))))));
+                                                            (cfFilterDateTime.ValueTwo.Value))))))));
                                                     }
                                                 }
                                             }
                                         }
-                                        if (sharedTaxonomySetting) {
+                                        if (inGeneralSettings) {
                                             CustomFieldsDB.InsertUpdateCFFilterDateTime(PortalId, null, cfFilterDateTime);
                                         }
-                                        else if (flag) {
+                                        else if (articleSettingsFromModule) {
                                             CustomFieldsDB.InsertUpdateCFFilterDateTime(null, ModuleId, cfFilterDateTime);
                                         }
                                     }
@@ -241,10 +241,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                                 cfFilterBit.Value = cbValueOneBit.Checked;
                                 cfFilterBit.QueryRule = ("x." +
                                     (cbValueOneBit.Checked ? "1" : "0"));
-                                if (sharedTaxonomySetting) {
+                                if (inGeneralSettings) {
                                     CustomFieldsDB.InsertUpdateCFFilterBit(PortalId, null, cfFilterBit);
                                 }
-                                else if (flag) {
+                                else if (articleSettingsFromModule) {
                                     CustomFieldsDB.InsertUpdateCFFilterBit(null, ModuleId, cfFilterBit);
                                 }
                             }
@@ -272,13 +272,13 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                                     // becomes "3a7". The stored value is the ids joined by "a".
                                     ddValues = ddValues.Remove(0, 1);
                                     ddValues = ddValues.Remove((ddValues.Length - 1), 1);
-                                    if (sharedTaxonomySetting) {
+                                    if (inGeneralSettings) {
                                         // "VALUEONE" fills the logical-operator argument here. A
                                         // dropdown filter always uses it, because it has no
                                         // operator control.
                                         CustomFieldsDB.InsertUpdateFilterByMultiCF(PortalId, null, filter.CustomFieldID, ddValues, "VALUEONE");
                                     }
-                                    else if (flag) {
+                                    else if (articleSettingsFromModule) {
                                         CustomFieldsDB.InsertUpdateFilterByMultiCF(null, ModuleId, filter.CustomFieldID, ddValues, "VALUEONE");
                                     }
                                 }
@@ -303,14 +303,14 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                                     // A checkbox-list filter needs a known logical operator to be
                                     // saved, and that operator is stored in place of "VALUEONE".
                                     // Without it, the selection is dropped.
-                                    DropDownList ddlValues = ((DropDownList)(phCustomFieldsFilters.FindControl(ModuleId + "_" + filter.CustomFieldID + "_LogicalOperator")));
-                                    if (((ddlValues != null) 
-                                                && acceptedLogicalOperators.ContainsKey(ddlValues.SelectedValue))) {
-                                        if (sharedTaxonomySetting) {
-                                            CustomFieldsDB.InsertUpdateFilterByMultiCF(PortalId, null, filter.CustomFieldID, cblValues, ddlValues.SelectedValue);
+                                    DropDownList ddlLogicalOperatorValue = ((DropDownList)(phCustomFieldsFilters.FindControl(ModuleId + "_" + filter.CustomFieldID + "_LogicalOperator")));
+                                    if (((ddlLogicalOperatorValue != null) 
+                                                && acceptedLogicalOperators.ContainsKey(ddlLogicalOperatorValue.SelectedValue))) {
+                                        if (inGeneralSettings) {
+                                            CustomFieldsDB.InsertUpdateFilterByMultiCF(PortalId, null, filter.CustomFieldID, cblValues, ddlLogicalOperatorValue.SelectedValue);
                                         }
-                                        else if (flag) {
-                                            CustomFieldsDB.InsertUpdateFilterByMultiCF(null, ModuleId, filter.CustomFieldID, cblValues, ddlValues.SelectedValue);
+                                        else if (articleSettingsFromModule) {
+                                            CustomFieldsDB.InsertUpdateFilterByMultiCF(null, ModuleId, filter.CustomFieldID, cblValues, ddlLogicalOperatorValue.SelectedValue);
                                         }
                                     }
                                 }
@@ -331,10 +331,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                                 // "a" were just appended.
                                 if ((!(string.IsNullOrEmpty(rblValues)))) {
                                     rblValues = rblValues.Remove((rblValues.Length - 1), 1);
-                                    if (sharedTaxonomySetting) {
+                                    if (inGeneralSettings) {
                                         CustomFieldsDB.InsertUpdateFilterByMultiCF(PortalId, null, filter.CustomFieldID, rblValues, "VALUEONE");
                                     }
-                                    else if (flag) {
+                                    else if (articleSettingsFromModule) {
                                         CustomFieldsDB.InsertUpdateFilterByMultiCF(null, ModuleId, filter.CustomFieldID, rblValues, "VALUEONE");
                                     }
                                 }
@@ -355,7 +355,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                 // The result comes from the store rather than from this loop. Filters that already
                 // existed for the scope also count, and a field whose input failed validation does
                 // not.
-                if (sharedTaxonomySetting) {
+                if (inGeneralSettings) {
                     return CustomFieldsDB.CFFilterCheckIfAnyExists(PortalId, null);
                 }
                 return CustomFieldsDB.CFFilterCheckIfAnyExists(null, ModuleId);
@@ -363,17 +363,17 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
             else {
                 // Filtering is off or the list is empty, so every stored filter of the scope is
                 // cleared.
-                if (sharedTaxonomySetting) {
+                if (inGeneralSettings) {
                     CustomFieldsDB.DeleteUnusedFiltersByMultiCF(PortalId, null, null);
                     CustomFieldsDB.DeleteUnusedFiltersBySingleCF(PortalId, null, null);
                 }
-                else if (flag) {
+                else if (articleSettingsFromModule) {
                     CustomFieldsDB.DeleteUnusedFiltersByMultiCF(null, ModuleId, null);
                     CustomFieldsDB.DeleteUnusedFiltersBySingleCF(null, ModuleId, null);
                 }
                 else {
-                    // This branch is the same as the flag branch: without a shared setting, module
-                    // filters are cleared in both cases.
+                    // This branch is the same as the articleSettingsFromModule branch: without a shared
+                    // setting, module filters are cleared in both cases.
                     CustomFieldsDB.DeleteUnusedFiltersByMultiCF(null, ModuleId, null);
                     CustomFieldsDB.DeleteUnusedFiltersBySingleCF(null, ModuleId, null);
                 }

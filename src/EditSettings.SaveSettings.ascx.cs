@@ -9,6 +9,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 
 using EvriRen.Modules.LanraVexnews.Library;
+using EvriRen.Modules.LanraVexnews.SettingsController;
 
 using DotNetNuke;
 using DotNetNuke.Services.Localization;
@@ -44,7 +45,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             lblPubDateError.Visible = lblExpireDateError.Visible = lblPublishExpireDateInfo.Visible = false;
             // "1" is the fixed-publish-date choice. The date is checked before anything is
             // written, so a bad date returns without touching stored settings.
-            if (ddlPublishDateSettings.SelectedValue == "1")
+            if (ddlPublishDateSettings.SelectedValue == ((int)PublishDateTypeEnum.SelectedDate).ToString())
             {
                 if (!DateTime.TryParse(tbxPublishDate.Text, out dateout))
                 {
@@ -54,7 +55,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             }
 
             // "4" is the fixed-expiry-date choice. This is the same check as for the publish date.
-            if (ddlExpireDateSettings.SelectedValue == "4")
+            if (ddlExpireDateSettings.SelectedValue == ((int)ExpireDateTypeEnum.SelectedDate).ToString())
             {
                 if (!DateTime.TryParse(tbxExpireDate.Text, out dateout))
                 {
@@ -65,7 +66,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
             // The ordering check runs only when both dates are fixed. A relative publish or expiry
             // setting has no absolute date to compare.
-            if (ddlPublishDateSettings.SelectedValue == "1" && ddlExpireDateSettings.SelectedValue == "4")
+            if (ddlPublishDateSettings.SelectedValue == ((int)PublishDateTypeEnum.SelectedDate).ToString() && ddlExpireDateSettings.SelectedValue == ((int)ExpireDateTypeEnum.SelectedDate).ToString())
             {
                 DateTime pubDate = default(DateTime);
                 DateTime.TryParse(tbxPublishDate.Text, out pubDate);
@@ -131,9 +132,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             // The album display needs the gallery version that the check accepts. Otherwise the
             // choice falls back to "GalleryFull" and the change handler runs to refresh the
             // dependent controls. The handler gets null sender and args, so it must not read them.
-            if (ddlGalleryDisplayType.SelectedValue == "GalleryAlbum" && !GalleryDataAccess.isGalleryVersionInstalled(PortalId,6,6,0))
+            if (ddlGalleryDisplayType.SelectedValue == GalleryDisplayTypes.GRAVITY && !GalleryDataAccess.isGalleryVersionInstalled(PortalId,6,6,0))
             {
-                ddlGalleryDisplayType.SelectedValue = "GalleryFull";
+                ddlGalleryDisplayType.SelectedValue = GalleryDisplayTypes.LIGHTBOX;
                 ddlGalleryDisplayType_SelectedIndexChanged(null, null);
             }
             
@@ -176,8 +177,6 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             }
 
             moduleSettings.ModuleID = ModuleId;
-
-            moduleSettings.ModuleID = this.ModuleId;
 
 
             // In general mode this value is assigned again further down from the same trimmed
@@ -371,7 +370,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                 // This is kept in step with the radio list so the stored flag matches the
                 // article-ID branch above.
-                settings.FilterByArticleID = (rblFilterArticlesBy.SelectedValue == "filter-by-article") ? true : false;
+                settings.FilterByArticleID = rblFilterArticlesBy.SelectedValue == "filter-by-article";
                 
                 // "articles-and-events" sets both flags. "1" means events only. Any other value
                 // means articles only.
@@ -613,16 +612,16 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 }
 
 
-                int orderbyidx;
+                int orderByCustomFieldId;
                 
 
                 // A numeric order value is a custom field ID. For example, "17" stores OrderPosts
                 // "custom-field" with ID 17. Any other value is stored as the order name with no
                 // field ID.
-                if (int.TryParse(ddlOrderPostsBy.SelectedValue, out orderbyidx))
+                if (int.TryParse(ddlOrderPostsBy.SelectedValue, out orderByCustomFieldId))
                 {
                     settings.OrderPosts = "custom-field";
-                    settings.OrderByCustomFieldID = orderbyidx;
+                    settings.OrderByCustomFieldID = orderByCustomFieldId;
                 }
                 else
                 {
@@ -799,7 +798,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 {
                     settings.PublishDateValue = null;
                 }
-                else if (settings.PublishDateValueType == 1)
+                else if (settings.PublishDateValueType == (byte)PublishDateTypeEnum.SelectedDate)
                 {
                     // This starting value is always overwritten, because DateTime.TryParse sets
                     // its out argument. A failed parse leaves DateTime.MinValue.
@@ -847,7 +846,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 {
                     // For a relative publish setting only the time of day matters. The date is a
                     // fixed reference day, and the converted value keeps DateTimeKind.Utc.
-                    DateTime dt1950 = new DateTime(2000, 1, 1, 0, 0, 0);
+                    DateTime timeOfDay = new DateTime(2000, 1, 1, 0, 0, 0);
                     int hour = 0, minute = 1;
                     if (tbxPublishTime.Text.Contains(":"))
                     {
@@ -862,11 +861,11 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         }
 
                     }
-                    dt1950 = new DateTime(dt1950.Year, dt1950.Month, dt1950.Day, hour, minute, 0, DateTimeKind.Unspecified);
-                    dt1950 = TimeZoneInfo.ConvertTimeToUtc(dt1950, PortalSettings.TimeZone);
+                    timeOfDay = new DateTime(timeOfDay.Year, timeOfDay.Month, timeOfDay.Day, hour, minute, 0, DateTimeKind.Unspecified);
+                    timeOfDay = TimeZoneInfo.ConvertTimeToUtc(timeOfDay, PortalSettings.TimeZone);
 
 
-                    settings.PublishDateValue = dt1950;
+                    settings.PublishDateValue = timeOfDay;
                 }
 
 
@@ -877,7 +876,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                 // Expiry type 4 is a fixed date. The days-to-add value is set to 1000 alongside
                 // it.
-                if (settings.ExpireDateValueType == 4)
+                if (settings.ExpireDateValueType == (byte)ExpireDateTypeEnum.SelectedDate)
                 {
                     settings.ExpireDateValueToAdd = 1000;
 
@@ -930,7 +929,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 settings.AutomaticallyDisplayGalleryInArticle = cbAutomaticallyDisplayGalleryInArticle.Checked;
                 // The checkbox is stored inverted: checked saves false.
                 settings.DisplayMainArticleImageInGallery = !cbDisplayMainArticleImageInGallery.Checked;
-                settings.GalleryOrderByDesc = (ddlGalleryOrderBy.SelectedValue == "1") ? true : false;
+                settings.GalleryOrderByDesc = ddlGalleryOrderBy.SelectedValue == "1";
 
                 // With the TinyMCE provider both character limits are stored as 0. Other editors
                 // take the limits from the text boxes, and unparseable text also stores 0.
@@ -976,7 +975,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 settings.ShowInAllModules = cbAllModules.Checked;
 
 
-                settings.OpenLinksInPage = ddlOpenDetailsPage.SelectedValue.ToString();
+                settings.OpenLinksInPage = ddlOpenDetailsPage.SelectedValue;
 
                 
                 if (int.TryParse(tbLimitSubTitle.Text, out howManyToSkip))
@@ -1231,8 +1230,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     settings.GalleryCategoryID = galCatID;
                 }
                 settings.EnableGalleryIntegration = cbEnableGalleryIntegraton.Checked;
-                settings.GalleryPosition = ddlGalleryPosition.SelectedValue.ToString();
-                settings.GalleryDisplayData = ddlGalleryDisplayType.SelectedValue.ToString();
+                settings.GalleryPosition = ddlGalleryPosition.SelectedValue;
+                settings.GalleryDisplayData = ddlGalleryDisplayType.SelectedValue;
                 settings.UseGalleryDefault = cbUseGalleryDefaultSettings.Checked;
                 settings.UserCanSeeOnlyTheirGalleries = cbUserCanSeeOnlyTheirGalleries.Checked;
                 settings.UserCanSeeOnlyTheirImages = cbUserCanOnlySeeTheirOwnImages.Checked;
@@ -1242,13 +1241,13 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 {
                     switch (ddlGalleryDisplayType.SelectedValue)
                     {
-                        case "GalleryAlbum":
+                        case GalleryDisplayTypes.GRAVITY:
                             SaveGravityGallerySettings(null);
                             break;
-                        case "GalleryThumbnails":
+                        case GalleryDisplayTypes.CHAMELEON:
                             SaveChameleonGallerySettings(null);
                             break;
-                        case "GalleryFull":
+                        case GalleryDisplayTypes.LIGHTBOX:
                             SaveLightboxGallerySettings(null);
                             break;
                         case "GalleryFlash":
@@ -1270,11 +1269,11 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 {
                     settings.CFUserSelectionType = 0;
                 }
-                int vrGroupID;
+                int customFieldGroupId;
                 // "-1" is the no-group entry and is stored as null.
-                if (ddlCFSelectedGroup.SelectedValue != "-1" && int.TryParse(ddlCFSelectedGroup.SelectedValue, out vrGroupID))
+                if (ddlCFSelectedGroup.SelectedValue != "-1" && int.TryParse(ddlCFSelectedGroup.SelectedValue, out customFieldGroupId))
                 {
-                    settings.CFSelectedGroup = vrGroupID;
+                    settings.CFSelectedGroup = customFieldGroupId;
                 }
                 else
                 {
@@ -1331,8 +1330,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     // added only once.
                     if (schedulerID == 0)
                     {
-                        var ampCreaterScheduleItem = SchedulerHelper.CreateScheduleItem("LinkCanonicalNet.AMPTransformCollection", "LinkCanonicalNet.AMPTransformCollection, App_Code", 60, 30);
-                        SchedulingProvider.Instance().AddSchedule(ampCreaterScheduleItem);
+                        SchedulingProvider.Instance().AddSchedule(SchedulerHelper.CreateScheduleItem("LinkCanonicalNet.AMPTransformCollection", "LinkCanonicalNet.AMPTransformCollection, App_Code", 60, 30));
                     }
                 }
                 else
@@ -1374,7 +1372,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     settings.PortalID = PortalId;
 
                     settings.EnableGalleryIntegration = true;
-                    settings.GalleryDisplayData = "GalleryThumbnails";
+                    settings.GalleryDisplayData = GalleryDisplayTypes.CHAMELEON;
                     settings.InsertUpdateNewsPortalSettings(settings);
 
                     // add chameleon settings
@@ -1668,7 +1666,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 }
 
 
-                moduleSettings.FilterByArticleID = (rblFilterArticlesBy.SelectedValue == "filter-by-article") ? true : false;
+                moduleSettings.FilterByArticleID = rblFilterArticlesBy.SelectedValue == "filter-by-article";
 
                 if (rblFilterContent.SelectedValue == "articles-and-events")
                 {
@@ -1878,11 +1876,11 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 }
 
 
-                int orderbyidx;
-                if (int.TryParse(ddlOrderPostsBy.SelectedValue, out orderbyidx))
+                int orderByCustomFieldId;
+                if (int.TryParse(ddlOrderPostsBy.SelectedValue, out orderByCustomFieldId))
                 {
                     moduleSettings.OrderPosts = "custom-field";
-                    moduleSettings.OrderByCustomFieldID = orderbyidx;
+                    moduleSettings.OrderByCustomFieldID = orderByCustomFieldId;
                 }
                 else
                 {
@@ -2034,7 +2032,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 {
                     moduleSettings.PublishDateValue = null;
                 }
-                else if (moduleSettings.PublishDateValueType == 1)
+                else if (moduleSettings.PublishDateValueType == (byte)PublishDateTypeEnum.SelectedDate)
                 {
                     DateTime dPubl = new DateTime(DateTime.UtcNow.Year, DateTime.UtcNow.Month, DateTime.UtcNow.Day, 0, 0, 0);
                     if (DateTime.TryParse(tbxPublishDate.Text, out dPubl) && dPubl <= SqlDateTime.MaxValue && dPubl >= SqlDateTime.MinValue)
@@ -2065,7 +2063,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 }
                 else
                 {
-                    DateTime dt1950 = new DateTime(2000, 1, 1, 0, 0, 0);
+                    DateTime timeOfDay = new DateTime(2000, 1, 1, 0, 0, 0);
                     int hour = 0, minute = 1;
                     if (tbxPublishTime.Text.Contains(":"))
                     {
@@ -2080,10 +2078,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         }
 
                     }
-                    dt1950 = new DateTime(dt1950.Year, dt1950.Month, dt1950.Day, hour, minute, 0, DateTimeKind.Unspecified);
-                    dt1950 = TimeZoneInfo.ConvertTimeToUtc(dt1950, PortalSettings.TimeZone);
+                    timeOfDay = new DateTime(timeOfDay.Year, timeOfDay.Month, timeOfDay.Day, hour, minute, 0, DateTimeKind.Unspecified);
+                    timeOfDay = TimeZoneInfo.ConvertTimeToUtc(timeOfDay, PortalSettings.TimeZone);
 
-                    moduleSettings.PublishDateValue = dt1950;
+                    moduleSettings.PublishDateValue = timeOfDay;
                 }
 
 
@@ -2093,7 +2091,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                 // Expiry type 4 is a fixed date here too. The conversion and fallback rules match
                 // the portal path above.
-                if (moduleSettings.ExpireDateValueType == 4)
+                if (moduleSettings.ExpireDateValueType == (byte)ExpireDateTypeEnum.SelectedDate)
                 {
                     moduleSettings.ExpireDateValueToAdd = 1000;
                     DateTime dExp = new DateTime(DateTime.UtcNow.Year, DateTime.UtcNow.Month, DateTime.UtcNow.Day, 0, 0, 0);
@@ -2138,7 +2136,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 moduleSettings.AutomaticallySetMainArticleImage = cbAutomaticallySetMainArticleImage.Checked;
                 moduleSettings.AutomaticallyDisplayGalleryInArticle = cbAutomaticallyDisplayGalleryInArticle.Checked;
                 moduleSettings.DisplayMainArticleImageInGallery = !cbDisplayMainArticleImageInGallery.Checked;
-                moduleSettings.GalleryOrderByDesc = (ddlGalleryOrderBy.SelectedValue == "1") ? true : false;
+                moduleSettings.GalleryOrderByDesc = ddlGalleryOrderBy.SelectedValue == "1";
 
 
                 if (rblTextEditorType.SelectedValue == ((int)TextEditorType.tinymce4_htmleditorprovider).ToString())
@@ -2177,7 +2175,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 }
 
                 moduleSettings.ShowInAllModules = cbAllModules.Checked;
-                moduleSettings.OpenLinksInPage = ddlOpenDetailsPage.SelectedValue.ToString();
+                moduleSettings.OpenLinksInPage = ddlOpenDetailsPage.SelectedValue;
 
                 if (int.TryParse(tbLimitSubTitle.Text, out howManyToSkip))
                 {
@@ -2418,8 +2416,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     moduleSettings.GalleryCategoryID = galCatID;
                 }
                 moduleSettings.EnableGalleryIntegration = cbEnableGalleryIntegraton.Checked;
-                moduleSettings.GalleryPosition = ddlGalleryPosition.SelectedValue.ToString();
-                moduleSettings.GalleryDisplayData = ddlGalleryDisplayType.SelectedValue.ToString();
+                moduleSettings.GalleryPosition = ddlGalleryPosition.SelectedValue;
+                moduleSettings.GalleryDisplayData = ddlGalleryDisplayType.SelectedValue;
                 moduleSettings.UseGalleryDefault = cbUseGalleryDefaultSettings.Checked;
                 moduleSettings.UserCanSeeOnlyTheirGalleries = cbUserCanSeeOnlyTheirGalleries.Checked;
                 moduleSettings.UserCanSeeOnlyTheirImages = cbUserCanOnlySeeTheirOwnImages.Checked;
@@ -2427,13 +2425,13 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 {
                     switch (ddlGalleryDisplayType.SelectedValue)
                     {
-                        case "GalleryAlbum":
+                        case GalleryDisplayTypes.GRAVITY:
                             SaveGravityGallerySettings(ModuleId);
                             break;
-                        case "GalleryThumbnails":
+                        case GalleryDisplayTypes.CHAMELEON:
                             SaveChameleonGallerySettings(ModuleId);
                             break;
-                        case "GalleryFull":
+                        case GalleryDisplayTypes.LIGHTBOX:
                             SaveLightboxGallerySettings(ModuleId);
                             break;
                         case "GalleryFlash":
@@ -2456,10 +2454,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 {
                     moduleSettings.CFUserSelectionType = 0;
                 }
-                int vrGroupID;
-                if (ddlCFSelectedGroup.SelectedValue != "-1" && int.TryParse(ddlCFSelectedGroup.SelectedValue, out vrGroupID))
+                int customFieldGroupId;
+                if (ddlCFSelectedGroup.SelectedValue != "-1" && int.TryParse(ddlCFSelectedGroup.SelectedValue, out customFieldGroupId))
                 {
-                    moduleSettings.CFSelectedGroup = vrGroupID;
+                    moduleSettings.CFSelectedGroup = customFieldGroupId;
                 }
                 else
                 {
@@ -2507,8 +2505,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     int schedulerID = SchedulerHelper.GetSchedulerId("LinkCanonicalNet.AMPTransformCollection");
                     if (schedulerID == 0)
                     {
-                        var ampCreaterScheduleItem = SchedulerHelper.CreateScheduleItem("LinkCanonicalNet.AMPTransformCollection", "LinkCanonicalNet.AMPTransformCollection, App_Code", 60, 30);
-                        SchedulingProvider.Instance().AddSchedule(ampCreaterScheduleItem);
+                        SchedulingProvider.Instance().AddSchedule(SchedulerHelper.CreateScheduleItem("LinkCanonicalNet.AMPTransformCollection", "LinkCanonicalNet.AMPTransformCollection, App_Code", 60, 30));
                     }
                 }
                 else
@@ -2554,8 +2551,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
             // Custom field filters are saved on every path. If filtering is on but the save
             // failed, the stored filter flag is updated for the scope in use.
-            bool getSavedCustomFieldConfig = SaveCustomFieldFilters();
-            if (cbFilterByCustomFields.Checked && !getSavedCustomFieldConfig)
+            bool customFieldFiltersStored = SaveCustomFieldFilters();
+            if (cbFilterByCustomFields.Checked && !customFieldFiltersStored)
             {
                 if (GetInGeneralSettingsFlag())
                 {
