@@ -23,143 +23,143 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
         /// so the panels that depend on it match the cleared value. Each handler must run after its
         /// list is reset, or it would redraw the panels from the old selection.
         /// </summary>
-        private void DisableAllSettingsSources(System.Object e, System.EventArgs o) {
+        private void DisableAllSettingsSources(System.Object sender, System.EventArgs e) {
             rblPerformanceSettingsSource.Enabled = false;
             rblPerformanceSettingsSource.SelectedValue = "";
-            rblPerformanceSettingsSource_SelectedIndexChanged(e, o);
+            rblPerformanceSettingsSource_SelectedIndexChanged(sender, e);
             rblPermisionsSource.Enabled = false;
             rblPermisionsSource.SelectedValue = "";
-            rblPermisionsSource_SelectedIndexChanged(e, o);
+            rblPermisionsSource_SelectedIndexChanged(sender, e);
             rblMainDisplaySettingsSource.Enabled = false;
             rblMainDisplaySettingsSource.SelectedValue = "";
-            rblMainDisplaySettingsSource_SelectedIndexChanged(e, o);
+            rblMainDisplaySettingsSource_SelectedIndexChanged(sender, e);
             rblArticleSettingsSource.Enabled = false;
             rblArticleSettingsSource.SelectedValue = "";
-            rblArticleSettingsSource_SelectedIndexChanged(e, o);
+            rblArticleSettingsSource_SelectedIndexChanged(sender, e);
             rblCommentSettingsSource.Enabled = false;
             rblCommentSettingsSource.SelectedValue = "";
-            rblCommentSettingsSource_SelectedIndexChanged(e, o);
+            rblCommentSettingsSource_SelectedIndexChanged(sender, e);
             rblArticleImageSettingsSource.Enabled = false;
             rblArticleImageSettingsSource.SelectedValue = "";
-            rblArticleImageSettingsSource_SelectedIndexChanged(e, o);
+            rblArticleImageSettingsSource_SelectedIndexChanged(sender, e);
             rblAdvancedArticleSettingsSource.Enabled = false;
             rblAdvancedArticleSettingsSource.SelectedValue = "";
-            rblAdvancedArticleSettingsSource_SelectedIndexChanged(e, o);
+            rblAdvancedArticleSettingsSource_SelectedIndexChanged(sender, e);
             rblThemeSettingsSource.Enabled = false;
             rblThemeSettingsSource.SelectedValue = "";
-            rblThemeSettingsSource_SelectedIndexChanged(e, o);
+            rblThemeSettingsSource_SelectedIndexChanged(sender, e);
             rblLanraVexGalleyIntegrationSettingsSource.Enabled = false;
             rblLanraVexGalleyIntegrationSettingsSource.SelectedValue = "";
-            rblLanraVexGalleyIntegrationSettingsSource_SelectedIndexChanged(e, o);
+            rblLanraVexGalleyIntegrationSettingsSource_SelectedIndexChanged(sender, e);
             rblAdvancedArticleSettingsSource.Enabled = false;
             rblAdvancedArticleSettingsSource.SelectedValue = "";
-            rblAdvancedArticleSettingsSource_SelectedIndexChanged(e, o);
+            rblAdvancedArticleSettingsSource_SelectedIndexChanged(sender, e);
             rblPaidContentSettingsSource.Enabled = false;
             rblPaidContentSettingsSource.SelectedValue = "";
-            rblPaidContentSettingsSource_SelectedIndexChanged(e, o);
+            rblPaidContentSettingsSource_SelectedIndexChanged(sender, e);
             rblRelatedPrintRSSSetingsSource.Enabled = false;
             rblRelatedPrintRSSSetingsSource.SelectedValue = "";
-            rblRelatedPrintRSSSetingsSource_SelectedIndexChanged(e, o);
+            rblRelatedPrintRSSSetingsSource_SelectedIndexChanged(sender, e);
             rblContentFormationSettingsSource.Enabled = false;
             rblContentFormationSettingsSource.SelectedValue = "";
-            rblContentFormationSettingsSource_SelectedIndexChanged(e, o);
+            rblContentFormationSettingsSource_SelectedIndexChanged(sender, e);
             rblImageUploadSettingsSource.Enabled = false;
             rblImageUploadSettingsSource.SelectedValue = "";
-            rblImageUploadSettingsSource_SelectedIndexChanged(e, o);
+            rblImageUploadSettingsSource_SelectedIndexChanged(sender, e);
             rblImageInPostSettingsSource.Enabled = false;
             rblImageInPostSettingsSource.SelectedValue = "";
-            rblImageInPostSettingsSource_SelectedIndexChanged(e, o);
+            rblImageInPostSettingsSource_SelectedIndexChanged(sender, e);
             rblArticleRatingApproveSettingSource.Enabled = false;
             rblArticleRatingApproveSettingSource.SelectedValue = "";
-            rblAArticleRatingApprove_SelectedIndexChanged(e, o);
+            rblAArticleRatingApprove_SelectedIndexChanged(sender, e);
             rblDNNSearchIntegrationSettingsSource.Enabled = false;
             rblDNNSearchIntegrationSettingsSource.SelectedValue = "";
-            rblDNNSearchIntegrationSettingsSource_SelectedIndexChanged(e, o);
+            rblDNNSearchIntegrationSettingsSource_SelectedIndexChanged(sender, e);
             rblAuthorProfiles.Enabled = false;
             rblAuthorProfiles.SelectedValue = "";
-            rblAuthorProfiles_SelectedIndexChanged(e, o);
+            rblAuthorProfiles_SelectedIndexChanged(sender, e);
             rblImportedRSSArticles.Enabled = false;
             rblImportedRSSArticles.SelectedValue = "";
-            rblImportedRSSArticles_SelectedIndexChanged(e, o);
+            rblImportedRSSArticles_SelectedIndexChanged(sender, e);
             rblSocialSharing.Enabled = false;
             rblSocialSharing.SelectedValue = "";
-            rblSocialSharing_SelectedIndexChanged(e, o);
+            rblSocialSharing_SelectedIndexChanged(sender, e);
             rblCustomFieldSettings.Enabled = false;
             rblCustomFieldSettings.SelectedValue = "";
-            rblCustomFieldSettings_SelectedIndexChanged(e, o);
+            rblCustomFieldSettings_SelectedIndexChanged(sender, e);
             rblCanonicalURLsSettings.Enabled = false;
             rblCanonicalURLsSettings.SelectedValue = "";
-            rblCanonicalURLsSettings_SelectedIndexChanged(e, o);
+            rblCanonicalURLsSettings_SelectedIndexChanged(sender, e);
             rblMetaAndStructuredDataSettings.Enabled = false;
             rblMetaAndStructuredDataSettings.SelectedValue = "";
-            rblMetaAndStructuredDataSettings_SelectedIndexChanged(e, o);
+            rblMetaAndStructuredDataSettings_SelectedIndexChanged(sender, e);
         }
 
         /// <summary>
         /// Same sequence as DisableAllSettingsSources, but it leaves every list enabled. Each
         /// selection is still cleared, so the user must choose a source again for each group.
         /// </summary>
-        private void EnableAllSettingsSources(System.Object e, System.EventArgs o) {
+        private void EnableAllSettingsSources(System.Object sender, System.EventArgs e) {
             rblPerformanceSettingsSource.Enabled = true;
             rblPerformanceSettingsSource.SelectedValue = "";
-            rblPerformanceSettingsSource_SelectedIndexChanged(e, o);
+            rblPerformanceSettingsSource_SelectedIndexChanged(sender, e);
             rblPermisionsSource.Enabled = true;
             rblPermisionsSource.SelectedValue = "";
-            rblPermisionsSource_SelectedIndexChanged(e, o);
+            rblPermisionsSource_SelectedIndexChanged(sender, e);
             rblMainDisplaySettingsSource.Enabled = true;
             rblMainDisplaySettingsSource.SelectedValue = "";
-            rblMainDisplaySettingsSource_SelectedIndexChanged(e, o);
+            rblMainDisplaySettingsSource_SelectedIndexChanged(sender, e);
             rblArticleSettingsSource.Enabled = true;
             rblArticleSettingsSource.SelectedValue = "";
-            rblArticleSettingsSource_SelectedIndexChanged(e, o);
+            rblArticleSettingsSource_SelectedIndexChanged(sender, e);
             rblCommentSettingsSource.Enabled = true;
             rblCommentSettingsSource.SelectedValue = "";
-            rblCommentSettingsSource_SelectedIndexChanged(e, o);
+            rblCommentSettingsSource_SelectedIndexChanged(sender, e);
             rblArticleImageSettingsSource.Enabled = true;
             rblArticleImageSettingsSource.SelectedValue = "";
-            rblArticleImageSettingsSource_SelectedIndexChanged(e, o);
+            rblArticleImageSettingsSource_SelectedIndexChanged(sender, e);
             rblAdvancedArticleSettingsSource.Enabled = true;
             rblAdvancedArticleSettingsSource.SelectedValue = "";
-            rblAdvancedArticleSettingsSource_SelectedIndexChanged(e, o);
+            rblAdvancedArticleSettingsSource_SelectedIndexChanged(sender, e);
             rblThemeSettingsSource.Enabled = true;
             rblThemeSettingsSource.SelectedValue = "";
-            rblThemeSettingsSource_SelectedIndexChanged(e, o);
+            rblThemeSettingsSource_SelectedIndexChanged(sender, e);
             rblLanraVexGalleyIntegrationSettingsSource.Enabled = true;
             rblLanraVexGalleyIntegrationSettingsSource.SelectedValue = "";
-            rblLanraVexGalleyIntegrationSettingsSource_SelectedIndexChanged(e, o);
+            rblLanraVexGalleyIntegrationSettingsSource_SelectedIndexChanged(sender, e);
             rblAdvancedArticleSettingsSource.Enabled = true;
             rblAdvancedArticleSettingsSource.SelectedValue = "";
-            rblAdvancedArticleSettingsSource_SelectedIndexChanged(e, o);
+            rblAdvancedArticleSettingsSource_SelectedIndexChanged(sender, e);
             rblPaidContentSettingsSource.Enabled = true;
             rblPaidContentSettingsSource.SelectedValue = "";
-            rblPaidContentSettingsSource_SelectedIndexChanged(e, o);
+            rblPaidContentSettingsSource_SelectedIndexChanged(sender, e);
             rblRelatedPrintRSSSetingsSource.Enabled = true;
             rblRelatedPrintRSSSetingsSource.SelectedValue = "";
-            rblRelatedPrintRSSSetingsSource_SelectedIndexChanged(e, o);
+            rblRelatedPrintRSSSetingsSource_SelectedIndexChanged(sender, e);
             rblContentFormationSettingsSource.Enabled = true;
             rblContentFormationSettingsSource.SelectedValue = "";
-            rblContentFormationSettingsSource_SelectedIndexChanged(e, o);
+            rblContentFormationSettingsSource_SelectedIndexChanged(sender, e);
             rblImageUploadSettingsSource.Enabled = true;
             rblImageUploadSettingsSource.SelectedValue = "";
-            rblImageUploadSettingsSource_SelectedIndexChanged(e, o);
+            rblImageUploadSettingsSource_SelectedIndexChanged(sender, e);
             rblImageInPostSettingsSource.Enabled = true;
             rblImageInPostSettingsSource.SelectedValue = "";
-            rblImageInPostSettingsSource_SelectedIndexChanged(e, o);
+            rblImageInPostSettingsSource_SelectedIndexChanged(sender, e);
             rblArticleRatingApproveSettingSource.Enabled = true;
             rblArticleRatingApproveSettingSource.SelectedValue = "";
-            rblAArticleRatingApprove_SelectedIndexChanged(e, o);
+            rblAArticleRatingApprove_SelectedIndexChanged(sender, e);
             rblDNNSearchIntegrationSettingsSource.Enabled = true;
             rblDNNSearchIntegrationSettingsSource.SelectedValue = "";
-            rblDNNSearchIntegrationSettingsSource_SelectedIndexChanged(e, o);
+            rblDNNSearchIntegrationSettingsSource_SelectedIndexChanged(sender, e);
             rblAuthorProfiles.Enabled = true;
             rblAuthorProfiles.SelectedValue = "";
-            rblAuthorProfiles_SelectedIndexChanged(e, o);
+            rblAuthorProfiles_SelectedIndexChanged(sender, e);
             rblImportedRSSArticles.Enabled = true;
             rblImportedRSSArticles.SelectedValue = "";
-            rblImportedRSSArticles_SelectedIndexChanged(e, o);
+            rblImportedRSSArticles_SelectedIndexChanged(sender, e);
             rblSocialSharing.Enabled = true;
             rblSocialSharing.SelectedValue = "";
-            rblSocialSharing_SelectedIndexChanged(e, o);
+            rblSocialSharing_SelectedIndexChanged(sender, e);
             rblCustomFieldSettings.Enabled = true;
             rblCustomFieldSettings.SelectedValue = "";
             rblCustomFieldSettings_SelectedIndexChanged(null, null);
@@ -176,83 +176,83 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
         /// dependent panels reflect that selection. Use this when the selections are already loaded
         /// and only need to be editable.
         /// </summary>
-        private void RefreshEnabledSettingsSources(System.Object e, System.EventArgs o) {
+        private void RefreshEnabledSettingsSources(System.Object sender, System.EventArgs e) {
             rblPerformanceSettingsSource.Enabled = true;
-            rblPerformanceSettingsSource_SelectedIndexChanged(e, o);
+            rblPerformanceSettingsSource_SelectedIndexChanged(sender, e);
             rblPermisionsSource.Enabled = true;
-            rblPermisionsSource_SelectedIndexChanged(e, o);
+            rblPermisionsSource_SelectedIndexChanged(sender, e);
             rblMainDisplaySettingsSource.Enabled = true;
-            rblMainDisplaySettingsSource_SelectedIndexChanged(e, o);
+            rblMainDisplaySettingsSource_SelectedIndexChanged(sender, e);
             rblArticleSettingsSource.Enabled = true;
-            rblArticleSettingsSource_SelectedIndexChanged(e, o);
+            rblArticleSettingsSource_SelectedIndexChanged(sender, e);
             rblCommentSettingsSource.Enabled = true;
-            rblCommentSettingsSource_SelectedIndexChanged(e, o);
+            rblCommentSettingsSource_SelectedIndexChanged(sender, e);
             rblArticleImageSettingsSource.Enabled = true;
-            rblArticleImageSettingsSource_SelectedIndexChanged(e, o);
+            rblArticleImageSettingsSource_SelectedIndexChanged(sender, e);
             rblAdvancedArticleSettingsSource.Enabled = true;
-            rblAdvancedArticleSettingsSource_SelectedIndexChanged(e, o);
+            rblAdvancedArticleSettingsSource_SelectedIndexChanged(sender, e);
             rblThemeSettingsSource.Enabled = true;
-            rblThemeSettingsSource_SelectedIndexChanged(e, o);
+            rblThemeSettingsSource_SelectedIndexChanged(sender, e);
             rblLanraVexGalleyIntegrationSettingsSource.Enabled = true;
-            rblLanraVexGalleyIntegrationSettingsSource_SelectedIndexChanged(e, o);
+            rblLanraVexGalleyIntegrationSettingsSource_SelectedIndexChanged(sender, e);
             rblAdvancedArticleSettingsSource.Enabled = true;
-            rblAdvancedArticleSettingsSource_SelectedIndexChanged(e, o);
+            rblAdvancedArticleSettingsSource_SelectedIndexChanged(sender, e);
             rblPaidContentSettingsSource.Enabled = true;
-            rblPaidContentSettingsSource_SelectedIndexChanged(e, o);
+            rblPaidContentSettingsSource_SelectedIndexChanged(sender, e);
             rblRelatedPrintRSSSetingsSource.Enabled = true;
-            rblRelatedPrintRSSSetingsSource_SelectedIndexChanged(e, o);
+            rblRelatedPrintRSSSetingsSource_SelectedIndexChanged(sender, e);
             rblContentFormationSettingsSource.Enabled = true;
-            rblContentFormationSettingsSource_SelectedIndexChanged(e, o);
+            rblContentFormationSettingsSource_SelectedIndexChanged(sender, e);
             rblImageUploadSettingsSource.Enabled = true;
-            rblImageUploadSettingsSource_SelectedIndexChanged(e, o);
+            rblImageUploadSettingsSource_SelectedIndexChanged(sender, e);
             rblImageInPostSettingsSource.Enabled = true;
-            rblImageInPostSettingsSource_SelectedIndexChanged(e, o);
+            rblImageInPostSettingsSource_SelectedIndexChanged(sender, e);
             rblArticleRatingApproveSettingSource.Enabled = true;
-            rblAArticleRatingApprove_SelectedIndexChanged(e, o);
+            rblAArticleRatingApprove_SelectedIndexChanged(sender, e);
             rblDNNSearchIntegrationSettingsSource.Enabled = true;
-            rblDNNSearchIntegrationSettingsSource_SelectedIndexChanged(e, o);
+            rblDNNSearchIntegrationSettingsSource_SelectedIndexChanged(sender, e);
             rblAuthorProfiles.Enabled = true;
-            rblAuthorProfiles_SelectedIndexChanged(e, o);
+            rblAuthorProfiles_SelectedIndexChanged(sender, e);
             rblImportedRSSArticles.Enabled = true;
-            rblImportedRSSArticles_SelectedIndexChanged(e, o);
+            rblImportedRSSArticles_SelectedIndexChanged(sender, e);
             rblSocialSharing.Enabled = true;
-            rblSocialSharing_SelectedIndexChanged(e, o);
+            rblSocialSharing_SelectedIndexChanged(sender, e);
             rblCustomFieldSettings.Enabled = true;
-            rblCustomFieldSettings_SelectedIndexChanged(e, o);
+            rblCustomFieldSettings_SelectedIndexChanged(sender, e);
             rblCanonicalURLsSettings.Enabled = true;
-            rblCanonicalURLsSettings_SelectedIndexChanged(e, o);
+            rblCanonicalURLsSettings_SelectedIndexChanged(sender, e);
             rblMetaAndStructuredDataSettings.Enabled = true;
-            rblMetaAndStructuredDataSettings_SelectedIndexChanged(e, o);
+            rblMetaAndStructuredDataSettings_SelectedIndexChanged(sender, e);
         }
 
         /// <summary>
         /// Re-runs every source handler without touching Enabled or the selections. Use this to
         /// redraw the dependent panels from whatever state the lists already hold.
         /// </summary>
-        private void RefreshAllSettingsSources(System.Object e, System.EventArgs o) {
-            rblPerformanceSettingsSource_SelectedIndexChanged(e, o);
-            rblPermisionsSource_SelectedIndexChanged(e, o);
-            rblMainDisplaySettingsSource_SelectedIndexChanged(e, o);
-            rblArticleSettingsSource_SelectedIndexChanged(e, o);
-            rblCommentSettingsSource_SelectedIndexChanged(e, o);
-            rblArticleImageSettingsSource_SelectedIndexChanged(e, o);
-            rblAdvancedArticleSettingsSource_SelectedIndexChanged(e, o);
-            rblThemeSettingsSource_SelectedIndexChanged(e, o);
-            rblLanraVexGalleyIntegrationSettingsSource_SelectedIndexChanged(e, o);
-            rblAdvancedArticleSettingsSource_SelectedIndexChanged(e, o);
-            rblPaidContentSettingsSource_SelectedIndexChanged(e, o);
-            rblRelatedPrintRSSSetingsSource_SelectedIndexChanged(e, o);
-            rblContentFormationSettingsSource_SelectedIndexChanged(e, o);
-            rblImageUploadSettingsSource_SelectedIndexChanged(e, o);
-            rblImageInPostSettingsSource_SelectedIndexChanged(e, o);
-            rblAArticleRatingApprove_SelectedIndexChanged(e, o);
-            rblDNNSearchIntegrationSettingsSource_SelectedIndexChanged(e, o);
-            rblAuthorProfiles_SelectedIndexChanged(e, o);
-            rblImportedRSSArticles_SelectedIndexChanged(e, o);
-            rblSocialSharing_SelectedIndexChanged(e, o);
-            rblCustomFieldSettings_SelectedIndexChanged(e, o);
-            rblCanonicalURLsSettings_SelectedIndexChanged(e, o);
-            rblMetaAndStructuredDataSettings_SelectedIndexChanged(e, o);
+        private void RefreshAllSettingsSources(System.Object sender, System.EventArgs e) {
+            rblPerformanceSettingsSource_SelectedIndexChanged(sender, e);
+            rblPermisionsSource_SelectedIndexChanged(sender, e);
+            rblMainDisplaySettingsSource_SelectedIndexChanged(sender, e);
+            rblArticleSettingsSource_SelectedIndexChanged(sender, e);
+            rblCommentSettingsSource_SelectedIndexChanged(sender, e);
+            rblArticleImageSettingsSource_SelectedIndexChanged(sender, e);
+            rblAdvancedArticleSettingsSource_SelectedIndexChanged(sender, e);
+            rblThemeSettingsSource_SelectedIndexChanged(sender, e);
+            rblLanraVexGalleyIntegrationSettingsSource_SelectedIndexChanged(sender, e);
+            rblAdvancedArticleSettingsSource_SelectedIndexChanged(sender, e);
+            rblPaidContentSettingsSource_SelectedIndexChanged(sender, e);
+            rblRelatedPrintRSSSetingsSource_SelectedIndexChanged(sender, e);
+            rblContentFormationSettingsSource_SelectedIndexChanged(sender, e);
+            rblImageUploadSettingsSource_SelectedIndexChanged(sender, e);
+            rblImageInPostSettingsSource_SelectedIndexChanged(sender, e);
+            rblAArticleRatingApprove_SelectedIndexChanged(sender, e);
+            rblDNNSearchIntegrationSettingsSource_SelectedIndexChanged(sender, e);
+            rblAuthorProfiles_SelectedIndexChanged(sender, e);
+            rblImportedRSSArticles_SelectedIndexChanged(sender, e);
+            rblSocialSharing_SelectedIndexChanged(sender, e);
+            rblCustomFieldSettings_SelectedIndexChanged(sender, e);
+            rblCanonicalURLsSettings_SelectedIndexChanged(sender, e);
+            rblMetaAndStructuredDataSettings_SelectedIndexChanged(sender, e);
         }
 
         /// <summary>
@@ -412,15 +412,14 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                     // next. The link itself is re-pointed at a new authorisation address below.
                     lblTwitterMessage.Text = DotNetNuke.Services.Localization.Localization.GetString("TwitterErrorMessage", base.LocalResourceFile) + hlSetupTwitter.Text;
                     // generate new with get request token
-                    TweetSharp.TwitterService service1 = new TweetSharp.TwitterService(consumerKey, consumerSecret);
-                    OAuthRequestToken reqToken1 = new OAuthRequestToken();
+                    TweetSharp.TwitterService newService = new TweetSharp.TwitterService(consumerKey, consumerSecret);
                     // Fetching a new request token here matters because the old one was tied to
                     // the rejected PIN. The hidden fields and the link must be updated together,
                     // or the next PIN check would pair a PIN with the wrong token.
-                    reqToken1 = service1.GetRequestToken();
-                    hfTwitterRequestToken.Value = reqToken1.Token;
-                    hfTwitterRequestTokenSecret.Value = reqToken1.TokenSecret;
-                    hlSetupTwitter.NavigateUrl = service1.GetAuthorizationUri(reqToken1).ToString();
+                    OAuthRequestToken newRequestToken = newService.GetRequestToken();
+                    hfTwitterRequestToken.Value = newRequestToken.Token;
+                    hfTwitterRequestTokenSecret.Value = newRequestToken.TokenSecret;
+                    hlSetupTwitter.NavigateUrl = newService.GetAuthorizationUri(newRequestToken).ToString();
                 }
             } catch {
                 hfTwitterAccessToken.Value = "";
@@ -429,12 +428,11 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                 // generate new with get request token; the service may fail here as well, and the
                 // message above is shown all the same
                 try {
-                    TweetSharp.TwitterService service1 = new TweetSharp.TwitterService(consumerKey, consumerSecret);
-                    OAuthRequestToken reqToken1 = new OAuthRequestToken();
-                    reqToken1 = service1.GetRequestToken();
-                    hfTwitterRequestToken.Value = reqToken1.Token;
-                    hfTwitterRequestTokenSecret.Value = reqToken1.TokenSecret;
-                    hlSetupTwitter.NavigateUrl = service1.GetAuthorizationUri(reqToken1).ToString();
+                    TweetSharp.TwitterService newService = new TweetSharp.TwitterService(consumerKey, consumerSecret);
+                    OAuthRequestToken newRequestToken = newService.GetRequestToken();
+                    hfTwitterRequestToken.Value = newRequestToken.Token;
+                    hfTwitterRequestTokenSecret.Value = newRequestToken.TokenSecret;
+                    hlSetupTwitter.NavigateUrl = newService.GetAuthorizationUri(newRequestToken).ToString();
                 } catch {
                 }
             }
@@ -459,8 +457,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                     string consumerKey = DataAccess.DecodeData(portalSettings.TwitterConsumerKey, "Twitter", "Key", "KeyB", 2, "0", 128);
                     string consumerSecret = DataAccess.DecodeData(portalSettings.TwitterConsumerSecret, "Twitter", "Key", "KeyB", 2, "0", 128);
                     TweetSharp.TwitterService service = new TweetSharp.TwitterService(consumerKey, consumerSecret);
-                    OAuthRequestToken reqToken = new OAuthRequestToken();
-                    reqToken = service.GetRequestToken();
+                    OAuthRequestToken reqToken = service.GetRequestToken();
                     // As with the access token, a token of five characters or fewer counts as
                     // failure. In that case only the error label is shown and the wizard rows stay
                     // hidden, so the user never sees a link with no token behind it.
@@ -470,8 +467,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration {
                         hfTwitterRequestToken.Value = reqToken.Token;
                         hfTwitterRequestTokenSecret.Value = reqToken.TokenSecret;
                         // show link to authorize
-                        Uri uri = service.GetAuthorizationUri(reqToken);
-                        hlSetupTwitter.NavigateUrl = uri.ToString();
+                        hlSetupTwitter.NavigateUrl = service.GetAuthorizationUri(reqToken).ToString();
                         trEnableTwitter.Visible = true;
                         trEnableTwitterDetails.Visible = true;
                         twitter0.Visible = true;
