@@ -60,7 +60,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 				// leaves them as they were.
 				switch (portalSettings.GalleryDisplayData)
 				{
-					case "GalleryAlbum":
+					case GalleryDisplayTypes.GRAVITY:
 						// The portal-wide load passes only PortalId. The module branch passes
 						// ModuleId as well.
 						var gravitySettingsPortal = GravityGalleryController.LoadSettings(PortalId);
@@ -69,7 +69,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 							LoadGravityGallerySettings(gravitySettingsPortal);
 						}
 						break;
-					case "GalleryFull":
+					case GalleryDisplayTypes.LIGHTBOX:
 						// Any exception in this block is swallowed. Fields assigned before the
 						// failure keep their new values and the rest keep their old ones, so the
 						// form can end up partly loaded.
@@ -111,7 +111,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 						{
 						}
 						break;
-					case "GalleryThumbnails":
+					case GalleryDisplayTypes.CHAMELEON:
 						try
 						{
 							var chameleon = new ChameleonController();
@@ -258,15 +258,15 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 					ddlGalleryPosition.SelectedValue = moduleSettings.GalleryPosition;
 				switch (moduleSettings.GalleryDisplayData)
 				{
-					case "GalleryAlbum":
+					case GalleryDisplayTypes.GRAVITY:
 						// This is the same Gravity load, narrowed to this module by ModuleId.
-						var gravitySettingsPortal = GravityGalleryController.LoadSettings(PortalId, ModuleId);
-						if (gravitySettingsPortal != null)
+						var gravitySettingsModule = GravityGalleryController.LoadSettings(PortalId, ModuleId);
+						if (gravitySettingsModule != null)
 						{
-							LoadGravityGallerySettings(gravitySettingsPortal);
+							LoadGravityGallerySettings(gravitySettingsModule);
 						}
 						break;
-					case "GalleryFull":
+					case GalleryDisplayTypes.LIGHTBOX:
 						try
 						{
 							var lightbox = new LightboxController();
@@ -296,7 +296,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 						{
 						}
 						break;
-					case "GalleryThumbnails":
+					case GalleryDisplayTypes.CHAMELEON:
 						try
 						{
 							var chameleon = new ChameleonController();

@@ -11,6 +11,8 @@ using DotNetNuke.Common;
 using DotNetNuke.Security;
 using DotNetNuke.Services.Exceptions;
 using EvriRen.Modules.LanraVexNews.CustomFields;
+using EvriRen.Modules.LanraVexnews.Library;
+using EvriRen.Modules.LanraVexnews.SettingsController;
 
 namespace EvriRen.Modules.LanraVexNews.Administration
 {
@@ -31,12 +33,12 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 			listItems.Add(new ListItem(Localization.GetString("orderingCreatedDate", this.LocalResourceFile), "CreatedOnDate"));
 
 
-			List<CustomFieldItem> coList = CustomFieldsDB.GetOrderableCustomFields(PortalId, sharingPortalIds);
-			foreach (CustomFieldItem cfield in coList)
+			List<CustomFieldItem> orderableFields = CustomFieldsDB.GetOrderableCustomFields(PortalId, sharingPortalIds);
+			foreach (CustomFieldItem customField in orderableFields)
 			{
 				// Custom field entries use the numeric field Id as their value, while built-in
 				// orderings use named keys such as "Title_Desc".
-				listItems.Add(new ListItem(cfield.Name, cfield.Id.ToString()));
+				listItems.Add(new ListItem(customField.Name, customField.Id.ToString()));
 			}
 			listItems.Add(new ListItem(Localization.GetString("orderingRandom", this.LocalResourceFile), "Random"));
 			// The sort is by display text, so the "" default entry and "Random" are placed
@@ -63,9 +65,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 				ddlChameleonGalleryHeightType.Visible = false;
 				lblChamMainPanelWidthType.Visible = false;
 				trChameleonResponsiveMainImageWidth.Visible = false;
-				// Fixed layout hides the height-type list, so it is reset to "-1" before the
+				// Fixed layout hides the height-type list, so it is reset to Fixed before the
 				// refresh.
-				ddlChameleonGalleryHeightType.SelectedValue = "-1";
+				ddlChameleonGalleryHeightType.SelectedValue = ((int)ChameleonController.HeightReference.Fixed).ToString();
 				// This handler is called with null sender and args to refresh the height-type
 				// controls, so it must not rely on either argument.
 				ddlChameleonGalleryHeightType_SelectedIndexChanged(null, null);
@@ -109,7 +111,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 				pnlDesiredPublishDate.Visible = false;
 				pnlDesiredPublishTime.Visible = false;
 			}
-			else if (ddlPublishDateSettings.SelectedValue == "1")
+			else if (ddlPublishDateSettings.SelectedValue == ((int)PublishDateTypeEnum.SelectedDate).ToString())
 			{
 				pnlDesiredPublishDate.Visible = true;
 				pnlDesiredPublishTime.Visible = true;
@@ -124,7 +126,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 		{
 			// Only value "4" uses a fixed expiry date and time. Every other value uses a number of
 			// days to add.
-			if (ddlExpireDateSettings.SelectedValue == "4")
+			if (ddlExpireDateSettings.SelectedValue == ((int)ExpireDateTypeEnum.SelectedDate).ToString())
 			{
 				pnlExpireDateDaysToAdd.Visible = false;
 				pnlDesiredExpireDate.Visible = true;
@@ -155,7 +157,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
 		private void rblPaginationType_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			if (rblPaginationType.SelectedValue == "-1")
+			if (rblPaginationType.SelectedValue == ((int)MainNewsPaginationType.ClassicalPagination).ToString())
 			{
 				// Display style is used instead of Visible, so the row is still rendered and only
 				// hidden in the browser.

@@ -38,8 +38,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
             try
             {
-                // Sharing stays disabled until a connection finishes; the LinkedIn handlers
-                // re-enable it only after a profile is fetched.
+                // Sharing stays disabled until a connection finishes.
                 cbFaceookSocialSharing.Enabled = false;
                 string sAppId = DataAccess.DecodeData(portalSettings.FacebookAppID, "DECODE_KEY_1", "DECODE_KEY_2", "DECODE_KEY_3", 2, "DECODE_KEY_4", 128);
                 string sAppSecret = DataAccess.DecodeData(portalSettings.FacebookAppSecret, "DECODE_KEY_1", "DECODE_KEY_2", "DECODE_KEY_3", 2, "DECODE_KEY_4", 128);
@@ -48,7 +47,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 // The state sent to Facebook is base64 of a JSON object carrying the return
                 // address, a fresh GUID and the module and user ids, so the callback can tell
                 // which module and user started the login.
-                String json = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(oFbClient.SerializeJson(new { next = Globals.AddHTTP(Request.Url.Host + "/Admin/Default.aspx?active=lanravex_news_settings"), state = sGuid, ret_params = "AppId:" + ModuleId.ToString() + ";UserId:" + UserId.ToString() })));
+                String encodedState = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(oFbClient.SerializeJson(new { next = Globals.AddHTTP(Request.Url.Host + "/Admin/Default.aspx?active=lanravex_news_settings"), state = sGuid, ret_params = "AppId:" + ModuleId.ToString() + ";UserId:" + UserId.ToString() })));
                 // The redirect address must match the one in the state and the one registered for
                 // the app, otherwise Facebook rejects the code exchange.
                 Uri uri = oFbClient.GetLoginUrl(new
@@ -58,7 +57,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     redirect_uri = Globals.AddHTTP(Request.Url.Host + "/Admin/Default.aspx?active=lanravex_news_settings"),
                     scope = "public_profile,email,publish_actions",
                     response_type = "code",
-                    state = json
+                    state = encodedState
                 });
 
                 hlConnectToFacebook.NavigateUrl = uri.AbsoluteUri;
@@ -134,7 +133,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 var response = (HttpWebResponse)httpWebRequest.GetResponse();
 
                 String json = new StreamReader(response.GetResponseStream()).ReadToEnd();
-                var oResponse = new System.Web.Script.Serialization.JavaScriptSerializer().Deserialize<Modules.LanraVexNews.ApiIntegration.LinkedIn.Profile>(json);
+                var profile = new System.Web.Script.Serialization.JavaScriptSerializer().Deserialize<Modules.LanraVexNews.ApiIntegration.LinkedIn.Profile>(json);
 
                 // Each successful connect adds another LinkedIn entry to the list; existing
                 // entries are not checked.
@@ -143,7 +142,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 trLinkedIn5.Visible = true;
                 // The hidden field keeps the profile id and the token joined by a semicolon, in
                 // that order.
-                hfLinkedInAccessToken.Value = oResponse.id + ";" + sAppAccToken;
+                hfLinkedInAccessToken.Value = profile.id + ";" + sAppAccToken;
 
                 cbLinkedInSocialSharing.Enabled = true;
                 cbLinkedInSocialSharing.Checked = true;
@@ -195,12 +194,12 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
         private int GetTagPageCount()
         {
-            int _pageIndex = 0;
+            int pageCount = 0;
             if (this.ViewState["PageIndexTags"] != null)
             {
-                _pageIndex = (int)this.ViewState["PageIndexTags"];
+                pageCount = (int)this.ViewState["PageIndexTags"];
             }
-            return _pageIndex;
+            return pageCount;
         }
 
         private void SetTagPageCount(int value)
@@ -286,12 +285,12 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
         private int GetArticlePageCount()
         {
-            int _pageIndex = 0;
+            int pageCount = 0;
             if (this.ViewState["PageIndex"] != null)
             {
-                _pageIndex = (int)this.ViewState["PageIndex"];
+                pageCount = (int)this.ViewState["PageIndex"];
             }
-            return _pageIndex;
+            return pageCount;
         }
 
         private void SetArticlePageCount(int value)
@@ -299,17 +298,17 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             this.ViewState["PageIndex"] = value;
         }
 
-        private void LoadArticleFilter(int PageIndex, int  PageSize, string  selectedCategoryIds)
+        private void LoadArticleFilter(int PageIndex, int  PageSize, string  selectedCategoryId)
         {
             NewsDataController dbControl = new NewsDataController(PortalSettings, UserInfo, false);
             NewsDataController.ArticleFilterData result = new NewsDataController.ArticleFilterData();
             
-            int selectedCategoryIdInt = 0;
+            int categoryId = 0;
 
             // When the selected value is not an integer, no query runs and the empty
             // ArticleFilterData is bound, so the list shows nothing and the pager is computed from
             // its count.
-            if (int.TryParse(selectedCategoryIds, out selectedCategoryIdInt))
+            if (int.TryParse(selectedCategoryId, out categoryId))
             {
                 // Paging here is one-based: the range is inclusive, so PageIndex 1 with PageSize
                 // 10 asks for rows 1 to 10, and page 3 asks for rows 21 to 30.
@@ -317,7 +316,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     PortalId,
                     (PageIndex - 1) * PageSize + 1,
                     ((PageIndex - 1) * PageSize) + 1 + PageSize - 1,
-                    selectedCategoryIdInt,
+                    categoryId,
                     this.sharingPortalIds);
             }
 
@@ -329,17 +328,16 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             // Page count is the ceiling of total over page size, done as a quotient plus one for
             // any remainder: 23 items at 10 per page gives 2, then 3.
             SetArticlePageCount(result.AllItemsCountForPageing / PageSize);
-            int tmp = result.AllItemsCountForPageing % PageSize;
-            if (tmp != 0)
+            if (result.AllItemsCountForPageing % PageSize != 0)
             {
                 SetArticlePageCount(GetArticlePageCount() + 1);
             }
 
             if (GetArticlePageCount() > 1)
             {
-                DataTable dt1 = new DataTable();
-                dt1.Columns.Add("ID");
-                dt1.Columns.Add("MessageRow");
+                DataTable pagerRows = new DataTable();
+                pagerRows.Columns.Add("ID");
+                pagerRows.Columns.Add("MessageRow");
 
                 // While the page count is below the page size, every page number is listed;
                 // otherwise only a window of PageSize numbers around the current page is shown,
@@ -348,7 +346,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 {
                     for (int i = 1; i <= GetArticlePageCount(); i++)
                     {
-                        DataRow dr = dt1.NewRow();
+                        DataRow dr = pagerRows.NewRow();
                         dr["ID"] = i;
                         if (PageIndex == i)
                         {
@@ -358,7 +356,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         {
                             dr["MessageRow"] = "paggingwrap";
                         }
-                        dt1.Rows.Add(dr);
+                        pagerRows.Rows.Add(dr);
                     }
                 }
                 else
@@ -370,42 +368,42 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     // zero-based offset: with PageSize 10, PageIndex 13 gives 1 remainder 3, so
                     // the start is 10; PageIndex 20 gives 2 remainder 0, so the start is 20 minus
                     // 10, also 10.
-                    int CurrentPageID4Grid = PageIndex / PageSize;
+                    int windowStart = PageIndex / PageSize;
 
-                    int Reminder = PageIndex % PageSize;
+                    int remainder = PageIndex % PageSize;
 
-                    if (Reminder != 0)
+                    if (remainder != 0)
                     {
-                        CurrentPageID4Grid = CurrentPageID4Grid * PageSize;
+                        windowStart = windowStart * PageSize;
                     }
                     else
                     {
-                        CurrentPageID4Grid = (CurrentPageID4Grid * PageSize) - PageSize;
+                        windowStart = (windowStart * PageSize) - PageSize;
                     }
 
                     // A start of 1 or less is pulled to 0 so the first block always begins at page
                     // one.
-                    if (CurrentPageID4Grid <= 1)
+                    if (windowStart <= 1)
                     {
-                        CurrentPageID4Grid = 0;
+                        windowStart = 0;
                     }
 
                     // The window end is capped at the page count, so the last block may hold fewer
                     // than PageSize numbers.
-                    int EndPageID4Grid = CurrentPageID4Grid + PageSize;
+                    int windowEnd = windowStart + PageSize;
 
-                    if (EndPageID4Grid >= GetArticlePageCount())
+                    if (windowEnd >= GetArticlePageCount())
                     {
-                        EndPageID4Grid = GetArticlePageCount();
+                        windowEnd = GetArticlePageCount();
                     }
 
                     ibArticlePagerLeft.Visible = false;
                     ibArticlePagerFirst.Visible = false;
                     // The loop runs over zero-based offsets while the grid shows one-based
                     // numbers, hence the i + 1 for both the ID and the selected-page test.
-                    for (int i = CurrentPageID4Grid; i < EndPageID4Grid; i++)
+                    for (int i = windowStart; i < windowEnd; i++)
                     {
-                        DataRow dr = dt1.NewRow();
+                        DataRow dr = pagerRows.NewRow();
                         dr["ID"] = i + 1;
 
                         if (PageIndex == (i + 1))
@@ -417,7 +415,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             dr["MessageRow"] = "paggingwrap";
                         }
 
-                        dt1.Rows.Add(dr);
+                        pagerRows.Rows.Add(dr);
                     }
                 }
 
@@ -442,7 +440,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     ibArticlePagerLast.Visible = _pageIndex < GetArticlePageCount();
                 }
 
-                repPaggeingFilterByArticle.DataSource = dt1;
+                repPaggeingFilterByArticle.DataSource = pagerRows;
                 repPaggeingFilterByArticle.DataBind();
             }
             else
@@ -509,24 +507,23 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             // The stored value is the number of tag pages, rounded up the same way as for
             // articles; the Last button reads it minus one because tag indexes are zero-based.
             SetTagPageCount(TotalItemsCount / PageSize);
-            int tmp = TotalItemsCount % PageSize;
-            if (tmp != 0)
+            if (TotalItemsCount % PageSize != 0)
             {
                 SetTagPageCount(GetTagPageCount() + 1);
             }
 
             if (GetTagPageCount() > 1)
             {
-                DataTable dt1 = new DataTable();
-                dt1.Columns.Add("ID");
-                dt1.Columns.Add("PageNumber");
-                dt1.Columns.Add("MessageRow");
+                DataTable pagerRows = new DataTable();
+                pagerRows.Columns.Add("ID");
+                pagerRows.Columns.Add("PageNumber");
+                pagerRows.Columns.Add("MessageRow");
 
                 // ID carries the zero-based index passed back as the repeater command argument;
                 // PageNumber is the one-based label shown to the user.
                 for (int i = 0; i < GetTagPageCount(); i++)
                 {
-                    DataRow dr = dt1.NewRow();
+                    DataRow dr = pagerRows.NewRow();
                     dr["ID"] = i;
                     dr["PageNumber"] = (i + 1);
                     if (PageIndexDB == i)
@@ -537,7 +534,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     {
                         dr["MessageRow"] = "paggingwrap";
                     }
-                    dt1.Rows.Add(dr);
+                    pagerRows.Rows.Add(dr);
                 }
 
                 int _pageIndex = 0;
@@ -559,7 +556,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     ibFilterByTagsLast.Visible = _pageIndex < GetTagPageCount() - 1;
                 }
 
-                repPaggeingFilterByTags.DataSource = dt1;
+                repPaggeingFilterByTags.DataSource = pagerRows;
                 repPaggeingFilterByTags.DataBind();
             }
             else
