@@ -162,8 +162,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     // Instance values have the form "tabId|moduleId". For example, "57|412" splits
                     // into tab 57 and module 412. Both ids are stored only when both parts parse
                     // as integers.
-                    var splitedValue = ddlGravityGalleryInstances.SelectedValue.Split("|".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-                    if (Int32.TryParse(splitedValue[0], out intConverter) && Int32.TryParse(splitedValue[1], out gravityInstanceModuleId))
+                    var instanceIdParts = ddlGravityGalleryInstances.SelectedValue.Split("|".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                    if (Int32.TryParse(instanceIdParts[0], out intConverter) && Int32.TryParse(instanceIdParts[1], out gravityInstanceModuleId))
                     {
                         s.GravityModuleTabId = intConverter;
                         s.GravityModuleModuleId = gravityInstanceModuleId;
@@ -226,13 +226,13 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// </summary>
         protected void btnAddCharacter_Click(object sender, EventArgs e)
         {
-            string char1 = tbOldCharacter.Text.Trim();
-            string char2 = tbNewCharacter.Text.Trim();
+            string oldText = tbOldCharacter.Text.Trim();
+            string newText = tbNewCharacter.Text.Trim();
             // The old text must be non-empty. Each side may be at most 3 characters after
             // trimming, and the two sides must differ. The new text may be empty.
-            if (!string.IsNullOrEmpty(char1) && char1.Length <= 3 && char2.Length <= 3 && char1 != char2)
+            if (!string.IsNullOrEmpty(oldText) && oldText.Length <= 3 && newText.Length <= 3 && oldText != newText)
             {
-                DataAccess.AddCharToList(PortalId, char1, char2);
+                DataAccess.AddCharToList(PortalId, oldText, newText);
                 tbNewCharacter.Text = "";
                 tbOldCharacter.Text = "";
                 gvCharList.DataBind();
@@ -248,12 +248,12 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         {
             if (e.Row.RowType == DataControlRowType.DataRow)
             {
-                Label lblUsername = ((Label)e.Row.FindControl("lblUserName"));
-                if (lblUsername != null)
+                Label lblRoleName = ((Label)e.Row.FindControl("lblUserName"));
+                if (lblRoleName != null)
                 {
                     // The administrator row is recognised by comparing the label text with the
                     // portal's administrator role name.
-                    if (lblUsername.Text == PortalSettings.AdministratorRoleName)
+                    if (lblRoleName.Text == PortalSettings.AdministratorRoleName)
                     {
                         LinkButton lbRemove = (LinkButton)e.Row.FindControl("lbRemove");
                         // The administrator row cannot be removed, so its remove button is hidden.
@@ -331,29 +331,29 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         }
                         rb.Dispose();
                         //AddArticleToAll
-                        LinkButton ltb = (LinkButton)e.Row.FindControl("lbPermAll");
-                        if (ltb != null)
+                        LinkButton lbPermAll = (LinkButton)e.Row.FindControl("lbPermAll");
+                        if (lbPermAll != null)
                         {
-                            ltb.Style.Add("visibility", "hidden"); 
+                            lbPermAll.Style.Add("visibility", "hidden"); 
                         }
-                        ltb.Dispose();
+                        lbPermAll.Dispose();
                         // A permissions source other than "1" means portal-wide permissions, which are
                         // stored with a null module id.
-                        int? Module_ID = new int?(ModuleId);
+                        int? permissionsModuleId = new int?(ModuleId);
                         if (rblPermisionsSource.SelectedValue != "1")
-                            Module_ID = null;
+                            permissionsModuleId = null;
                         // When permissions are loaded for the first time, the hidden field is set
                         // to "True" on the administrator row. The apply-all step is keyed to that
                         // value.
-                        if (PermissionsDB.FirstTimePermissionsLoad(PortalId, Module_ID, this.PortalSettings.AdministratorRoleId))
+                        if (PermissionsDB.FirstTimePermissionsLoad(PortalId, permissionsModuleId, this.PortalSettings.AdministratorRoleId))
                         {
                             LinkButton lbapplyalltemp = (LinkButton)e.Row.FindControl("lbApplyAllTemp");
                             if (lbapplyalltemp != null)
                             {
-                                HiddenField hfGetValues = (HiddenField)e.Row.FindControl("hfCheckApplyAll");
-                                if (hfGetValues != null)
+                                HiddenField hfCheckApplyAll = (HiddenField)e.Row.FindControl("hfCheckApplyAll");
+                                if (hfCheckApplyAll != null)
                                 {
-                                    hfGetValues.Value = bool.TrueString;
+                                    hfCheckApplyAll.Value = bool.TrueString;
                                 }
                             }
                             lbapplyalltemp.Dispose();
@@ -369,14 +369,14 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             HiddenField hf = (HiddenField)e.Row.FindControl("hfCategories");
                             if (hf != null)
                             {
-                                HiddenField hfUserID = (HiddenField)e.Row.FindControl("hfUserID");
+                                HiddenField hfPermissionId = (HiddenField)e.Row.FindControl("hfUserID");
 
-                                if (hfUserID != null && hfUserID.Value != "")
+                                if (hfPermissionId != null && hfPermissionId.Value != "")
                                 {
                                     TextBox tb = (TextBox)e.Row.FindControl("tbCategs");
                                     tb.Text = "";
-                                    int intUserID = Convert.ToInt32(hfUserID.Value);
-                                    System.Data.DataSet ds = DataAccess.GetRolePremissionsShowCategoryWithNames(intUserID);
+                                    int permissionId = Convert.ToInt32(hfPermissionId.Value);
+                                    System.Data.DataSet ds = DataAccess.GetRolePremissionsShowCategoryWithNames(permissionId);
                                     if (ds.Tables[0].Rows.Count > 0)
                                     {
                                         rb = (RadioButton)e.Row.FindControl("rbHideSelectedCategories");
@@ -398,7 +398,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                         if (tb.Text != "")
                                             tb.Text = tb.Text.Substring(0, tb.Text.Length - 2);
                                     }
-                                    hfUserID.Dispose();
+                                    hfPermissionId.Dispose();
                                 }
                                 hf.Dispose();
                             }
@@ -408,7 +408,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                         if (rb != null)
                         {
-                            HiddenField hfUserID = (HiddenField)e.Row.FindControl("hfUseID");
+                            HiddenField hfAddToCategoryIds = (HiddenField)e.Row.FindControl("hfUseID");
                             // When no sharing portal is selected, the add-to-category options stay
                             // editable. When one is selected, they are forced to the hide-selected
                             // state further below.
@@ -417,15 +417,15 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 if (!rb.Checked)
                                 {
                                     rb.Enabled = true;
-                                    if (hfUserID != null)
+                                    if (hfAddToCategoryIds != null)
                                     {
-                                        HiddenField hfIDs = (HiddenField)e.Row.FindControl("hfUserID");
-                                        if (hfIDs != null && hfIDs.Value != "")
+                                        HiddenField hfPermissionId = (HiddenField)e.Row.FindControl("hfUserID");
+                                        if (hfPermissionId != null && hfPermissionId.Value != "")
                                         {
                                             TextBox tb = (TextBox)e.Row.FindControl("tbCategsAdd");
                                             tb.Text = "";
-                                            int intUserID = Convert.ToInt32(hfIDs.Value);
-                                            System.Data.DataSet ds = DataAccess.GetRolePremissionsAddToCategoryWithNames(intUserID);
+                                            int permissionId = Convert.ToInt32(hfPermissionId.Value);
+                                            System.Data.DataSet ds = DataAccess.GetRolePremissionsAddToCategoryWithNames(permissionId);
                                             //RolePremissionsAddToCategory
                                             if (ds.Tables[0].Rows.Count > 0)
                                             {
@@ -438,10 +438,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                                 // The ids are built in the same ",id,id," form as
                                                 // the show-category list, but into the row's
                                                 // "hfUseID" field.
-                                                hfUserID.Value = ",";
+                                                hfAddToCategoryIds.Value = ",";
                                                 foreach (DataRow dr in ds.Tables[0].Rows)
                                                 {
-                                                    hfUserID.Value = hfUserID.Value + dr.ItemArray[1].ToString() + ",";
+                                                    hfAddToCategoryIds.Value = hfAddToCategoryIds.Value + dr.ItemArray[1].ToString() + ",";
                                                     tb.Text = tb.Text + dr.ItemArray[2].ToString() + ", ";
                                                 }
                                                 if (tb.Text != "")
@@ -452,28 +452,28 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                                 // With no add-to categories stored, the apply-all
                                                 // link and the add-to-all link are hidden, and the
                                                 // apply-all check value is set to "True".
-                                                LinkButton lbNoDel = (LinkButton)e.Row.FindControl("lbApplyAllTemp");
-                                                if (lbNoDel != null)
+                                                LinkButton lbApplyAllTemp = (LinkButton)e.Row.FindControl("lbApplyAllTemp");
+                                                if (lbApplyAllTemp != null)
                                                 {
-                                                    lbNoDel.Style.Add("visibility", "hidden");
+                                                    lbApplyAllTemp.Style.Add("visibility", "hidden");
                                                     HiddenField hfcheck = (HiddenField)e.Row.FindControl("hfCheckApplyAll");
                                                     if (hfcheck != null)
                                                     {
                                                         hfcheck.Value = bool.TrueString;
                                                     }
                                                 }
-                                                lbNoDel.Dispose();
-                                                LinkButton AddToAll = (LinkButton)e.Row.FindControl("lbPermAll");
-                                                if (AddToAll != null)
+                                                lbApplyAllTemp.Dispose();
+                                                LinkButton lbPermAll = (LinkButton)e.Row.FindControl("lbPermAll");
+                                                if (lbPermAll != null)
                                                 {
-                                                    AddToAll.Style.Add("visibility", "hidden");
+                                                    lbPermAll.Style.Add("visibility", "hidden");
                                                 }
-                                                AddToAll.Dispose();
+                                                lbPermAll.Dispose();
 
                                             }
-                                            hfIDs.Dispose();
+                                            hfPermissionId.Dispose();
                                         }
-                                        hfUserID.Dispose();
+                                        hfAddToCategoryIds.Dispose();
                                     }
                                 }
                             }
@@ -498,34 +498,34 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                     rbHide.Checked = false;
                                 }
                                 rbHide.Dispose();
-                                LinkButton lbNoDel = (LinkButton)e.Row.FindControl("lbApplyAllTemp");
-                                if (lbNoDel != null)
+                                LinkButton lbApplyAllTemp = (LinkButton)e.Row.FindControl("lbApplyAllTemp");
+                                if (lbApplyAllTemp != null)
                                 {
-                                    lbNoDel.Style.Add(HtmlTextWriterStyle.Visibility, "hidden");
+                                    lbApplyAllTemp.Style.Add(HtmlTextWriterStyle.Visibility, "hidden");
                                 }
-                                lbNoDel.Dispose();
+                                lbApplyAllTemp.Dispose();
                             }
                         }
                         rb.Dispose();
                     }
-                    lblUsername.Dispose();
+                    lblRoleName.Dispose();
                 }
                 // The category list panel is shown only when the hidden id field for that row has
                 // a value. An empty value keeps the panel collapsed.
-                RadioButton rbDisTOAllCategAdd = (RadioButton)e.Row.FindControl("rbHideAllCategAdd");
-                if (rbDisTOAllCategAdd != null && rbDisTOAllCategAdd.Checked)
+                RadioButton rbHideAllCategAdd = (RadioButton)e.Row.FindControl("rbHideAllCategAdd");
+                if (rbHideAllCategAdd != null && rbHideAllCategAdd.Checked)
                 {
-                    HiddenField hfUserID = (HiddenField)e.Row.FindControl("hfUseID");
+                    HiddenField hfAddToCategoryIds = (HiddenField)e.Row.FindControl("hfUseID");
                     Panel pnl = (Panel)e.Row.FindControl("pnlListBoxCategAdd");
-                    pnl.Attributes["style"] = string.IsNullOrEmpty(hfUserID.Value) ? "display:none" : "display: block";
+                    pnl.Attributes["style"] = string.IsNullOrEmpty(hfAddToCategoryIds.Value) ? "display:none" : "display: block";
                 }
 
-                RadioButton rbDisTOAllCatgAdd = (RadioButton)e.Row.FindControl("rbShowSelectedCategories");
-                if (rbDisTOAllCatgAdd != null && rbDisTOAllCatgAdd.Checked)
+                RadioButton rbShowSelectedCategories = (RadioButton)e.Row.FindControl("rbShowSelectedCategories");
+                if (rbShowSelectedCategories != null && rbShowSelectedCategories.Checked)
                 {
-                    HiddenField hfIDs = (HiddenField)e.Row.FindControl("hfCategories");
+                    HiddenField hfShowCategoryIds = (HiddenField)e.Row.FindControl("hfCategories");
                     Panel pnl = (Panel)e.Row.FindControl("pnlListBoxCategAddEx");
-                    pnl.Attributes["style"] = string.IsNullOrEmpty(hfIDs.Value) ? "display:none" : "display: block";
+                    pnl.Attributes["style"] = string.IsNullOrEmpty(hfShowCategoryIds.Value) ? "display:none" : "display: block";
                 }
             }
         }
@@ -600,9 +600,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             // filling category names.
             p.ShowAllCategories = true;
             p.CustomFields = false;
-            int intAffectedRows = cpc.InsertUpdateUserPremissions(p);
             // Zero affected rows is taken to mean that the user was not stored.
-            if (intAffectedRows != 0)
+            if (cpc.InsertUpdateUserPremissions(p) != 0)
             {
                 lblAdduserMessage.Text = string.Format(Localization.GetString("AdUserSucc", LocalResourceFile), ui.Username);
                 tbUserNameToAdd.Text = "";

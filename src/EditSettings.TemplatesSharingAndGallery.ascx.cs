@@ -184,14 +184,14 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             // getting selected values
             this.sharingPortalIds.Clear();
             // sharingPortalIds later drives the list of shared news instances.
-            int tempInt;
+            int sharingPortalId;
             if (lbSharingPortalID.SelectedIndex != -1)
             {
                 foreach (ListItem item in lbSharingPortalID.Items)
                 {
-                    if (item.Selected && int.TryParse(item.Value, out tempInt))
+                    if (item.Selected && int.TryParse(item.Value, out sharingPortalId))
                     {
-                        sharingPortalIds.Add(tempInt);
+                        sharingPortalIds.Add(sharingPortalId);
                     }
                 }
                 // if only current protal is choosen than clean up selection
@@ -248,20 +248,20 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
             // get instances from current portal
             List<EvriRen.Modules.LanraVexNews.Common.Settings.WhereToOpenInfo> conectedNewsInstances = SettingsDB.GetNewsInstances(base.PortalId, this.sharingPortalIds);
-            foreach (EvriRen.Modules.LanraVexNews.Common.Settings.WhereToOpenInfo x in conectedNewsInstances)
+            foreach (EvriRen.Modules.LanraVexNews.Common.Settings.WhereToOpenInfo newsInstance in conectedNewsInstances)
             {
-                this.ddlCanonicalLinksNewsInstance.Items.Add(new ListItem(x.TabName + " - " + x.ModuleTitle + " (" + x.ModuleID + ")", x.TabID.ToString() + ":" + x.ModuleID.ToString()));
+                this.ddlCanonicalLinksNewsInstance.Items.Add(new ListItem(newsInstance.TabName + " - " + newsInstance.ModuleTitle + " (" + newsInstance.ModuleID + ")", newsInstance.TabID.ToString() + ":" + newsInstance.ModuleID.ToString()));
             }
 
             // get instances from shared portals
             if (sharingPortalIds != null && sharingPortalIds.Count > 0)
             {
-                foreach (int x in sharingPortalIds)
+                foreach (int sharedPortalId in sharingPortalIds)
                 {
-                    conectedNewsInstances = SettingsDB.GetNewsInstances(x);
-                    foreach (EvriRen.Modules.LanraVexNews.Common.Settings.WhereToOpenInfo y in conectedNewsInstances)
+                    conectedNewsInstances = SettingsDB.GetNewsInstances(sharedPortalId);
+                    foreach (EvriRen.Modules.LanraVexNews.Common.Settings.WhereToOpenInfo newsInstance in conectedNewsInstances)
                     {
-                        this.ddlCanonicalLinksNewsInstance.Items.Add(new ListItem(y.TabName + " - " + y.ModuleTitle + " (" + y.ModuleID + ")", y.TabID.ToString() + ":" + y.ModuleID.ToString()));
+                        this.ddlCanonicalLinksNewsInstance.Items.Add(new ListItem(newsInstance.TabName + " - " + newsInstance.ModuleTitle + " (" + newsInstance.ModuleID + ")", newsInstance.TabID.ToString() + ":" + newsInstance.ModuleID.ToString()));
                     }
                 }
             }
@@ -491,13 +491,13 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             int moduleTabID = 0;
                             // The value holds "tabId,moduleId", as the Chameleon load selects it.
                             // With RemoveEmptyEntries, a value without both parts
-                            // leaves temps shorter than two, and temps[1] then throws into the
+                            // leaves instanceIdParts shorter than two, and instanceIdParts[1] then throws into the
                             // catch above.
-                            string[] temps = ddlChameleonGravityGalleryInstances.SelectedValue.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                            string[] instanceIdParts = ddlChameleonGravityGalleryInstances.SelectedValue.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                             // Only when both parts parse are the gravity tab and module written;
                             // otherwise the two fields keep whatever the new settings object
                             // starts with.
-                            if (int.TryParse(temps[0], out moduleTabID) && int.TryParse(temps[1], out gravityInstanceModuleId))
+                            if (int.TryParse(instanceIdParts[0], out moduleTabID) && int.TryParse(instanceIdParts[1], out gravityInstanceModuleId))
                             {
                                 settings.GravityModuleTabId = moduleTabID;
                                 settings.GravityModuleModuleId = gravityInstanceModuleId;
@@ -547,7 +547,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 settings.ShowLightBoxTitle = cbGIDisplayItemTitleLightBox.Checked;
                 settings.ShowLightBoxDescription = cbGIDisplayItemDescriptionLightBox.Checked;
                 // resposnive
-                settings.Responsive = (rblFixedResponsiveLayoutTypeSelect.SelectedValue == "fixed") ? false : true;
+                settings.Responsive = rblFixedResponsiveLayoutTypeSelect.SelectedValue != "fixed";
                 // item generate method
                 settings.ThumbnailResizeMethod = (LightboxResizeMethods)Enum.Parse(typeof(LightboxResizeMethods), rblLightboxGalleryResizeMethod.SelectedValue);
                 settings.GalleryLightbox = (GalleryLightboxType)Enum.Parse(typeof(GalleryLightboxType), rblGalleryLightbox.SelectedValue);
