@@ -27,13 +27,13 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 //let's check what's requested
                 bool lcRefresh = true;
                 // A posted value of "lcRefresh" on this control turns off reading the added-fields
-                // list, so galleryList stays null and the method returns without rendering
+                // list, so addedFieldIds stays null and the method returns without rendering
                 // filters.
                 if (Request.Form[cbFilterByCustomFields.UniqueID] != null && Request.Form[cbFilterByCustomFields.UniqueID].ToString() == "lcRefresh") {
                     lcRefresh = false;
                 }
 
-                string[] galleryList = null;
+                string[] addedFieldIds = null;
                 if (lcRefresh) {//if user clicked on the add button
                     // The add button's key is only posted when that button was clicked. Any
                     // missing or non-numeric form value below stops the whole method, so no filter
@@ -65,43 +65,43 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         }
                         // RemoveEmptyEntries drops the empty pieces from the leading and trailing
                         // dashes: "-3-7-" splits to ["3","7"].
-                        galleryList = itemList.Split("-".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                        addedFieldIds = itemList.Split("-".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                     }
                     else if (Request.Form.AllKeys.Contains(hfAddedFields.UniqueID)) //refresh after remove button click
                     {
                         // This is the path taken when the add button was not posted but the hidden
                         // field was. The list is taken exactly as posted, and an empty value
-                        // leaves galleryList null.
+                        // leaves addedFieldIds null.
                         var itemList = Request.Form[hfAddedFields.UniqueID].ToString();
                         if (!string.IsNullOrEmpty(itemList))
-                            galleryList = itemList.Split("-".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                            addedFieldIds = itemList.Split("-".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                     }
                 }
 
-                if (galleryList == null)
+                if (addedFieldIds == null)
                     return;
-                if (galleryList.Length == 0)
+                if (addedFieldIds.Length == 0)
                     return;
 
                 //validate passed items
-                string stringPlaceHolder = string.Empty;
+                string validFieldIds = string.Empty;
                 // Non-numeric pieces are dropped, and the rest are rejoined with single dashes,
                 // e.g. ["3","x","7"] becomes "3-7-".
-                foreach (string item in galleryList) {
+                foreach (string item in addedFieldIds) {
                     int ItemID;
                     if (Int32.TryParse(item, out ItemID)) {
-                        stringPlaceHolder += item + "-";
+                        validFieldIds += item + "-";
                     }
                 }
                 //review last char
-                if (stringPlaceHolder.Length == 0)
+                if (validFieldIds.Length == 0)
                     return;
                 // Strips the trailing dash so the id list passed on is "3-7". A list with no
                 // numeric entries has already returned above, so the string is never empty here.
-                stringPlaceHolder = stringPlaceHolder.Remove((stringPlaceHolder.Length - 1), 1);
+                validFieldIds = validFieldIds.Remove((validFieldIds.Length - 1), 1);
                 //Load PostBack Data
 
-                customFieldFilters = CustomFieldsDB.GetFilterCustomFieldsByList(sharingPortalIds.Count == 0 ? PortalId : sharingPortalIds[0], stringPlaceHolder);
+                customFieldFilters = CustomFieldsDB.GetFilterCustomFieldsByList(sharingPortalIds.Count == 0 ? PortalId : sharingPortalIds[0], validFieldIds);
             }//end postback
             else if (GetInGeneralSettingsFlag()) {
                 // In general settings the filters are always read at portal level, with no module

@@ -63,9 +63,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 				}
 
 				// This must run after the comment source is selected and before the forum module
-				// instance is chosen. The handler is shown nowhere here, so the
-				// ddlSimpleForumDefaultModuleInstanceToOpenTopicDetails items it is expected to
-				// supply are only checked for, never assumed.
+				// instance is chosen. The stored instance is selected only when it is in the
+				// ddlSimpleForumDefaultModuleInstanceToOpenTopicDetails list that Page_Load filled.
 				this.rblCommensSource_SelectedIndexChanged(sender, e);
 
 				// List values are stored as "tabId:moduleId", e.g. tab 52 and module 418 give

@@ -647,7 +647,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         // exists in the list and the general settings are not being edited.
                         if (this.moduleSettings.ModuleID != -1)
                         {
-                            this.rblFilterArticlesBy.SelectedValue = ((SettingsController.NewsSettings)this.moduleSettingsBackup).FilterByArticleID ? "filter-by-article" : "ByCategories";
+                            this.rblFilterArticlesBy.SelectedValue = this.moduleSettingsBackup.FilterByArticleID ? "filter-by-article" : "ByCategories";
                             this.rblFilterArticlesBy_SelectedIndexChanged(sender, e);
                             this.odsGetCharList.SelectParameters[0].DefaultValue = this.PortalId.ToString();
                         }
@@ -665,7 +665,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             }
                         }
 
-                        this.cbFilterArticlesByTags.Checked = ((SettingsController.NewsSettings)this.moduleSettingsBackup).FilterByTags;
+                        this.cbFilterArticlesByTags.Checked = this.moduleSettingsBackup.FilterByTags;
                         this.cbFilterArticlesByTags_CheckedChanged(sender, e);
 
                         if (this.cbFilterArticlesByTags.Checked)
@@ -690,16 +690,16 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 // The selected tag ids are kept as "-id-id-", starting and ending
                                 // with '-'. Tags 3 and 12 give "-3-12-", so each id can be matched
                                 // as "-3-" without hitting 13 or 23.
-                                string selectTagarray = "-";
+                                string selectedTagIds = "-";
                                 this.ListOfselectedTags.Text = "<ol>";
                                 foreach (DataRow dr in getTagsNamesData.Tables[0].Rows)
                                 {
-                                    selectTagarray += dr["TagID"].ToString() + "-";
+                                    selectedTagIds += dr["TagID"].ToString() + "-";
                                     this.ListOfselectedTags.Text += "<li class=\"RTESelectionOL\" id=\"li_" + this.Server.HtmlEncode(dr["TagID"].ToString()) + "\" value=\"" + this.Server.HtmlEncode(dr["TagID"].ToString()) + "\">" + this.Server.HtmlEncode(dr["Title"].ToString()) + "</li>";
                                 }
 
                                 this.ListOfselectedTags.Text += "</ol>";
-                                this.hfSelectedTags.Value = selectTagarray;
+                                this.hfSelectedTags.Value = selectedTagIds;
                                 this.filterContentByTagsNoTagsMsg.Style.Add("display", "none");
                             }
                             else
@@ -733,16 +733,16 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             {
                                 // Same "-id-id-" layout as the tag list. Articles 7 and 40 give
                                 // "-7-40-".
-                                string selectArticlesarray = "-";
+                                string selectedArticleIds = "-";
                                 this.ListOfselectedArticles.Text = "<ol>";
                                 foreach (DataRow dr in getArticlesNamesData.Tables[0].Rows)
                                 {
-                                    selectArticlesarray += dr["ArticleID"].ToString() + "-";
+                                    selectedArticleIds += dr["ArticleID"].ToString() + "-";
                                     this.ListOfselectedArticles.Text += "<li class=\"RTESelectionOL\" id=\"li_" + this.Server.HtmlEncode(dr["ArticleID"].ToString()) + "\" value=\"" + this.Server.HtmlEncode(dr["ArticleID"].ToString()) + "\">" + this.Server.HtmlEncode(dr["ArticleTitle"].ToString()) + " / " + this.Server.HtmlEncode(dr["ArticleID"].ToString()) + "</li>";
                                 }
 
                                 this.ListOfselectedArticles.Text += "</ol>";
-                                this.hfSelectedArticles.Value = selectArticlesarray;
+                                this.hfSelectedArticles.Value = selectedArticleIds;
                                 this.filterContentByArticlesNoTagsMsg.Style.Add("display", "none");
                             }
                             else
@@ -767,7 +767,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     }
 
                     // Custom Field Integration
-                    var newSelectedField = this.ddlFilterByCFTemplate.SelectedValue;
+                    var previousTemplateValue = this.ddlFilterByCFTemplate.SelectedValue;
                     List<CfTemplateItem> items;
                     // With one sharing portal, its id is used in place of the portal id to load
                     // the templates. With none, the portal's own templates are used. With two or
@@ -793,9 +793,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         }
 
                         // try to preserve state
-                        if (this.ddlFilterByCFTemplate.Items.FindByValue(newSelectedField) != null)
+                        if (this.ddlFilterByCFTemplate.Items.FindByValue(previousTemplateValue) != null)
                         {
-                            this.ddlFilterByCFTemplate.SelectedValue = newSelectedField;
+                            this.ddlFilterByCFTemplate.SelectedValue = previousTemplateValue;
                         }
 
                         // Called with null arguments so the field list follows the template that

@@ -41,13 +41,11 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         //Get controls for Yes
                         if (rbGiven != null && rbGiven.Checked)
                         {
-                            // The link looked up as "lbInherited" is the one these branches
-                            // colour, even though the variable is named lbGiven. Grey here means
-                            // the choice is given.
-                            LinkButton lbGiven = (LinkButton)gr.FindControl("lbInherited");
-                            if (lbGiven != null)
+                            // Grey here means the choice is given.
+                            LinkButton lbInherited = (LinkButton)gr.FindControl("lbInherited");
+                            if (lbInherited != null)
                             {
-                                lbGiven.Style.Add("color", "#969696");
+                                lbInherited.Style.Add("color", "#969696");
                             }
 
                             LinkButton lbDenied = (LinkButton)gr.FindControl("lbDenied");
@@ -59,20 +57,20 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             // Inline style is set through Attributes rather than Style so that it
                             // replaces the whole style attribute, which overrides any display:none
                             // written in the markup.
-                            Panel tbGiven = (Panel)gr.FindControl("tabsGiven");
-                            if (tbGiven != null)
+                            Panel pnlTabsGiven = (Panel)gr.FindControl("tabsGiven");
+                            if (pnlTabsGiven != null)
                             {
-                                tbGiven.Attributes["style"] = "display: block";
+                                pnlTabsGiven.Attributes["style"] = "display: block";
                             }
                         }
 
                         //Get controls for No
                         else if (rbDenied != null && rbDenied.Checked)
                         {
-                            LinkButton lbGiven = (LinkButton)gr.FindControl("lbInherited");
-                            if (lbGiven != null)
+                            LinkButton lbInherited = (LinkButton)gr.FindControl("lbInherited");
+                            if (lbInherited != null)
                             {
-                                lbGiven.Style.Add("color", "#6356ff");
+                                lbInherited.Style.Add("color", "#6356ff");
                             }
 
                             // The administrator role never gets the underline, even when it is
@@ -88,10 +86,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                             // All three branches show the same "tabsGiven" panel. Only the link
                             // styling depends on which radio button is checked.
-                            Panel tbDenied = (Panel)gr.FindControl("tabsGiven");
-                            if (tbDenied != null)
+                            Panel pnlTabsGiven = (Panel)gr.FindControl("tabsGiven");
+                            if (pnlTabsGiven != null)
                             {
-                                tbDenied.Attributes["style"] = "display: block";
+                                pnlTabsGiven.Attributes["style"] = "display: block";
                             }
                         }
 
@@ -104,10 +102,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             // empty or absent value it is styled like a given one.
                             if (hf != null && hf.Value != "")
                             {
-                                LinkButton lbGiven = (LinkButton)gr.FindControl("lbInherited");
-                                if (lbGiven != null)
+                                LinkButton lbInherited = (LinkButton)gr.FindControl("lbInherited");
+                                if (lbInherited != null)
                                 {
-                                    lbGiven.Style.Add("color", "#6356ff");
+                                    lbInherited.Style.Add("color", "#6356ff");
                                 }
 
                                 // The inherited case follows the same administrator rule as the
@@ -123,10 +121,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             }
                             else
                             {
-                                LinkButton lbGiven = (LinkButton)gr.FindControl("lbInherited");
-                                if (lbGiven != null)
+                                LinkButton lbInherited = (LinkButton)gr.FindControl("lbInherited");
+                                if (lbInherited != null)
                                 {
-                                    lbGiven.Style.Add("color", "#969696");
+                                    lbInherited.Style.Add("color", "#969696");
                                 }
 
                                 LinkButton lbDenied = (LinkButton)gr.FindControl("lbDenied");
@@ -137,10 +135,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                             }
 
-                            Panel tbInherited = (Panel)gr.FindControl("tabsGiven");
-                            if (tbInherited != null)
+                            Panel pnlTabsGiven = (Panel)gr.FindControl("tabsGiven");
+                            if (pnlTabsGiven != null)
                             {
-                                tbInherited.Attributes["style"] = "display: block";
+                                pnlTabsGiven.Attributes["style"] = "display: block";
                             }
                         }
 
@@ -202,10 +200,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         //Get controls for Yes
                         if (rbGiven != null && rbGiven.Checked)
                         {
-                            LinkButton lbGiven = (LinkButton)gr.FindControl("lbInherited");
-                            if (lbGiven != null)
+                            LinkButton lbInherited = (LinkButton)gr.FindControl("lbInherited");
+                            if (lbInherited != null)
                             {
-                                lbGiven.Style.Add("color", "#969696");
+                                lbInherited.Style.Add("color", "#969696");
                             }
 
                             LinkButton lbDenied = (LinkButton)gr.FindControl("lbDenied");
@@ -214,20 +212,20 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 lbDenied.Style.Add("text-decoration", "none");
                             }
 
-                            Panel tbGiven = (Panel)gr.FindControl("tabsGiven");
-                            if (tbGiven != null)
+                            Panel pnlTabsGiven = (Panel)gr.FindControl("tabsGiven");
+                            if (pnlTabsGiven != null)
                             {
-                                tbGiven.Attributes["style"] = "display: block";
+                                pnlTabsGiven.Attributes["style"] = "display: block";
                             }
                         }
 
                         //Get controls for No
                         else if (rbDenied != null && rbDenied.Checked)
                         {
-                            LinkButton lbGiven = (LinkButton)gr.FindControl("lbInherited");
-                            if (lbGiven != null)
+                            LinkButton lbInherited = (LinkButton)gr.FindControl("lbInherited");
+                            if (lbInherited != null)
                             {
-                                lbGiven.Style.Add("color", "#6356ff");
+                                lbInherited.Style.Add("color", "#6356ff");
                             }
 
                             LinkButton lbDenied = (LinkButton)gr.FindControl("lbDenied");
@@ -236,10 +234,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 lbDenied.Style.Add("text-decoration", "underline");
                             }
 
-                            Panel tbGiven = (Panel)gr.FindControl("tabsGiven");
-                            if (tbGiven != null)
+                            Panel pnlTabsGiven = (Panel)gr.FindControl("tabsGiven");
+                            if (pnlTabsGiven != null)
                             {
-                                tbGiven.Attributes["style"] = "display: block";
+                                pnlTabsGiven.Attributes["style"] = "display: block";
                             }
                         }
 
@@ -251,10 +249,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             // empty value falls back to the grey, not-underlined style.
                             if (hf != null && hf.Value != "")
                             {
-                                LinkButton lbGiven = (LinkButton)gr.FindControl("lbInherited");
-                                if (lbGiven != null)
+                                LinkButton lbInherited = (LinkButton)gr.FindControl("lbInherited");
+                                if (lbInherited != null)
                                 {
-                                    lbGiven.Style.Add("color", "#6356ff");
+                                    lbInherited.Style.Add("color", "#6356ff");
                                 }
 
                                 LinkButton lbDenied = (LinkButton)gr.FindControl("lbDenied");
@@ -265,10 +263,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             }
                             else
                             {
-                                LinkButton lbGiven = (LinkButton)gr.FindControl("lbInherited");
-                                if (lbGiven != null)
+                                LinkButton lbInherited = (LinkButton)gr.FindControl("lbInherited");
+                                if (lbInherited != null)
                                 {
-                                    lbGiven.Style.Add("color", "#969696");
+                                    lbInherited.Style.Add("color", "#969696");
                                 }
 
                                 LinkButton lbDenied = (LinkButton)gr.FindControl("lbDenied");
@@ -278,10 +276,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 }
                             }
 
-                            Panel tbInherited = (Panel)gr.FindControl("tabsGiven");
-                            if (tbInherited != null)
+                            Panel pnlTabsGiven = (Panel)gr.FindControl("tabsGiven");
+                            if (pnlTabsGiven != null)
                             {
-                                tbInherited.Attributes["style"] = "display: block";
+                                pnlTabsGiven.Attributes["style"] = "display: block";
                             }
                         }
 

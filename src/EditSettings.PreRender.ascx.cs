@@ -262,7 +262,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     // cfActionValueExcludeFromEDNmultinput.
                     if (ScriptManager.GetCurrent(Page).IsInAsyncPostBack)
                     {
-                        var _includeLBJS = string.Empty;
+                        var clientIdList = string.Empty;
 
                         // When a control is missing, it is skipped and adds nothing to the ID
                         // list.
@@ -272,13 +272,13 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                 this.phCustomFieldsFilters.FindControl(this.ModuleId + "_" +
                                                                        cf.CustomFieldID +
                                                                        "_ValueOneBox") as TextBox;
-                            if (cfFilterActionValue != null) _includeLBJS += cfFilterActionValue.ClientID + ",";
+                            if (cfFilterActionValue != null) clientIdList += cfFilterActionValue.ClientID + ",";
 
                             cfFilterActionValue =
                                 this.phCustomFieldsFilters.FindControl(this.ModuleId + "_" +
                                                                        cf.CustomFieldID +
                                                                        "_ValueTwoBox") as TextBox;
-                            if (cfFilterActionValue != null) _includeLBJS += cfFilterActionValue.ClientID + ",";
+                            if (cfFilterActionValue != null) clientIdList += cfFilterActionValue.ClientID + ",";
 
                             // Only the second value box is disposed here, after its ID has been
                             // read. The first box is left as it is.
@@ -288,8 +288,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         // The trailing comma is removed, so "a,b," becomes "a,b". When no controls
                         // were found the list stays empty and the script still runs with an empty
                         // string.
-                        if (!string.IsNullOrEmpty(_includeLBJS))
-                            _includeLBJS = _includeLBJS.Remove(_includeLBJS.Length - 1, 1);
+                        if (!string.IsNullOrEmpty(clientIdList))
+                            clientIdList = clientIdList.Remove(clientIdList.Length - 1, 1);
 
                         // The key "cfFilterActionJSIncludeTB" is different from the tag cloud key
                         // "cfFilterActionJSinclude". Both scripts are registered, but each one
@@ -298,7 +298,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         ScriptManager.RegisterStartupScript(tblDefaultArticleFilterCF, tblDefaultArticleFilterCF.GetType(),
                                                             "cfFilterActionJSIncludeTB",
                                                             "<script type=\"text/javascript\">pageLoad();var cfActionValueExcludeFromEDNmultinput=\"" +
-                                                            _includeLBJS + "\";</script>",
+                                                            clientIdList + "\";</script>",
                                                             false);
                     }
                     else
@@ -339,26 +339,26 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     // pageLoad().
                     if (ScriptManager.GetCurrent(Page).IsInAsyncPostBack)
                     {
-                        var _includeLBJS = string.Empty;
+                        var clientIdList = string.Empty;
 
 
                         foreach (var cf in customFields)
                         {
-                            var cpItemSelect =
+                            var lbValueOne =
                                 this.phCustomFieldsFilters.FindControl(this.ModuleId + "_" +
                                                                        cf.CustomFieldID +
                                                                        "_ValueOneBox") as ListBox;
 
-                            if (cpItemSelect != null) _includeLBJS += cpItemSelect.ClientID + ",";
+                            if (lbValueOne != null) clientIdList += lbValueOne.ClientID + ",";
                         }
 
-                        if (!string.IsNullOrEmpty(_includeLBJS))
-                            _includeLBJS = _includeLBJS.Remove(_includeLBJS.Length - 1, 1);
+                        if (!string.IsNullOrEmpty(clientIdList))
+                            clientIdList = clientIdList.Remove(clientIdList.Length - 1, 1);
 
                         ScriptManager.RegisterStartupScript(tblDefaultArticleFilterCF, tblDefaultArticleFilterCF.GetType(),
                                                             "cfFilterActionJSinclude",
                                                             "<script type=\"text/javascript\">var cfActionValueExcludeFromEDNmultinput=\"" +
-                                                            _includeLBJS + "\";</script>",
+                                                            clientIdList + "\";</script>",
                                                             false);
                     }
                     else
@@ -368,14 +368,14 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         // they end up outside that ready block.
                         foreach (var cf in customFields)
                         {
-                            var cpItemSelect =
+                            var lbValueOne =
                                 this.phCustomFieldsFilters.FindControl(this.ModuleId + "_" +
                                                                        cf.CustomFieldID +
                                                                        "_ValueOneBox") as ListBox;
 
                             // The prefix is shared with text boxes, but the tag cloud suffix is
                             // used here.
-                            if (cpItemSelect != null) includeLBJS += CustomFieldFilterTextBoxJS + cpItemSelect.ClientID + CustomFieldFilterTagCloudSelectJSExtend;
+                            if (lbValueOne != null) includeLBJS += CustomFieldFilterTextBoxJS + lbValueOne.ClientID + CustomFieldFilterTagCloudSelectJSExtend;
                         }
                     }
                 }

@@ -29,15 +29,15 @@ namespace EvriRen.Modules.LanraVexNews.Administration
     {
         /// <summary>
         /// Saves the permission grids for the given module: one record per role row, then one per
-        /// user row, each followed by a rebuild of its show-in and add-to category lists. ModuleId
+        /// user row, each followed by a rebuild of its show-in and add-to category lists. moduleId
         /// is passed straight into every record, so a null value is stored as given rather than
         /// being replaced.
         /// </summary>
-        void SavePermissions(int? ModuleId)
+        void SavePermissions(int? moduleId)
         {
             // Both flags are set again for every row before they are read, so a value from one row
             // never carries over into the next.
-            bool isAnyChecked, isAnyCategoryChecked;
+            bool addsToAllCategories, cannotAddArticles;
             // Shared by every limit parse below. TryParse resets it on each call, so a value left
             // over from an earlier key is never applied.
             int itemValue = 0;
@@ -67,7 +67,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                     PermissionsController.Permissions permission = new PermissionsController.Permissions();
                     permission.PortalID = PortalId;
-                    permission.ModuleID = ModuleId;
+                    permission.ModuleID = moduleId;
                     permission.RoleID = roleId;
                     // The ApproveArticles flag is read from the checkbox named SubmitArticleCheck.
                     // The user grid below reads the same pairing, so the two grids have to stay in
@@ -86,13 +86,13 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         permission.AddArticleToAll = true;
                         permission.ShowAllCategories = true;
 
-                        // With isAnyChecked true the add-to-category block below is skipped. Any
+                        // With addsToAllCategories true the add-to-category block below is skipped. Any
                         // previous add-to entries are still deleted first, so for the
                         // administrator that list ends up empty.
-                        isAnyChecked = true;
+                        addsToAllCategories = true;
                         // For the administrator this is forced false, so the edit options below
                         // are always read from the row's hidden field.
-                        isAnyCategoryChecked = false;
+                        cannotAddArticles = false;
                     }
                     else
                     {
@@ -101,17 +101,17 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                         // Add-to-all means the role can post to every category, so no individual
                         // add-to-category rows are written for it further down.
-                        isAnyChecked = ((RadioButton)gvRow.FindControl("rbnAddArticleAll")).Checked;
+                        addsToAllCategories = ((RadioButton)gvRow.FindControl("rbnAddArticleAll")).Checked;
                         // When this radio is checked, both the edit options and the limits are
                         // skipped. Every option stays at its default, and the category add-to list
                         // is not rebuilt either.
-                        isAnyCategoryChecked = ((RadioButton)gvRow.FindControl("rbnAddToCategoryChkCheck")).Checked;
+                        cannotAddArticles = ((RadioButton)gvRow.FindControl("rbnAddToCategoryChkCheck")).Checked;
                     }
 
                     permission.EventRegistration = ((CheckBox)gvRow.FindControl("EventRegistrationCheck")).Checked;
 
                     // save access to edit options
-                    if (!isAnyCategoryChecked)
+                    if (!cannotAddArticles)
                     {
                         HiddenField hdn = (HiddenField)gvRow.FindControl("hdnSelectedPrivileges");
                         if (hdn != null)
@@ -149,10 +149,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                             break;
 
                                         case "AddGalleryPerArticle":
-                                            // The roleId == -1 test is the only difference between
+                                            // The unregistered-users test is the only difference between
                                             // this case and the same case in the user grid, where
                                             // the value is set to true with no condition.
-                                            permission.AddPerArticle = ((roleId == -1) ? false : true);
+                                            permission.AddPerArticle = roleId != PermissionsController.UnregisteredUsersRoleId;
                                             break;
 
                                         case "PostToSocialNetwork":
@@ -246,7 +246,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         }
 
                         // save access to limits
-                        if (!(roleId == base.PortalSettings.AdministratorRoleId))
+                        if (roleId != base.PortalSettings.AdministratorRoleId)
                         {
                             HiddenField hdnLimit = (HiddenField)gvRow.FindControl("hdnSelectedLimits");
                             if (hdnLimit != null)
@@ -354,7 +354,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     // checking the category radio, leaves the role with no per-category add-to
                     // rows.
                     controller.DeleteRoleAddToCategoryPermission(PermissionId);
-                    if (!isAnyChecked && !isAnyCategoryChecked)
+                    if (!addsToAllCategories && !cannotAddArticles)
                     {
                         HiddenField hdnAddToCategories = (HiddenField)gvRow.FindControl("hfUseID");
 
@@ -394,7 +394,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     // This needs at least two characters. The guard on roleIds.Count ensures there
                     // is at least one "N, " entry.
                     roles.Remove(roles.Length - 2, 2);
-                    PermissionsDB.DeleteRolesIfCustomRolesEnabled(PortalId, ModuleId, roles.ToString());
+                    PermissionsDB.DeleteRolesIfCustomRolesEnabled(PortalId, moduleId, roles.ToString());
                 }
                 catch (Exception ex)
                 {
@@ -415,7 +415,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                     PermissionsController.Permissions permission = new PermissionsController.Permissions();
                     permission.PortalID = PortalId;
-                    permission.ModuleID = ModuleId;
+                    permission.ModuleID = moduleId;
                     permission.UserID = userID;
                     permission.ApproveArticles = ((CheckBox)gvRow.FindControl("SubmitArticleCheck")).Checked;
                     permission.DocumentDownload = ((CheckBox)gvRow.FindControl("DocumentDownloadCheck")).Checked;
@@ -429,13 +429,13 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     permission.AddArticleToAll = ((RadioButton)gvRow.FindControl("rbnAddArticleAll")).Checked;
                     permission.ShowAllCategories = ((RadioButton)gvRow.FindControl("rbnShowCategoryAll")).Checked;
 
-                    isAnyChecked = ((RadioButton)gvRow.FindControl("rbnAddArticleAll")).Checked;
-                    isAnyCategoryChecked = ((RadioButton)gvRow.FindControl("rbnAddToCategoryChkCheck")).Checked;
+                    addsToAllCategories = ((RadioButton)gvRow.FindControl("rbnAddArticleAll")).Checked;
+                    cannotAddArticles = ((RadioButton)gvRow.FindControl("rbnAddToCategoryChkCheck")).Checked;
 
                     permission.EventRegistration = ((CheckBox)gvRow.FindControl("EventRegistrationCheck")).Checked;
 
                     // save access to edit options
-                    if (!isAnyCategoryChecked)
+                    if (!cannotAddArticles)
                     {
                         HiddenField hdn = (HiddenField)gvRow.FindControl("hdnSelectedPrivileges");
                         if (hdn != null)
@@ -644,7 +644,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     // Cleared on every save, so a user set to add-to-all, or with the category
                     // radio checked, ends up with no per-category add-to rows.
                     controller.DeleteUserAddToCategoryPermission(PermissionId);
-                    if (!isAnyChecked && !isAnyCategoryChecked)
+                    if (!addsToAllCategories && !cannotAddArticles)
                     {
                         HiddenField hdnAddToCategories = (HiddenField)gvRow.FindControl("hfAddInCategoryID");
 

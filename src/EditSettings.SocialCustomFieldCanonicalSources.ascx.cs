@@ -483,7 +483,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     ddlAMPArticleTheme_SelectedIndexChanged(null,null);
 
                     // The template can be selected only after the list has been rebuilt for the
-                    // new theme. Doing this before line 406 would match against the old theme's
+                    // new theme. Doing this before the handler call above would match against the old theme's
                     // templates or be lost when the list is repopulated.
                     if (ddlAMPArticleTemplate.Items.FindByValue(portalSettings.AMPArticleTemplate) != null)
                     {

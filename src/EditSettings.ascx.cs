@@ -100,15 +100,15 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
         protected void Page_Init()
         {
-            SimpleForumInstallInfo IsForumInstalled = SimpleForumCheck.IsSimpleForumInstalled(PortalId);
+            SimpleForumInstallInfo forumInstallInfo = SimpleForumCheck.IsSimpleForumInstalled(PortalId);
 
-            if (IsForumInstalled.IsForumInstalled)
+            if (forumInstallInfo.IsForumInstalled)
             {
-                if (IsForumInstalled.IsForumActivated || (IsForumInstalled.IsDemo && IsForumInstalled.IsDemoValid))
+                if (forumInstallInfo.IsForumActivated || (forumInstallInfo.IsDemo && forumInstallInfo.IsDemoValid))
                 {
                     // The forum tree is built only for an installed forum that is activated or in
                     // a valid demo, and whose major version is at least 4.
-                    if (IsForumInstalled.versionField[0] >= 4)
+                    if (forumInstallInfo.versionField[0] >= 4)
                     {
                         // This flag must be set here, because it later decides whether the forum
                         // tree's Create is called.
