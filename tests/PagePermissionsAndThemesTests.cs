@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Text.RegularExpressions;
 using EvriRen.Modules.LanraVexNews;
 using Xunit;
@@ -61,7 +62,7 @@ namespace LanraVexNews.Tests
                 all["EditSettings$ddlOpenDetailsFrom" + list] = "1";
             }
             browser.PostBack(browser.NameOf("btnSaveSettings"), all);
-            Assert.Equal(200, (int)browser.Response.StatusCode);
+            Assert.Equal(HttpStatusCode.OK, browser.Response.StatusCode);
             return browser;
         }
 

@@ -52,7 +52,7 @@ namespace LanraVexNews.Tests
                 // csei=true saves at once and returns to the module's page, with nothing logged.
                 long logged = LogCount();
                 var csei = new Browser(site).Get("Default.aspx?csei=true");
-                Assert.Equal(302, (int)csei.Response.StatusCode);
+                Assert.Equal(HttpStatusCode.Found, csei.Response.StatusCode);
                 Assert.EndsWith("tabid=1", csei.Response.Headers.Location.ToString());
                 Assert.NotNull(site.Database.ExecuteScalar("SELECT 1 FROM LanraVexNews_PortalSettings WHERE PortalID = 0"));
                 Assert.Equal(logged, LogCount());
@@ -65,7 +65,7 @@ namespace LanraVexNews.Tests
             var browser = new Browser(site).Get("Default.aspx");
             Assert.Matches("id=\"EditSettings_linkClose\" href=\"/Default.aspx\\?tabid=1\"", browser.Html);
             browser.PostBack(browser.NameOf("btnCancel"));
-            Assert.Equal(302, (int)browser.Response.StatusCode);
+            Assert.Equal(HttpStatusCode.Found, browser.Response.StatusCode);
             Assert.Equal("/Default.aspx?tabid=1", browser.Response.Headers.Location.ToString());
 
             // A news module on another page returns there; that page's address names no module.
@@ -75,7 +75,7 @@ namespace LanraVexNews.Tests
                 browser = new Browser(site).Get("Default.aspx?tabid=32&mid=32");
                 browser.PostBack(browser.NameOf("btnCancel"));
                 Assert.Equal("/Default.aspx?tabid=32", browser.Response.Headers.Location.ToString());
-                Assert.Equal(200, (int)new Browser(site).Get("Default.aspx?tabid=32").Response.StatusCode);
+                Assert.Equal(HttpStatusCode.OK, new Browser(site).Get("Default.aspx?tabid=32").Response.StatusCode);
             }
             finally
             {
@@ -172,17 +172,17 @@ namespace LanraVexNews.Tests
             try
             {
                 var browser = new Browser(site).Get("Default.aspx");
-                Assert.Equal(302, (int)browser.Response.StatusCode);
+                Assert.Equal(HttpStatusCode.Found, browser.Response.StatusCode);
                 Assert.Contains("ctl=Activate", browser.Response.Headers.Location.ToString());
                 // The example page shows the Activate control's place, without a second redirect.
-                Assert.Equal(200, (int)new Browser(site).Get(browser.Response.Headers.Location.ToString().TrimStart('/')).Response.StatusCode);
+                Assert.Equal(HttpStatusCode.OK, new Browser(site).Get(browser.Response.Headers.Location.ToString().TrimStart('/')).Response.StatusCode);
                 Assert.Equal(logged, LogCount());
             }
             finally
             {
                 site.Database.ExecuteNonQuery("DELETE FROM LanraVexNews_SettingsData WHERE SettingsDataID = 8");
             }
-            Assert.Equal(200, (int)new Browser(site).Get("Default.aspx").Response.StatusCode);
+            Assert.Equal(HttpStatusCode.OK, new Browser(site).Get("Default.aspx").Response.StatusCode);
         }
 
         private long LogCount()
@@ -206,19 +206,19 @@ namespace LanraVexNews.Tests
         private sealed class StoredSettings : IDisposable
         {
             private readonly SiteFixture site;
-            private readonly object portalRow, moduleRow;
+            private readonly object storedPortalSettings, storedModuleSettings;
 
             public StoredSettings(SiteFixture site)
             {
                 this.site = site;
-                portalRow = site.Database.ExecuteScalar("SELECT Settings FROM LanraVexNews_PortalSettings WHERE PortalID = 0");
-                moduleRow = site.Database.ExecuteScalar("SELECT Settings FROM LanraVexNews_ModuleSettings WHERE ModuleID = 1");
+                storedPortalSettings = site.Database.ExecuteScalar("SELECT Settings FROM LanraVexNews_PortalSettings WHERE PortalID = 0");
+                storedModuleSettings = site.Database.ExecuteScalar("SELECT Settings FROM LanraVexNews_ModuleSettings WHERE ModuleID = 1");
             }
 
             public void Dispose()
             {
-                Restore("LanraVexNews_PortalSettings", "PortalID", 0, portalRow);
-                Restore("LanraVexNews_ModuleSettings", "ModuleID", 1, moduleRow);
+                Restore("LanraVexNews_PortalSettings", "PortalID", 0, storedPortalSettings);
+                Restore("LanraVexNews_ModuleSettings", "ModuleID", 1, storedModuleSettings);
             }
 
             private void Restore(string table, string key, int id, object settings)

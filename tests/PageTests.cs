@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -23,7 +24,7 @@ namespace LanraVexNews.Tests
         public void OpenTheSettingsPage()
         {
             var browser = new Browser(site).Get("Default.aspx");
-            Assert.Equal(200, (int)browser.Response.StatusCode);
+            Assert.Equal(HttpStatusCode.OK, browser.Response.StatusCode);
             Assert.Contains("id=\"EditSettings_rblSettingsMode\"", browser.Html);
             // The module's stylesheet closes the collapsed sections and hides the lists' "no source" item.
             string sheet = Regex.Match(browser.Html, "href=\"/([^\"]*LanraVexNewsStandards\\.css)\"").Groups[1].Value;

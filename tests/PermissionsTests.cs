@@ -111,15 +111,15 @@ namespace LanraVexNews.Tests
         {
             CreateData();
             var controller = new PermissionsController();
-            int portalId = controller.InsertUpdateUserPremissions(new PermissionsController.Permissions { PortalID = 0, UserID = ReaderUserId });
-            int moduleId = controller.InsertUpdateUserPremissions(new PermissionsController.Permissions { PortalID = 0, ModuleID = ModuleId, UserID = ReaderUserId });
-            controller.InsertUserAddToCategoryPermission(portalId, 9);
+            int portalPermissionId = controller.InsertUpdateUserPremissions(new PermissionsController.Permissions { PortalID = 0, UserID = ReaderUserId });
+            int modulePermissionId = controller.InsertUpdateUserPremissions(new PermissionsController.Permissions { PortalID = 0, ModuleID = ModuleId, UserID = ReaderUserId });
+            controller.InsertUserAddToCategoryPermission(portalPermissionId, 9);
 
-            DataAccess.DeleteUserPremissionsByPremissionID(portalId);
+            DataAccess.DeleteUserPremissionsByPremissionID(portalPermissionId);
 
             Assert.Empty(controller.GetUserPermissions(0, null).Rows);
-            Assert.Empty(DataAccess.GetUserPremissionsAddToCategoryWithNames(portalId).Tables[0].Rows);
-            Assert.Equal(moduleId, (int)controller.GetUserPermissions(0, ModuleId).Rows[0]["PermissionID"]);
+            Assert.Empty(DataAccess.GetUserPremissionsAddToCategoryWithNames(portalPermissionId).Tables[0].Rows);
+            Assert.Equal(modulePermissionId, (int)controller.GetUserPermissions(0, ModuleId).Rows[0]["PermissionID"]);
         }
     }
 }

@@ -29,7 +29,7 @@ namespace LanraVexNews.Tests
             Run("", port);
             for (int i = 0; i < 120; i++)
             {
-                try { using (var client = new HttpClient()) { if ((int)client.GetAsync(BaseUrl + "Default.aspx").Result.StatusCode != 502) break; } }
+                try { using (var client = new HttpClient()) { if (client.GetAsync(BaseUrl + "Default.aspx").Result.StatusCode != HttpStatusCode.BadGateway) break; } }
                 catch (AggregateException) { }
                 Thread.Sleep(1000);
             }

@@ -159,10 +159,10 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields
                 portalId, moduleId, customFieldId, filterType, valueOne, comparisonOperatorOne, logicalOperator, valueTwo, comparisonOperatorTwo, queryRule);
         }
 
-        private static void DeleteUnused(int? portalId, int? moduleId, List<CFFilter> keep, string kind)
+        private static void DeleteUnused(int? portalId, int? moduleId, List<CFFilter> keep, string filterTypeCondition)
         {
             var args = new List<object> { portalId, moduleId };
-            string sql = "DELETE FROM LanraVexNews_CFFilters WHERE PortalID IS @p0 AND ModuleID IS @p1 AND " + kind;
+            string sql = "DELETE FROM LanraVexNews_CFFilters WHERE PortalID IS @p0 AND ModuleID IS @p1 AND " + filterTypeCondition;
             if (keep != null)
             {
                 args.AddRange(keep.Select(f => (object)f.CustomFieldID));

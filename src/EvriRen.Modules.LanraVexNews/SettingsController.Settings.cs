@@ -96,7 +96,7 @@ namespace EvriRen.Modules.LanraVexNews
                 TemplatesFolder = "/DesktopModules/LanraVexNews/App_Themes/Default";
                 TemplatesFolderDetails = "/DesktopModules/LanraVexNews/App_Themes/Default";
                 CommentsSource = "Standard";
-                GalleryDisplayData = "GalleryThumbnails";
+                GalleryDisplayData = EvriRen.Modules.LanraVexnews.Library.GalleryDisplayTypes.CHAMELEON;
                 // "" is the default ordering item of ddlOrderPostsBy.
                 OrderPosts = string.Empty;
                 // Forum integration off: all categories, no tab or module to open topics in.

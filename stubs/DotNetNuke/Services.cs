@@ -72,8 +72,8 @@ namespace DotNetNuke.Services.Url.FriendlyUrl
         /// <summary>"~/Default.aspx?tabid=5&amp;x=y" becomes "/Home/tabid/5/x/y/Default.aspx".</summary>
         public string FriendlyUrl(TabInfo tab, string path)
         {
-            int q = path.IndexOf('?');
-            string query = q < 0 ? "" : path.Substring(q + 1);
+            int queryStart = path.IndexOf('?');
+            string query = queryStart < 0 ? "" : path.Substring(queryStart + 1);
             string segments = string.Join("/", query.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries)
                 .Select(p => p.Contains("=") ? p.Replace('=', '/') : p));
             return VirtualPathUtility.ToAbsolute("~/") + HttpUtility.UrlPathEncode(tab.TabName) + "/" + (segments.Length > 0 ? segments + "/" : "") + "Default.aspx";
