@@ -27,7 +27,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
     {
         #region PRIVATE func
 
-        private void ValidateFilterSelection(DropDownList ddOpenAndStructued, DropDownList ddTwitter, string tSetting, string tstring, DropDownList ddLinkToArticles)
+        private void ValidateFilterSelection(DropDownList ddOpenAndStructued, DropDownList ddlComparisonOperator, string tSetting, string tstring, DropDownList ddLinkToArticles)
         {
             if (ddLinkToArticles != null
                 && linkToArticlesOptions.ContainsKey(ddLinkToArticles.SelectedValue))
@@ -37,7 +37,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 {
                     case "possible":
 
-                        if (ddTwitter != null && comparisonOperatorTexts.ContainsKey(ddTwitter.SelectedValue))
+                        if (ddlComparisonOperator != null && comparisonOperatorTexts.ContainsKey(ddlComparisonOperator.SelectedValue))
                         {
 
                             return;
@@ -47,7 +47,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                     case "all":
 
-                        if (ddTwitter != null && comparisonOperatorTexts.ContainsKey(ddTwitter.SelectedValue))
+                        if (ddlComparisonOperator != null && comparisonOperatorTexts.ContainsKey(ddlComparisonOperator.SelectedValue))
                         {
 
                             return;

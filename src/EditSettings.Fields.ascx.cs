@@ -1070,7 +1070,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         private SettingsController.NewsModuleSettings moduleSettings;
 
         /// <summary>
-        /// A second settings instance beside moduleSettings, used as a backup copy of it.
+        /// Refers to the same settings object as moduleSettings once Page_Load has run; not a copy.
         /// </summary>
         private SettingsController.NewsModuleSettings moduleSettingsBackup;
 
