@@ -42,8 +42,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         if (Request.Form[ddlFilterByCustomField.UniqueID] == null)
                             return;
 
-                        int ItemID;
-                        if (!int.TryParse(Request.Form[ddlFilterByCustomField.UniqueID].ToString(), out ItemID))
+                        int fieldId;
+                        if (!int.TryParse(Request.Form[ddlFilterByCustomField.UniqueID].ToString(), out fieldId))
                             return;
 
                         //items on the list
@@ -55,13 +55,13 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         // The hidden field holds ids wrapped in dashes, e.g. "-3-7-". Searching
                         // for "-7-" rather than "7" keeps 7 from matching inside 17 or 70, so an
                         // id already listed is never added twice.
-                        if (!itemList.Contains("-" + ItemID + "-")) {//let's add this one
+                        if (!itemList.Contains("-" + fieldId + "-")) {//let's add this one
                             // Either way the list ends with a dash: "-3-" plus 7 gives "-3-7-",
                             // and "-3" plus 7 gives "-3-7-".
                             if (itemList.EndsWith("-"))
-                                itemList = itemList + ItemID + "-";
+                                itemList = itemList + fieldId + "-";
                             else
-                                itemList = itemList + "-" + ItemID + "-";
+                                itemList = itemList + "-" + fieldId + "-";
                         }
                         // RemoveEmptyEntries drops the empty pieces from the leading and trailing
                         // dashes: "-3-7-" splits to ["3","7"].
@@ -88,8 +88,8 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 // Non-numeric pieces are dropped, and the rest are rejoined with single dashes,
                 // e.g. ["3","x","7"] becomes "3-7-".
                 foreach (string item in addedFieldIds) {
-                    int ItemID;
-                    if (Int32.TryParse(item, out ItemID)) {
+                    int parsedId;
+                    if (Int32.TryParse(item, out parsedId)) {
                         validFieldIds += item + "-";
                     }
                 }

@@ -210,18 +210,18 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             this.trChameleonShowLinkToGravityGallery.Visible = true;
                             var gravityDS = GravityGalleryDB.GetGravityGalleryInstances(this.PortalId);
 
-                            foreach (DataRow drgr in gravityDS.Tables[0].Rows)
+                            foreach (DataRow galleryRow in gravityDS.Tables[0].Rows)
                             {
                                 // The item text shows name, owner and id for the user. The values hold
                                 // the gallery module's tab and module: "tabId|moduleId" (Gravity list) and
                                 // "tabId,moduleId" (Chameleon list), as their loads and saves read them.
                                 ddlGravityGalleryInstances.Items.Add(new ListItem(
-                                string.Concat(drgr["GalleryName"], " [", drgr["AccountOwner"], "] (", drgr["GalleryInstanceID"], ")"),
-                                string.Concat(drgr["TabID"], "|", drgr["ModuleID"])));
+                                string.Concat(galleryRow["GalleryName"], " [", galleryRow["AccountOwner"], "] (", galleryRow["GalleryInstanceID"], ")"),
+                                string.Concat(galleryRow["TabID"], "|", galleryRow["ModuleID"])));
 
                                 ddlChameleonGravityGalleryInstances.Items.Add(new ListItem(
-                                string.Concat(drgr["GalleryName"], " [", drgr["AccountOwner"], "] (", drgr["GalleryInstanceID"], ")"),
-                                string.Concat(drgr["TabID"], ",", drgr["ModuleID"])));
+                                string.Concat(galleryRow["GalleryName"], " [", galleryRow["AccountOwner"], "] (", galleryRow["GalleryInstanceID"], ")"),
+                                string.Concat(galleryRow["TabID"], ",", galleryRow["ModuleID"])));
                             }
 
                             // With no gallery instances, the link and open-details options are
@@ -267,9 +267,9 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     var chameleonDir = new DirectoryInfo(Server.MapPath(this._ControlPath + "ChameleonThemes"));
                     if (chameleonDir.Exists)
                     {
-                        foreach (var file in chameleonDir.GetDirectories("*Template"))
+                        foreach (var templateDir in chameleonDir.GetDirectories("*Template"))
                         {
-                            this.ddlChameleonGalleryThemeSelect.Items.Add(file.Name);
+                            this.ddlChameleonGalleryThemeSelect.Items.Add(templateDir.Name);
                         }
 
                         // Called at once, so the details that depend on the selected Chameleon

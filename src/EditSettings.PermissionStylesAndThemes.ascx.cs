@@ -96,11 +96,11 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         //Get controls for Inherited
                         else if (rbInherited != null && rbInherited.Checked)
                         {
-                            HiddenField hf = (HiddenField)gr.FindControl("hfIsDefault");
+                            HiddenField hfIsDefault = (HiddenField)gr.FindControl("hfIsDefault");
                             // An inherited choice with a non-empty hfIsDefault value is styled
                             // like a denied one, with the purple colour and the underline. With an
                             // empty or absent value it is styled like a given one.
-                            if (hf != null && hf.Value != "")
+                            if (hfIsDefault != null && hfIsDefault.Value != "")
                             {
                                 LinkButton lbInherited = (LinkButton)gr.FindControl("lbInherited");
                                 if (lbInherited != null)
@@ -151,26 +151,26 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         // are absent.
                         if (rbApprovedNew != null && rbApprovedNew.Checked)
                         {
-                            Panel tb = (Panel)gr.FindControl("tabsApproved");
-                            if (tb != null)
+                            Panel pnlTabsApproved = (Panel)gr.FindControl("tabsApproved");
+                            if (pnlTabsApproved != null)
                             {
-                                tb.Attributes["style"] = "display: block";
+                                pnlTabsApproved.Attributes["style"] = "display: block";
                             }
                         }
                         else if (rbApprovedEdited != null && rbApprovedEdited.Checked)
                         {
-                            Panel tb = (Panel)gr.FindControl("tabsApproved");
-                            if (tb != null)
+                            Panel pnlTabsApproved = (Panel)gr.FindControl("tabsApproved");
+                            if (pnlTabsApproved != null)
                             {
-                                tb.Attributes["style"] = "display: block";
+                                pnlTabsApproved.Attributes["style"] = "display: block";
                             }
                         }
                         else if (rbApprovedNothing != null && rbApprovedNothing.Checked)
                         {
-                            Panel tb = (Panel)gr.FindControl("tabsApproved");
-                            if (tb != null)
+                            Panel pnlTabsApproved = (Panel)gr.FindControl("tabsApproved");
+                            if (pnlTabsApproved != null)
                             {
-                                tb.Attributes["style"] = "display: block";
+                                pnlTabsApproved.Attributes["style"] = "display: block";
                             }
                         }
 
@@ -244,10 +244,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         //Get controls for Inherited
                         else if (rbInherited != null && rbInherited.Checked)
                         {
-                            HiddenField hf = (HiddenField)gr.FindControl("hfUserIsDefault");
+                            HiddenField hfUserIsDefault = (HiddenField)gr.FindControl("hfUserIsDefault");
                             // For users, the default marker comes from hfUserIsDefault, and an
                             // empty value falls back to the grey, not-underlined style.
-                            if (hf != null && hf.Value != "")
+                            if (hfUserIsDefault != null && hfUserIsDefault.Value != "")
                             {
                                 LinkButton lbInherited = (LinkButton)gr.FindControl("lbInherited");
                                 if (lbInherited != null)
@@ -291,26 +291,26 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                         // "tabsApproved" panel of the row.
                         if (rbApprovedNew != null && rbApprovedNew.Checked)
                         {
-                            Panel tb = (Panel)gr.FindControl("tabsApproved");
-                            if (tb != null)
+                            Panel pnlTabsApproved = (Panel)gr.FindControl("tabsApproved");
+                            if (pnlTabsApproved != null)
                             {
-                                tb.Attributes["style"] = "display: block";
+                                pnlTabsApproved.Attributes["style"] = "display: block";
                             }
                         }
                         else if (rbApprovedEdited != null && rbApprovedEdited.Checked)
                         {
-                            Panel tb = (Panel)gr.FindControl("tabsApproved");
-                            if (tb != null)
+                            Panel pnlTabsApproved = (Panel)gr.FindControl("tabsApproved");
+                            if (pnlTabsApproved != null)
                             {
-                                tb.Attributes["style"] = "display: block";
+                                pnlTabsApproved.Attributes["style"] = "display: block";
                             }
                         }
                         else if (rbApprovedNothing != null && rbApprovedNothing.Checked)
                         {
-                            Panel tb = (Panel)gr.FindControl("tabsApproved");
-                            if (tb != null)
+                            Panel pnlTabsApproved = (Panel)gr.FindControl("tabsApproved");
+                            if (pnlTabsApproved != null)
                             {
-                                tb.Attributes["style"] = "display: block";
+                                pnlTabsApproved.Attributes["style"] = "display: block";
                             }
                         }
 

@@ -47,10 +47,10 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                                     // viewing instead.
                                     if (dsPermissionToCatUserView.Tables[0].Rows.Count > 0)
                                     {
-                                        RadioButton rb1 = (RadioButton)e.Row.FindControl("rbPermissionsView");
-                                        if (rb1 != null)
+                                        RadioButton rbPermissionsView = (RadioButton)e.Row.FindControl("rbPermissionsView");
+                                        if (rbPermissionsView != null)
                                         {
-                                            rb1.Checked = false;
+                                            rbPermissionsView.Checked = false;
                                         }
                                         // The ID list starts and ends with a comma, so a rows of
                                         // IDs 3 and 7 gives ",3,7,", which lets each ID be matched
