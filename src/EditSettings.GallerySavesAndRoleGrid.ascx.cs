@@ -65,8 +65,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             }
             catch (Exception ex)
             {
-                DataAccess.LogException(ex, "Saving audio gallery settings", UserId, PortalSettings);
-                saveFailed = true;
+                SavePartFailed(ex, "Saving audio gallery settings");
             }
         }
         /// <summary>
@@ -107,8 +106,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
             }
             catch (Exception ex)
             {
-                DataAccess.LogException(ex, "Saving video gallery settings", UserId, PortalSettings);
-                saveFailed = true;
+                SavePartFailed(ex, "Saving video gallery settings");
             }
         }
 

@@ -32,6 +32,13 @@ namespace EvriRen.Modules.LanraVexNews.Administration
         /// <summary>Set when a part of the save fails; SaveSettings then reports failure.</summary>
         private bool saveFailed;
 
+        /// <summary>Logs the exception of a part of the save that failed and marks the save as failed.</summary>
+        private void SavePartFailed(Exception ex, string part)
+        {
+            DataAccess.LogException(ex, part, UserId, PortalSettings);
+            saveFailed = true;
+        }
+
         /// <summary>
         /// Validates the form, then writes settings by one of three paths: portal-wide (general
         /// settings), switching this instance back to portal-wide values, or this instance only. It
@@ -281,7 +288,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             hfSelectedArticles.Value = "";
                         }
                     }
-                    catch (Exception ex) { DataAccess.LogException(ex, "Saving the portal article filter", UserId, PortalSettings); saveFailed = true; }
+                    catch (Exception ex) { SavePartFailed(ex, "Saving the portal article filter"); }
                 }
                 else
                 {
@@ -339,7 +346,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             hfSelectedTags.Value = "";
                         }
                     }
-                    catch (Exception ex) { DataAccess.LogException(ex, "Saving the portal tag filter", UserId, PortalSettings); saveFailed = true; }
+                    catch (Exception ex) { SavePartFailed(ex, "Saving the portal tag filter"); }
 
                     try
                     {
@@ -361,7 +368,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             settings.UseANDOperatorByCategory = cbUseANDOperatorByCategory.Checked;
                         }
                     }
-                    catch (Exception ex) { DataAccess.LogException(ex, "Saving the portal category links", UserId, PortalSettings); saveFailed = true; }
+                    catch (Exception ex) { SavePartFailed(ex, "Saving the portal category links"); }
                 }
 
                 settings.FilterByCustomFields = cbFilterByCustomFields.Checked;
@@ -1544,7 +1551,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             }
                         }
                     }
-                    catch (Exception ex) { DataAccess.LogException(ex, "Saving the module article filter", UserId, PortalSettings); saveFailed = true; }
+                    catch (Exception ex) { SavePartFailed(ex, "Saving the module article filter"); }
                 }
                 else
                 {
@@ -1603,7 +1610,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
 
                         }
                     }
-                    catch (Exception ex) { DataAccess.LogException(ex, "Saving the module tag filter", UserId, PortalSettings); saveFailed = true; }
+                    catch (Exception ex) { SavePartFailed(ex, "Saving the module tag filter"); }
 
                     try
                     {
@@ -1629,7 +1636,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                             }
                         }
                     }
-                    catch (Exception ex) { DataAccess.LogException(ex, "Saving the module category links", UserId, PortalSettings); saveFailed = true; }
+                    catch (Exception ex) { SavePartFailed(ex, "Saving the module category links"); }
 
                 }
 

@@ -512,7 +512,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                     ctrl.CalculateAndSaveSettings(settings);
                 }
             }
-            catch (Exception ex) { DataAccess.LogException(ex, "Saving chameleon gallery settings", UserId, PortalSettings); saveFailed = true; }
+            catch (Exception ex) { SavePartFailed(ex, "Saving chameleon gallery settings"); }
         }
 
         /// <summary>
@@ -554,7 +554,7 @@ namespace EvriRen.Modules.LanraVexNews.Administration
                 // save
                 ctrl.InsertUpdateSettings(settings);
             }
-            catch (Exception ex) { DataAccess.LogException(ex, "Saving lightbox gallery settings", UserId, PortalSettings); saveFailed = true; }
+            catch (Exception ex) { SavePartFailed(ex, "Saving lightbox gallery settings"); }
         }
     }
 }
